@@ -1,0 +1,8 @@
+namespace LANREDOR.BOLETO
+{
+    public class StatusBoleto:Resultado
+    {
+        public string statusPagamento { get; set; }
+        public decimal valor { get; set; }
+    }
+}

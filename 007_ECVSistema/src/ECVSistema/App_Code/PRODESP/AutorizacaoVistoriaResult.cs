@@ -1,0 +1,17 @@
+namespace LANREDOR.PRODESP
+{
+    public class AutorizacaoVistoriaResult
+    {
+        public bool maxTentativasEnvioErroSpecified { get; set; }
+
+        public bool retificacaoSpecified { get; set; }
+
+        public bool bloqueadoAutomaticamenteSpecified { get; set; }
+
+        public bool Sucesso { get; set; }
+
+        public bool SucessoSpecified { get; set; }
+
+        public Erro Erro { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace LANREDOR.PRODESP
+{
+    public class CondicoesItensVistoria : Resultado
+    {
+        public long Codigo { get; set; }
+
+        public long grupo_codigo { get; set; }
+
+        public long item_codigo { get; set; }
+
+        public string Descricao { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LANREDOR.PRODESP
+{
+    public class PDFLaudo
+    {
+        public string Arquivo { get; set; }
+    }
+}

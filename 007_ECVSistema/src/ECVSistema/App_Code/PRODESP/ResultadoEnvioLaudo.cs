@@ -1,0 +1,19 @@
+namespace LANREDOR.PRODESP
+{
+    public class ResultadoEnvioLaudo : Erro
+    {
+        public Laudo Laudo { get; set; }
+
+        public bool maxTentativasEnvioErroSpecified { get; set; }
+
+        public bool retificacaoSpecified { get; set; }
+
+        public bool bloqueadoAutomaticamenteSpecified { get; set; }
+
+        public bool Sucesso { get; set; }
+
+        public bool SucessoSpecified { get; set; }
+
+        public Erro erro { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LANREDOR.PRODESP
+{
+    public class TransferenciaInterestadual
+    {
+        public long MunicipioDestino { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace LANREDOR
+{
+    public class GrupoUsuario : Resultado
+    {
+        public long grupoUsuario_id { get; set; }
+        public string grupoUsuario_Descricao { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace LANREDOR
+{
+    public class ImagemVistoria : Resultado
+    {
+        public long imagemVistoria_id { get; set; }
+        public long vistoriaSISCSV_id { get; set; }
+        public string imagemVistoria_tipo { get; set; }
+        public string imagemVistoria_md5 { get; set; }
+        public string imagemVistoria_latitude { get; set; }
+        public string imagemVistoria_longitude { get; set; }
+        public byte[] imagemVistoria_imagem { get; set; }
+        public Coordenadas coordenadas { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Web;
+
+namespace LANREDOR.DF.NEW
+{
+    public class DadosComplementares
+    {
+        public string cnpjCredenciada { get; set; }
+        public List<ItensReprovacao> itensReprovacao { get; set; }
+        public string km { get; set; }
+        public string motivoReprovacao { get; set; }
+        public string municipioCredenciada { get; set; }
+        public string numeroCredenciamento { get; set; }
+        public string reprovado { get; set; }
+        public string ufCredenciada { get; set; }
+        public string validadeLaudo { get; set; }
+        public string tipoOdometro { get; set; }
+
+    }
+}

@@ -1,0 +1,9 @@
+using System.Web;
+
+namespace LANREDOR.DF
+{
+    public class Retorno
+    {
+        public string idVistoria { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using System.Web;
+
+namespace LANREDOR.DF
+{
+    public class ServicosDetran
+    {
+    }
+}
