@@ -7,7 +7,7 @@ using System.Web;
 using System.Web.Services;
 using SELSATOR.VEICULO;
 using LANREDOR;
-using CYTELIX_UTIL.ERROR;
+using ECVMAXWS_UTIL.ERROR;
 using SELSATOR.SOLICITACAO_ACESSO;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;

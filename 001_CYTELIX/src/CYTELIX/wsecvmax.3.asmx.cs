@@ -9,7 +9,7 @@ using CYTELIX.Properties;
 using LANREDOR;
 using Newtonsoft.Json;
 using SELSATOR.VISTORIABOX;
-using CYTELIX_UTIL.ERROR;
+using ECVMAXWS_UTIL.ERROR;
 using CYTELIX_NEWBOLETO_TO;
 using System.Reflection;
 using SELSATOR.SOLICITACAO_ACESSO;

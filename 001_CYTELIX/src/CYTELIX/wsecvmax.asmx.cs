@@ -14,7 +14,7 @@ namespace CYTELIX {
         [System.Web.Services.Protocols.SoapHeader("_SoapHeader", Direction = System.Web.Services.Protocols.SoapHeaderDirection.InOut)]
         public string HelloWorld() {
 
-            return CYTELIX_UTIL.CRYPTO.Cryptography.Encrypt("http://203.0.113.10/conecta_hom/ws/wsecvmax.asmx");
+            return ECVMAXWS_UTIL.CRYPTO.Cryptography.Encrypt("http://203.0.113.10/conecta_hom/ws/wsecvmax.asmx");
         }
 
         [WebMethod]
@@ -30,7 +30,7 @@ namespace CYTELIX {
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                result = CYTELIX_UTIL.CRYPTO.Cryptography.Decrypt(str);
+                result = ECVMAXWS_UTIL.CRYPTO.Cryptography.Decrypt(str);
             } catch (Exception ex) {
                 result = ex.Message.ToString();
             }
@@ -49,7 +49,7 @@ namespace CYTELIX {
             if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
                 throw new Exception("Credenciais informadas não foram validadas.");
 
-            return CYTELIX_UTIL.CRYPTO.Cryptography.Encrypt(str);
+            return ECVMAXWS_UTIL.CRYPTO.Cryptography.Encrypt(str);
         }
 
         [WebMethod]
@@ -57,7 +57,7 @@ namespace CYTELIX {
             string result = "";
 
             try {
-                result = CYTELIX_UTIL.CRYPTO.Cryptography.Decrypt(str);
+                result = ECVMAXWS_UTIL.CRYPTO.Cryptography.Decrypt(str);
             } catch (Exception ex) {
                 result = ex.Message.ToString();
             }
@@ -68,7 +68,7 @@ namespace CYTELIX {
         [WebMethod]
         public string EncriptString_suporte(string str) {
 
-            return CYTELIX_UTIL.CRYPTO.Cryptography.Encrypt(str);
+            return ECVMAXWS_UTIL.CRYPTO.Cryptography.Encrypt(str);
         }
 
 
@@ -86,7 +86,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.ValidarUsuario(login, pwd);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -107,7 +107,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.ValidarUsuarioMobile(login, pwd);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -127,7 +127,7 @@ namespace CYTELIX {
                     throw new Exception("Credenciais informadas não foram validadas.");
 
                 objUsuarioWeb = new SELSATOR.USUARIO.UsuarioWeb();
-                result = objUsuarioWeb.ValidarLoginUsuario(usuario_cpf, CYTELIX_UTIL.CRYPTO.Cryptography.Decrypt(usuario_senha));
+                result = objUsuarioWeb.ValidarLoginUsuario(usuario_cpf, ECVMAXWS_UTIL.CRYPTO.Cryptography.Decrypt(usuario_senha));
             } catch (Exception) {
                 result = null;
             }
@@ -150,7 +150,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getAllTipoUsuario();
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -171,7 +171,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getAllGrupoFuncionalidade();
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -192,7 +192,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getFuncionalidadeByIdGrupo(idGrupo);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -213,7 +213,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getAllGrupoUsuario();
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -234,7 +234,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getAllGrupoItemFuncionalidade();
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -255,7 +255,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.salvarGrupoUsuario(json);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -276,7 +276,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.salvarItemFuncionalidadeGrupoUsurio(json);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -297,7 +297,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getAllItensFuncionalidadeByIdGrupo(idgrupo);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -318,7 +318,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.salvarDadosUsuario(json);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -339,7 +339,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.atualizarDadosUsuario(json);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -361,7 +361,7 @@ namespace CYTELIX {
                 result = objUsuario.getUsuarioById(idUsuario);
 
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -375,7 +375,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getUsuarioByCPF(CPFUsuario);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -398,7 +398,7 @@ namespace CYTELIX {
 
 
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -421,7 +421,7 @@ namespace CYTELIX {
 
 
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -445,7 +445,7 @@ namespace CYTELIX {
 
 
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -466,7 +466,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.SalvarBaiometriaFacialUsuario(usuario_id, face);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -487,7 +487,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.CadastrarFace(usuario_id, Convert.FromBase64String(face));
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -507,7 +507,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 objUsuario.SalvarUsuarioLogado(usuario_id);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
         }
 
@@ -527,7 +527,7 @@ namespace CYTELIX {
                 objBiometria = new SELSATOR.BIOMETRIA.Biometria();
                 result = objBiometria.ValidarBiometriaFacial(empresa_id, base64);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
                 result = "";
             }
 
@@ -549,7 +549,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.SalvarAssinaturaUsuario(usuario_id, sign);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
                 result = "";
             }
 
@@ -571,7 +571,7 @@ namespace CYTELIX {
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.GetAssinaturaUsuario(usuario_id);
             } catch (Exception e) {
-                CYTELIX_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
                 result = "";
             }
 

@@ -5,7 +5,7 @@ using System.Web.Services;
 using System.Web.Services.Protocols;
 using LANREDOR;
 using Newtonsoft.Json;
-using CYTELIX_UTIL.ERROR;
+using ECVMAXWS_UTIL.ERROR;
 using System.Reflection;
 
 namespace CYTELIX

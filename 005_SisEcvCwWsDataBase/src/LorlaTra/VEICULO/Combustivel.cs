@@ -4,7 +4,6 @@ using LANREDOR;
 using ECVMAXWS_UTIL.ERROR;
 using System.Data;
 using System.Data.OleDb;
-using LANREDOR.Response;
 using Newtonsoft.Json;
 using System.Reflection;
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using Newtonsoft.Json;
 using LANREDOR;
-using LANREDOR.Response;
 using System.Reflection;
 using ECVMAXWS_UTIL.ERROR;
 

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using LANREDOR;
 using ECVMAXWS_UTIL;
+using ERROR = ECVMAXWS_UTIL.ERROR;
 using System.Data.OleDb;
 using System.Data;
 

@@ -5,6 +5,7 @@ using System.Reflection;
 using LANREDOR;
 using ECVMAXWS_UTIL;
 using ECVMAXWS_UTIL.ERROR;
+using TELRERA.LAUDO;
 namespace TELRERA.RELATORIO
 {
     public class LaudoSisCSV : DataBase

@@ -52,7 +52,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
                 result = "";
             }
 
@@ -79,7 +79,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -105,7 +105,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -131,7 +131,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -157,7 +157,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -183,7 +183,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -213,7 +213,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -239,7 +239,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -265,7 +265,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -291,7 +291,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -317,7 +317,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -343,7 +343,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -373,7 +373,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -399,7 +399,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -425,7 +425,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -451,7 +451,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -477,7 +477,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -503,7 +503,7 @@ namespace CYTELIX
             }
             catch (Exception ex)
             {
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
 
             return result;
@@ -534,7 +534,7 @@ namespace CYTELIX
             catch (Exception ex)
             {
                 result = "";
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
             }
 
             return result;
@@ -561,7 +561,7 @@ namespace CYTELIX
             catch (Exception ex)
             {
                 result = "";
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
             }
 
             return result;
@@ -588,7 +588,7 @@ namespace CYTELIX
             catch (Exception ex)
             {
                 result = "";
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
             }
 
             return result;
@@ -615,7 +615,7 @@ namespace CYTELIX
             catch (Exception ex)
             {
                 result = "";
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
             }
 
             return result;
@@ -698,7 +698,7 @@ namespace CYTELIX
             catch (Exception ex)
             {
                 result = "";
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
             }
 
             return result;
@@ -725,7 +725,7 @@ namespace CYTELIX
             catch (Exception ex)
             {
                 result = "";
-                CYTELIX_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
+                ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Name);
             }
 
             return result;

@@ -197,7 +197,7 @@ namespace SELSATOR.LAUDO
             try
             {
                 objLaudo = new TELRERA.LAUDO.LaudoSISCSV();
-                bool retorno = objLaudo.VerificaLaudoMobileEmitido(empresa_id);
+                bool retorno = objLaudo.VerificaLaudoMobileEmitido(empresa_id) > 0;
                 jsonRetorno = toJson(retorno);
             }
             catch (Exception e)

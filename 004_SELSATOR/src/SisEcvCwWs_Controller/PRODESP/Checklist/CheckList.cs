@@ -1,5 +1,4 @@
 using LANREDOR.PRODESP;
-using ECVMAXWS_UTIL.Email;
 using ECVMAXWS_UTIL.ERROR;
 using Newtonsoft.Json;
 using System;

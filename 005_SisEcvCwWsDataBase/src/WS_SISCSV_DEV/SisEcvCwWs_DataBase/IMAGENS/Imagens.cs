@@ -1,7 +1,6 @@
 using LANREDOR;
 using ECVMAXWS_UTIL;
 using ECVMAXWS_UTIL.ERROR;
-using ECVMAXWS_UTIL.LOG;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using System;
-using SisEcvCwWs_Estrutura;
-using SisEcvCwWs_Util;
 using System.Reflection;
 using RestSharp;
 using Newtonsoft.Json;
