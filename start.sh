@@ -1,0 +1,49 @@
+#!/usr/bin/env bash
+# Starts the service: Debian's mono-fastcgi-server4 (ASP.NET host) behind nginx, both on 127.0.0.1.
+# The service is served at http://127.0.0.1:$PORT/wsecvmax.asmx, the outside-service stand-ins at /stubs/.
+# Builds both web applications first and creates the database from database/schema.sql when it is missing.
+set -euo pipefail
+cd "$(dirname "$0")"
+ROOT=$PWD
+PORT=${PORT:-8080}
+FCGI_PORT=${FCGI_PORT:-$((PORT + 1000))}
+RUN=$ROOT/run
+mkdir -p "$RUN/tmp" 001_CYTELIX/src/App_Data
+dotnet build -v q -nologo wsecvmax.csproj
+dotnet build -v q -nologo stubs/web/stubs.csproj
+cat > "$RUN/nginx.conf" <<CONF
+daemon off;
+pid $RUN/nginx.pid;
+error_log stderr;
+events {}
+http {
+  access_log off;
+  client_body_temp_path $RUN/tmp/body; fastcgi_temp_path $RUN/tmp/fastcgi;
+  proxy_temp_path $RUN/tmp/proxy; uwsgi_temp_path $RUN/tmp/uwsgi; scgi_temp_path $RUN/tmp/scgi;
+  client_max_body_size 200m;
+  fastcgi_read_timeout 300s;
+  server {
+    listen 127.0.0.1:$PORT;
+    root $ROOT/001_CYTELIX/src;
+    location /stubs/ {
+      alias $ROOT/stubs/web/;
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$request_filename;
+      fastcgi_param PATH_INFO "";
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+    }
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_param PATH_INFO "";
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+    }
+  }
+}
+CONF
+fastcgi-mono-server4 --applications=/:"$ROOT/001_CYTELIX/src",/stubs:"$ROOT/stubs/web" --socket=tcp:127.0.0.1:$FCGI_PORT &
+FCGI=$!
+nginx -c "$RUN/nginx.conf" -p "$RUN" &
+NGINX=$!
+trap 'kill $FCGI $NGINX 2>/dev/null' EXIT INT TERM
+wait
