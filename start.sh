@@ -41,7 +41,7 @@ http {
   }
 }
 CONF
-fastcgi-mono-server4 --applications=/:"$ROOT/001_CYTELIX/src",/stubs:"$ROOT/stubs/web" --socket=tcp:127.0.0.1:$FCGI_PORT &
+(cd 001_CYTELIX/src && exec fastcgi-mono-server4 --applications=/:"$ROOT/001_CYTELIX/src",/stubs:"$ROOT/stubs/web" --socket=tcp:127.0.0.1:$FCGI_PORT) &
 FCGI=$!
 nginx -c "$RUN/nginx.conf" -p "$RUN" &
 NGINX=$!
