@@ -192,7 +192,7 @@ namespace SELSATOR.AUTENTICACAO
             Int64 codigoConsultaBIN = 0;
             try
             {
-                Veiculo veic = service.ConsultarVeiculo((int)empresa_codigoDenatran,
+                LANREDOR.Veiculo veic = service.ConsultarVeiculo((int)empresa_codigoDenatran,
                     (int)codigoVistoriadorAutenticado,
                     veiculo_placa, "123456789");
 
@@ -209,7 +209,7 @@ namespace SELSATOR.AUTENTICACAO
 
 
                 objVeiculo = new TELRERA.VEICULO.Veiculo();
-                Veiculo veiculoBIN = veic;
+                LANREDOR.Veiculo veiculoBIN = veic;
                 veiculoBIN.veiculo_id = veiculo_id;
                 veiculoBIN = objVeiculo.UpdateCodigoConsultaBIN(veiculoBIN);
 

@@ -17,8 +17,8 @@ namespace ECVMAXWS_INTEGRACAO.WSTO
     public class ServiceTO
     {
         private NetworkCredential credential;
-        private const string USUARIO_DETRANNET = "USUARIO_PLACEHOLDER";
-        private const string SENHA_DETRANNET = "SENHA_PLACEHOLDER";
+        private static readonly string USUARIO_DETRANNET = Properties.Settings.Default.USUARIO_DETRANNET;
+        private static readonly string SENHA_DETRANNET = Properties.Settings.Default.SENHA_DETRANNET;
         private vistoriaVeicular service = null;
         public ServiceTO()
         {
@@ -29,9 +29,9 @@ namespace ECVMAXWS_INTEGRACAO.WSTO
             service.Timeout = 300000;
         }
         //CONSULTAR VEICULO NOVO
-        public Veiculo ConsultarVeiculoNovo(string placa, string renavam, string chassi, string motor, long vistoriador_id)
+        public LANREDOR.DETRANTO.Veiculo ConsultarVeiculoNovo(string placa, string renavam, string chassi, string motor, long vistoriador_id)
         {
-            Veiculo veiculo = null;
+            LANREDOR.DETRANTO.Veiculo veiculo = null;
             try
             {
                 DataSet ds = new DataSet();
@@ -41,7 +41,7 @@ namespace ECVMAXWS_INTEGRACAO.WSTO
                 if (ds == null) throw new Exception("OPS! OCORREU UM PROBLEMA AO CONSULTA VEÍCULO NO DETRAN TO.");
                 if (!ds.Tables.Contains("Table")) throw new Exception("OPS! OCORREU UM PROBLEMA AO CONSULTA VEÍCULO NO DETRAN TO.");
                 if (ds.Tables["Table"].Rows.Count == 0) throw new Exception("OPS! OCORREU UM PROBLEMA AO CONSULTA VEÍCULO NO DETRAN TO.");
-                veiculo = ClsUtil.ToObject<Veiculo>(ds.Tables["Table"].Rows[0]);
+                veiculo = ClsUtil.ToObject<LANREDOR.DETRANTO.Veiculo>(ds.Tables["Table"].Rows[0]);
                 veiculo.AnoProcesso = veiculo.AnoLaudo;
                 veiculo.NumProcesso = veiculo.NumLaudo;
                 try
@@ -55,7 +55,7 @@ namespace ECVMAXWS_INTEGRACAO.WSTO
             }
             catch (Exception ex)
             {
-                veiculo = new Veiculo();
+                veiculo = new LANREDOR.DETRANTO.Veiculo();
                 veiculo.codigoResultado = -1L;
                 veiculo.descricaoResultado = ex.Message;
                 Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(ServiceTO).Namespace);
