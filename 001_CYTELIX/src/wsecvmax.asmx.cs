@@ -453,7 +453,7 @@ namespace CYTELIX
                     throw new Exception("Credenciais informadas não foram validadas.");
                 }
 
-                objVideoVistoria = new VideoVistoria();
+                objVideoVistoria = new SELSATOR.VIDEOVISTORIA.VideoVistoria();
                 ret = objVideoVistoria.GetRelatorioVideoVistoria(filtros);
             }
             catch (Exception ex)
@@ -482,7 +482,7 @@ namespace CYTELIX
                     throw new Exception("Credenciais informadas não foram validadas.");
                 }
 
-                objVideoVistoria = new VideoVistoria();
+                objVideoVistoria = new SELSATOR.VIDEOVISTORIA.VideoVistoria();
                 ret = objVideoVistoria.GetVideosVistoriaWeb(laudo_id, empresa_id);
             }
             catch (Exception ex)
@@ -510,7 +510,7 @@ namespace CYTELIX
                     throw new Exception("Credenciais informadas não foram validadas.");
                 }
 
-                objVideoVistoria = new VideoVistoria();
+                objVideoVistoria = new SELSATOR.VIDEOVISTORIA.VideoVistoria();
                 ret = objVideoVistoria.GetVideo360ByLaudoId(laudo_id);
             }
             catch (Exception ex)
@@ -539,7 +539,7 @@ namespace CYTELIX
                     throw new Exception("Credenciais informadas não foram validadas.");
                 }
 
-                objVideoVistoria = new VideoVistoria();
+                objVideoVistoria = new SELSATOR.VIDEOVISTORIA.VideoVistoria();
                 ret = objVideoVistoria.GetImagensByLaudoId(laudo_id, tipo);
             }
             catch (Exception ex)

@@ -50,7 +50,7 @@ namespace CYTELIX
                 objValidarSoapHeader = new SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) { throw new Exception("Credenciais informadas não foram validadas."); }
 
-                objVeiculo = new Veiculo();
+                objVeiculo = new SELSATOR.VEICULO.Veiculo();
                 rs = objVeiculo.GetCaracteristicaVeiculo(marcaModelo_codigo, especie_codigo, tipoVeiculo_codigo, combustivel_codigo, cor_codigo, categoria_codigo, classificacaoVeiculo_codigo, carroceria_codigo);
             }
             catch (Exception ex)
@@ -226,7 +226,7 @@ namespace CYTELIX
                 objValidarSoapHeader = new SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) { throw new Exception("Credenciais informadas não foram validadas."); }
 
-                objProprietario = new Proprietario();
+                objProprietario = new SELSATOR.PROPRIETARIO.Proprietario();
                 rs = objProprietario.getProprietatioByDoc(doc);
             }
             catch (Exception ex)
@@ -248,7 +248,7 @@ namespace CYTELIX
                 objValidarSoapHeader = new SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) { throw new Exception("Credenciais informadas não foram validadas."); }
 
-                objProprietario = new Proprietario();
+                objProprietario = new SELSATOR.PROPRIETARIO.Proprietario();
                 rs = objProprietario.getProprietarioById(proprietario_id);
             }
             catch (Exception ex)
@@ -270,7 +270,7 @@ namespace CYTELIX
                 objValidarSoapHeader = new SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) { throw new Exception("Credenciais informadas não foram validadas."); }
 
-                objProprietario = new Proprietario();
+                objProprietario = new SELSATOR.PROPRIETARIO.Proprietario();
                 rs = objProprietario.salvarDadosProprietario(json);
             }
             catch (Exception ex)

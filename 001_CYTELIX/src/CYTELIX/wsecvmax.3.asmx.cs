@@ -120,7 +120,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objTipoVistoriaTO = new TipoVistoriaTO();
+                objTipoVistoriaTO = new SELSATOR.LAUDO.TipoVistoriaTO();
                 jsonRetorno = objTipoVistoriaTO.getAllTipoVistoriaTO();
                 return jsonRetorno;
             }
@@ -147,7 +147,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objTipoVistoriaTO = new TipoVistoriaTO();
+                objTipoVistoriaTO = new SELSATOR.LAUDO.TipoVistoriaTO();
                 jsonRetorno = objTipoVistoriaTO.getTipoVistoriaTOById(idVistoria);
                 return jsonRetorno;
             }
@@ -415,7 +415,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.RequisitarIDVistoriaBox(idEmpresa, numeroBox);
             }
             catch (Exception e)
@@ -441,7 +441,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.AtualizarVistoriaBox(json);
             }
             catch (Exception e)
@@ -467,7 +467,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.SalvarImagemVistoriaBox(json);
             }
             catch (Exception e)
@@ -493,7 +493,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.getAllVistoriaDisponiveis(idEmpresa);
             }
             catch (Exception e)

@@ -75,7 +75,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objCheckListSp = new CheckList();
+                objCheckListSp = new SELSATOR.PRODESP.CHECKLIST.CheckList();
                 ret = objCheckListSp.SyncronizaCheckListProdeSP(json);
             }
             catch (Exception e)
@@ -95,7 +95,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objCheckListSp = new CheckList();
+                objCheckListSp = new SELSATOR.PRODESP.CHECKLIST.CheckList();
                 ret = objCheckListSp.GetCheckListSP(tipoVeiculo_codigo, modalidadeVistoria_codigo);
             }
             catch (Exception e)
@@ -115,7 +115,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objCheckListSp = new CheckList();
+                objCheckListSp = new SELSATOR.PRODESP.CHECKLIST.CheckList();
                 ret = objCheckListSp.GetAllModalidadesVistoria();
             }
             catch (Exception e)

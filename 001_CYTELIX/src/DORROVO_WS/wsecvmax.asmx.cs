@@ -13,24 +13,12 @@ namespace CYTELIX
     /// <summary>
     /// Descrição resumida de wsecvmax
     /// </summary>
-    [WebService(Namespace = "http://tempuri.org/")]
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-    [System.ComponentModel.ToolboxItem(false)]
-    public class wsecvmax : System.Web.Services.WebService
+    public partial class wsecvmax : System.Web.Services.WebService
     {
         #region :: PROPRIEDADES ::
 
-        private SELSATOR.ERRODENATRAN.CodigoErroDENATRAN objErro = null;
 
-        public SoapHeaderHelp _SoapHeader;
-        private SELSATOR.TIPO_LAUDO.TipoLaudo objTipoLaudo = null;
-        private SELSATOR.DETRANTO.DetranTO objDetranTO = null;
-        private SELSATOR.IMAGEM.TipoFotoUF objTipoFotoUF = null;
-        private SELSATOR.TIPOPLACA.TipoPlaca objTipoPlaca = null;
-        private SELSATOR.CAMERAS.VideoVistoria objVideo = null;
         private CYTELIX_NEWBOLETO_TO.Boleto objBoleto = null;
-        private SELSATOR.BOLETO.Boleto objBoletoRetorno = null;
-        private SELSATOR.SOLICITACAO_ACESSO.SoapHeader objValidarSoapHeader = null;
         #endregion
 
 

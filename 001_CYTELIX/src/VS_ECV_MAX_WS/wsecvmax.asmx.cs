@@ -39,7 +39,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.SalvarOrdemServico(JsonConvert.DeserializeObject<OrdemServicoEmitida>(ordemServico));
             }
@@ -72,7 +72,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.AtualizarOrdemServico(JsonConvert.DeserializeObject<OrdemServicoEmitida>(ordemServico));
             }
@@ -105,7 +105,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.DesativarOrdemServico(ordemServico_id);
             }
@@ -138,7 +138,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.GetOrdemServicoById(ordemServico_id);
             }
@@ -172,7 +172,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.GetOrdemServicoByEmpresaCodigo(empresa_id, ordemServico_codigo);
             }
@@ -206,7 +206,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.GetOrdemServicoByEmpresaCodigoPlaca(empresa_id, veiculo_placa);
             }
@@ -239,7 +239,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.GetAllOrdemServicoByFiltro(JsonConvert.DeserializeObject<Filtros>(filtros));
             }
@@ -267,7 +267,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.GetAllOrdemServicoByFiltroWeb(JsonConvert.DeserializeObject<FiltrosWeb>(filtros));
             }
@@ -301,7 +301,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 resposta = objOrdemServico.GetDescricaoServicosByOrdemServicoID(ordemServico_id);
             }
@@ -338,7 +338,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 retorno = objOrdemServico.GetAllOrdemServicoWithoutLaudo(ecv_id);
             }
@@ -365,7 +365,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 retorno = objOrdemServico.SetNotaFiscalOrdemServico(emmpresa_id, ordemServico_codigo, ordemServico_dataEmissao, ordemServico_numeroNF);
             }
@@ -385,7 +385,7 @@ namespace CYTELIX
 
             try
             {
-                objOrdemServico = new OrdemServico();
+                objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 retorno = objOrdemServico.UpdateDadosProcessoOrdemServico(ordemServico_id, ordemServico_numeroLaudo, ordemServico_anoProcesso);
             }

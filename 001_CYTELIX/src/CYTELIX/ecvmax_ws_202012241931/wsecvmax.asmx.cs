@@ -581,7 +581,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objProjeto = new Projeto();
+                objProjeto = new SELSATOR.PROJETO.Projeto();
                 retorno = objProjeto.GetAllProjetos();
             }
             catch (System.Exception)
@@ -796,7 +796,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVideoDetran = new VideoDetran();
+                objVideoDetran = new SELSATOR.VIDEOVISTORIA.VideoDetran();
                 retorno = objVideoDetran.GetAllVideoDetranByVistoriaID(vistoria_id);
             }
             catch (System.Exception)
@@ -826,7 +826,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCaptador = new Captador();
+                objCaptador = new SELSATOR.CAPTADOR.Captador();
                 retorno = objCaptador.InsertCaptador(json);
             }
             catch (System.Exception)
@@ -853,7 +853,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCaptador = new Captador();
+                objCaptador = new SELSATOR.CAPTADOR.Captador();
                 retorno = objCaptador.UpdateCaptador(json);
             }
             catch (System.Exception)

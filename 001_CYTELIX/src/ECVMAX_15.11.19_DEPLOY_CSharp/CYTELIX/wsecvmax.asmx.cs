@@ -38,7 +38,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMarcaModelo = new MarcaModelo();
+                objMarcaModelo = new SELSATOR.VEICULO.MarcaModelo();
                 retorno = objMarcaModelo.getAllMarcaModelo();
 
             }
@@ -69,7 +69,7 @@ namespace CYTELIX
                     throw new Exception("Credenciais informadas não foram validadas.");
 
 
-                objMarcaModelo = new MarcaModelo();
+                objMarcaModelo = new SELSATOR.VEICULO.MarcaModelo();
                 retorno = objMarcaModelo.updateMarcaModelo(json);
 
             }
@@ -100,7 +100,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCor = new Cor();
+                objCor = new SELSATOR.VEICULO.Cor();
                 retorno = objCor.getAllCores();
 
             }
@@ -130,7 +130,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCor = new Cor();
+                objCor = new SELSATOR.VEICULO.Cor();
                 retorno = objCor.getCorByCodigo(codigo);
 
             }
@@ -162,7 +162,7 @@ namespace CYTELIX
                     throw new Exception("Credenciais informadas não foram validadas.");
 
 
-                objCor = new Cor();
+                objCor = new SELSATOR.VEICULO.Cor();
                 retorno = objCor.updateCor(json);
 
             }
@@ -315,7 +315,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEspecie = new Especie();
+                objEspecie = new SELSATOR.VEICULO.Especie();
                 retorno = objEspecie.getEspecieByCodigo(codigo);
 
             }
@@ -346,7 +346,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEspecie = new Especie();
+                objEspecie = new SELSATOR.VEICULO.Especie();
                 retorno = objEspecie.updateEspecie(json);
 
             }
@@ -377,7 +377,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCombustivel = new Combustivel();
+                objCombustivel = new SELSATOR.VEICULO.Combustivel();
                 retorno = objCombustivel.getAllCombustiveis();
 
 
@@ -409,7 +409,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCombustivel = new Combustivel();
+                objCombustivel = new SELSATOR.VEICULO.Combustivel();
                 retorno = objCombustivel.getCombustivelByCodigo(codigo);
 
 
@@ -441,7 +441,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCombustivel = new Combustivel();
+                objCombustivel = new SELSATOR.VEICULO.Combustivel();
                 retorno = objCombustivel.updateCombustivel(json);
 
             }
@@ -472,7 +472,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCategoria = new Categoria();
+                objCategoria = new SELSATOR.VEICULO.Categoria();
                 retorno = objCategoria.getAllCategorias();
 
 
@@ -503,7 +503,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCategoria = new Categoria();
+                objCategoria = new SELSATOR.VEICULO.Categoria();
                 retorno = objCategoria.getCategoriaByCodigo(codigo);
 
 
@@ -534,7 +534,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCarroceria = new Carroceria();
+                objCarroceria = new SELSATOR.VEICULO.Carroceria();
                 retorno = objCarroceria.getAllCarrocerias();
 
             }
@@ -564,7 +564,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCarroceria = new Carroceria();
+                objCarroceria = new SELSATOR.VEICULO.Carroceria();
                 retorno = objCarroceria.getCarroceriaByCodigo(codigo);
 
             }
@@ -594,7 +594,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objCarroceria = new Carroceria();
+                objCarroceria = new SELSATOR.VEICULO.Carroceria();
                 retorno = objCarroceria.updateobjCarroceria(json);
             }
             catch (Exception ex)
@@ -625,7 +625,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVeiculo = new Veiculo();
+                objVeiculo = new SELSATOR.VEICULO.Veiculo();
                 retorno = objVeiculo.salvarDadosVeiculo(json);
 
             }
@@ -655,7 +655,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVeiculo = new Veiculo();
+                objVeiculo = new SELSATOR.VEICULO.Veiculo();
                 retorno = objVeiculo.getVeiculoByPlacaChassiRenavam(placa, chassi, renavam);
 
             }
@@ -685,7 +685,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVeiculo = new Veiculo();
+                objVeiculo = new SELSATOR.VEICULO.Veiculo();
                 retorno = objVeiculo.UpdateCodigoConsultaBIN(json);
 
             }
@@ -714,7 +714,7 @@ namespace CYTELIX
                 if (!this.objValidarSoapHeader.ValidarSoapHeader(this._SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMarcaModelo = new MarcaModelo();
+                objMarcaModelo = new SELSATOR.VEICULO.MarcaModelo();
                 retorno = objMarcaModelo.GetAllMarcaModeloByFiltro(json);
             }
             catch (Exception)

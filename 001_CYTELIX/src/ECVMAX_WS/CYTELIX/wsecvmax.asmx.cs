@@ -229,7 +229,7 @@ namespace CYTELIX
 
                     if (objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     {
-                        objVideo = new VideoVistoria();
+                        objVideo = new SELSATOR.CAMERAS.VideoVistoria();
                         toReturn = objVideo.InsertFotoPanoramicaVistoria(json);
                     }
                     else
@@ -261,7 +261,7 @@ namespace CYTELIX
 
                     if (objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     {
-                        objVideo = new VideoVistoria();
+                        objVideo = new SELSATOR.CAMERAS.VideoVistoria();
                         toReturn = objVideo.GetFotoPanoramicaVistoria(empresa_id, cameraPanoramica_id);
                     }
                     else
@@ -663,7 +663,7 @@ namespace CYTELIX
 
                     if (objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     {
-                        objLocausPermitidos = new LocaisPermitidos();
+                        objLocausPermitidos = new SELSATOR.LOCAISPERMITIDOS.LocaisPermitidos();
                         toReturn = objLocausPermitidos.GetAllLocaisPermitidos();
                     }
                     else
@@ -696,7 +696,7 @@ namespace CYTELIX
 
                     if (objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     {
-                        objLocausPermitidos = new LocaisPermitidos();
+                        objLocausPermitidos = new SELSATOR.LOCAISPERMITIDOS.LocaisPermitidos();
                         toReturn = objLocausPermitidos.SalvarLocalPermitido(json);
                     }
                     else
@@ -729,7 +729,7 @@ namespace CYTELIX
 
                     if (objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     {
-                        objLocausPermitidos = new LocaisPermitidos();
+                        objLocausPermitidos = new SELSATOR.LOCAISPERMITIDOS.LocaisPermitidos();
                         toReturn = objLocausPermitidos.DesativarLocalPermitido(localPermitido_id);
                     }
                     else

@@ -208,7 +208,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.getAllUfs();
             }
             catch (Exception ex)
@@ -234,7 +234,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.getAllMunicipioByUf(uf.ToUpper());
             }
             catch (Exception ex)
@@ -260,7 +260,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.getMunicipioByCodigo(codigo);
             }
             catch (Exception ex)
@@ -286,7 +286,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.getMunicipioByName(name);
             }
             catch (Exception ex)
@@ -312,7 +312,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.getAllMunicipios();
             }
             catch (Exception ex)
@@ -368,7 +368,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.GetMunicipioByCodigoSP(codigo);
             }
             catch (Exception ex)
@@ -394,7 +394,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.GetMunicipioByNameSP(name);
             }
             catch (Exception ex)
@@ -420,7 +420,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.GetAllUfsSP();
             }
             catch (Exception ex)
@@ -446,7 +446,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.GetAllMunicipiosByUFSP(uf);
             }
             catch (Exception ex)
@@ -472,7 +472,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.GetAllMunicipiosSp();
             }
             catch (Exception ex)
@@ -498,7 +498,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMunicipio = new Municipio();
+                objMunicipio = new SELSATOR.MUNICIPIO.Municipio();
                 result = objMunicipio.AtualizarTableMunicipioSP(json);
             }
             catch (Exception ex)
@@ -692,7 +692,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMarcaModelo = new MarcaModelo();
+                objMarcaModelo = new SELSATOR.VEICULO.MarcaModelo();
                 result = objMarcaModelo.getAllMarcaModeloByNome(nome);
             }
             catch (Exception ex)
@@ -719,7 +719,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objMarcaModelo = new MarcaModelo();
+                objMarcaModelo = new SELSATOR.VEICULO.MarcaModelo();
                 result = objMarcaModelo.getMarcaModeloByCodigo(codigo);
             }
             catch (Exception ex)
