@@ -203,7 +203,7 @@ namespace TELRERA.RELATORIO
                 if (filtro.renavam != 0)
                     strSql += " AND tblECVMAX_Veiculo.veiculo_renavam = '" + filtro.renavam.ToString() + "'";
                 if (filtro.motorColetado != "")
-                    strSql += " AND tblECVMAX_LaudoTO.laudoSISCSV_motorColetado = '" + EscapeSql(filtro.motorColetado) + "'";
+                    strSql += " AND tblECVMAX_LaudoTO.laudoTO_motorColetado = '" + EscapeSql(filtro.motorColetado) + "'";
                 if (filtro.numeroBoleto != "")
                     strSql += " AND tblECVMAX_LaudoTO.laudoTO_numeroBoleto = '" + EscapeSql(filtro.numeroBoleto) + "'";
                 if (filtro.proprietario_nomeRazao != "")
