@@ -471,6 +471,16 @@ CREATE TABLE tblDORROVO_LaudoTO (
     laudoTO_numeroSISCSV VARCHAR(15)
 );
 
+CREATE TABLE tblECVMAX_LogTransacao (
+    logTransacao_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
+    tipoLog_id NUMERIC(18,0),
+    usuario_id NUMERIC(18,0),
+    logTransacao_descricao VARCHAR(500),
+    logTransacao_dataCadastro DATETIME DEFAULT GETDATE(),
+    tipolaudo NUMERIC(18,0),
+    numeroLaudo NUMERIC(18,0)
+);
+
 CREATE TABLE tblDORROVO_MarcaModelo (
     marcaModelo_codigo NUMERIC(18,0),
     marcaModelo_descricao VARCHAR(150),

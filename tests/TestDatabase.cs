@@ -1,0 +1,30 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+
+namespace wsecvmax.Tests
+{
+    /// <summary>
+    /// The test run's settings: the service's filecnfg.ini, copied into the test output's config folder
+    /// (ClsUtil.PATHCONFIG), with [DATABASE] SERVER pointing at a fresh SQLite file made from the schema.
+    /// </summary>
+    public static class TestDatabase
+    {
+        public static readonly string Arquivo;
+
+        static TestDatabase()
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("pt-BR");
+            string config = ECVMAXWS_UTIL.ClsUtil.PATHCONFIG;
+            Arquivo = Path.Combine(Path.GetTempPath(), "wsecvmax-tests-" + Guid.NewGuid().ToString("N") + ".db");
+            string ini = File.ReadAllText(Path.Combine(config, "filecnfg.ini"));
+            File.WriteAllText(Path.Combine(config, "filecnfg.ini"), Regex.Replace(ini, @"(?m)^SERVER=.*$", "SERVER=" + Arquivo));
+            string cascade = "/usr/share/opencv4/haarcascades/haarcascade_frontalface_default.xml";
+            if (File.Exists(cascade)) File.Copy(cascade, Path.Combine(config, Path.GetFileName(cascade)), true);
+        }
+
+        /// <summary>Makes sure the settings above are in place before a test touches the service.</summary>
+        public static void Ensure() { }
+    }
+}
