@@ -271,7 +271,8 @@ CREATE TABLE tblECVMAX_Empresa (
     empresa_razao VARCHAR(MAX),
     empresa_nomeFantasia VARCHAR(MAX),
     empresa_projeto VARCHAR(MAX),
-    empresa_ativa BIT
+    empresa_ativa BIT,
+    empresa_codigoDenatran NUMERIC(18,0)
 );
 
 CREATE TABLE tblDORROVO_Especie (

@@ -7,6 +7,8 @@ namespace wsecvmax.Tests
     // J35 DETRAN-TO (DETRANNET) against the vistoriaVeicular stand-in on 127.0.0.1:8080
     public class DetranTOTests
     {
+        public DetranTOTests() { TestDatabase.Ensure(); }
+
         [Fact]
         public void ResultadoInformadoVoltaNaConsultaDoLaudo()
         {

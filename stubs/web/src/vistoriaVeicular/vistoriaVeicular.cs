@@ -107,13 +107,16 @@ namespace Stubs
 
         public static DetranNetDados Ler()
         {
-            return JsonConvert.DeserializeObject<DetranNetDados>(File.ReadAllText(File.Exists(Arquivo) ? Arquivo : Semente));
+            DetranNetDados dados = JsonConvert.DeserializeObject<DetranNetDados>(File.ReadAllText(Semente));
+            if (File.Exists(Arquivo))
+                dados.resultados = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(File.ReadAllText(Arquivo));
+            return dados;
         }
 
         public void Gravar()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Arquivo));
-            File.WriteAllText(Arquivo, JsonConvert.SerializeObject(this, Newtonsoft.Json.Formatting.Indented));
+            File.WriteAllText(Arquivo, JsonConvert.SerializeObject(resultados, Newtonsoft.Json.Formatting.Indented));
         }
 
         public Dictionary<string, string> Processo(int ano, int numero)

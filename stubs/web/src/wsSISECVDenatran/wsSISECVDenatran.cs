@@ -68,7 +68,7 @@ namespace Stubs
         }
     }
 
-    // The stand-in's stored data: the seed file, then the copy it keeps in App_Data.
+    // The stand-in's stored data: the seed file (data/) and what it records (App_Data/).
     public class DenatranDados
     {
         public List<DenatranECV> ecvs = new List<DenatranECV>();
@@ -80,16 +80,19 @@ namespace Stubs
 
         private static string Arquivo { get { return Path.Combine(HttpRuntime.AppDomainAppPath, "App_Data", "wssisecvdenatran.json"); } }
 
+        // ECVs and vehicles always from the seed; consults, reports and counters as recorded
         public static DenatranDados Ler()
         {
-            string arquivo = File.Exists(Arquivo) ? Arquivo : Path.Combine(HttpRuntime.AppDomainAppPath, "data", "wssisecvdenatran.json");
-            return JsonConvert.DeserializeObject<DenatranDados>(File.ReadAllText(arquivo));
+            DenatranDados dados = JsonConvert.DeserializeObject<DenatranDados>(File.ReadAllText(Path.Combine(HttpRuntime.AppDomainAppPath, "data", "wssisecvdenatran.json")));
+            if (File.Exists(Arquivo))
+                JsonConvert.PopulateObject(File.ReadAllText(Arquivo), dados, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+            return dados;
         }
 
         public void Gravar()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Arquivo));
-            File.WriteAllText(Arquivo, JsonConvert.SerializeObject(this, Formatting.Indented));
+            File.WriteAllText(Arquivo, JsonConvert.SerializeObject(new { consultas, laudos, proximaConsulta, proximoLaudo }, Formatting.Indented));
         }
 
         public static string Mercosul(string placa)
