@@ -7,6 +7,13 @@ namespace DALSALIA
 {
     public class DetranPara
     {
+        private string URL = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANPA", "URL");
+        private string LOGIN = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANPA", "LOGIN");
+        private string SENHA = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANPA", "SENHA");
+        private string COD_UGC = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANPA", "COD_UGC");
+        private string SENHA_UGC = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANPA", "SENHA_UGC");
+        private string COBUGCCOB = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANPA", "COBUGCCOB");
+
         public string EnviarLaudoVistoria(LANREDOR.LaudoEmitido laudo, string cnpjCredenciada, int codigoDenatran)
         {
             string postResponse = "";
@@ -23,9 +30,9 @@ namespace DALSALIA
                 postLaudo.cdTipoVeiculoBaseNacional = laudo.veiculo.tipoveiculo_codigo.ToString();
                 postLaudo.chassi = laudo.veiculo.veiculo_chassi;
                 postLaudo.cnpjCredenciada = cnpjCredenciada;
-                postLaudo.cobugccob = "<COBUGCCOB>";
+                postLaudo.cobugccob = COBUGCCOB;
                 postLaudo.codECV = codigoDenatran.ToString();
-                postLaudo.codUGC = "<COD_UGC>";
+                postLaudo.codUGC = COD_UGC;
                 postLaudo.dataHoraEmissao = laudo.laudo.laudo_dataVistoria.ToString("yyyy-MM-ddTHH:mm:ssZ");
                 if (laudo.laudo.laudo_numeroSISCSV != "")
                 {
@@ -37,13 +44,13 @@ namespace DALSALIA
                     postLaudo.numeroLaudo = "0";
                     postLaudo.digitoVerificador = "0";
                 }
-                postLaudo.login = "usuario.exemplo.ws";
+                postLaudo.login = LOGIN;
                 postLaudo.nmproprietario = laudo.inicialProprietario.proprietario.proprietario_nomeRazao;
                 postLaudo.numeroMotor = laudo.laudo.laudo_motorColetado;
                 postLaudo.placa = laudo.veiculo.veiculo_placa;
                 postLaudo.resultadovistoria = laudo.resultado.aprovado ? "2" : "1";
-                postLaudo.senha = "<SENHA>";
-                postLaudo.senhaUGC = "<SENHA_UGC>";
+                postLaudo.senha = SENHA;
+                postLaudo.senhaUGC = SENHA_UGC;
                 postLaudo.status = "S";
                 postLaudo.tipoVistoria = "1";
                 postLaudo.uforigemvistoria = "PA";
@@ -52,10 +59,10 @@ namespace DALSALIA
 
                 var body = JsonConvert.SerializeObject(postLaudo);
 
-                var options = new RestClientOptions("https://sistemas.detran.pa.gov.br/dsv06/vistoria-api/");
+                var options = new RestClientOptions(URL);
                 var client = new RestClient(options);
 
-                var request = new RestRequest("https://sistemas.detran.pa.gov.br/dsv06/vistoria-api/laudoVistoria", Method.Post);
+                var request = new RestRequest(URL + "laudoVistoria", Method.Post);
                 request.AddJsonBody(body);
 
 

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using LANREDOR;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace wsecvmax.Tests
+{
+    // DETRAN-DF (J36) and DETRAN-PA (J37) through their controllers, against the stand-ins on 127.0.0.1:8080
+    public class DetranDFTests
+    {
+        private const long EMPRESA_DF = 36;
+
+        // the company's DETRAN-DF credentials, as the stand-in's data/detrandf.json knows them
+        private static void ConfigurarEmpresaDF()
+        {
+            Assert.True(new TELRERA.CONFIGURACAO.Configuracao().SalvarConfiguracoesGerais(new List<ConfiguracaoGeral>
+            {
+                new ConfiguracaoGeral
+                {
+                    empresa_id = EMPRESA_DF, configuracaoGeral_projeto = "DF", configuracaoGeral_grantType = "password",
+                    configuracaoGeral_userName = "ecv.vistoria", configuracaoGeral_passwordDF = "senha-df-1",
+                    configuracaoGeral_clientID = "ecv-sisecv", configuracaoGeral_ClientSecret = "segredo-ecv-df"
+                }
+            }));
+        }
+
+        [Fact]
+        public void DetranDFConsultaVeiculoEEnviaVistoria()
+        {
+            ConfigurarEmpresaDF();
+            var df = new SELSATOR.DF.DFIntegracao();
+
+            var dados = JsonConvert.DeserializeObject<LANREDOR.DF.NEW.DadosVeiculo>(df.GetDadosVeiculoNew(EMPRESA_DF, "JKL1A23", "01234567890", "", "DF"));
+            Assert.Equal(0, dados.codigoResultado);
+            Assert.Equal("VW/GOL 1.0", dados.tr921Response.retorno.marcaModelo);
+
+            var debito = JsonConvert.DeserializeObject<LANREDOR.DF.Debito>(df.GetDebitosVeiculo(EMPRESA_DF, "JKL1A23", "01234567890"));
+            Assert.True(debito.temDebito);
+            Assert.Equal("126.01", debito.totalLicenciamento);
+
+            var vistoria = new LANREDOR.DF.NEW.Vistoria
+            {
+                placa = dados.tr921Response.placa, renavam = dados.tr921Response.renavam, chassi = dados.dtoConsultaBaseLocal.chassi,
+                codMarcaModelo = dados.tr921Response.retorno.codMarcaModelo, resultadoVistoria = "A", cnpjVistoriadora = "11222333000181"
+            };
+            var envio = JsonConvert.DeserializeObject<LANREDOR.DF.NEW.RetornoEnvio>(df.EnvioVistoriaNew(EMPRESA_DF, JsonConvert.SerializeObject(vistoria)));
+            Assert.Equal(0, envio.codigoResultado);
+            Assert.Equal("201", envio.status.codigoHttp);
+            Assert.True(int.Parse(envio.vistoria.idVistoria) > 0);
+        }
+
+        [Fact]
+        public void DetranDFPlacaDesconhecidaVoltaComoErro()
+        {
+            ConfigurarEmpresaDF();
+            var veiculo = JsonConvert.DeserializeObject<LANREDOR.DF.R921Veiculo>(new SELSATOR.DF.DFIntegracao().GetDadosVeiculo(EMPRESA_DF, "ZZZ9Z99", "11111111111"));
+            Assert.Equal(-1, veiculo.codigoResultado);
+            Assert.Equal("VEICULO NAO ENCONTRADO", veiculo.msgRetorno);
+        }
+
+        [Fact]
+        public void DetranPAEnviaLaudo()
+        {
+            string numero = new Random().Next(1, 99999999).ToString();
+            var laudo = new LaudoEmitido
+            {
+                veiculo = new Veiculo { veiculo_placa = "QDA1B23", veiculo_chassi = "9BWZZZ377VT004251", veiculo_anoFabricacao = 2018, veiculo_anoModelo = 2018 },
+                laudo = new LaudoBanco { laudo_numeroSISCSV = numero + "-7", laudo_dataVistoria = new DateTime(2026, 12, 1, 9, 30, 0), laudo_motorColetado = "CCP123456" },
+                inicialProprietario = new IniciaisProprietario { proprietario = new Proprietario { proprietario_nomeRazao = "JOAO PEREIRA" } },
+                resultado = new ResultadoVistoria { aprovado = true }
+            };
+
+            var resposta = JObject.Parse(new SELSATOR.DETRAN_PARA.DetranPara().EnviarLaudoVistoria(JsonConvert.SerializeObject(laudo), "11222333000181", 4321));
+            Assert.Equal("0", (string)resposta["codRetorno"]);
+            Assert.Equal(numero, (string)resposta["laudo"]["numeroLaudo"]);
+            Assert.Equal("2", (string)resposta["laudo"]["resultadovistoria"]);
+        }
+    }
+}
