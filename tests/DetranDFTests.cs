@@ -12,6 +12,8 @@ namespace wsecvmax.Tests
     {
         private const long EMPRESA_DF = 36;
 
+        public DetranDFTests() { TestDatabase.Ensure(); }
+
         // the company's DETRAN-DF credentials, as the stand-in's data/detrandf.json knows them
         private static void ConfigurarEmpresaDF()
         {
