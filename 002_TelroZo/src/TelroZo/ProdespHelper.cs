@@ -27,11 +27,11 @@ namespace TELROZO
 
             if (System.Diagnostics.Debugger.IsAttached)
             {
-                service.Url = "http://10.2.87.139/sisecv/wsprodesp/wsprodesp.asmx";
+                service.Url = Properties.Settings.Default.TELROZO_PRODESP_wsprodesp;
             }
             else
             {
-                service.Url = "http://10.2.87.139/sisecv/wsprodesp/wsprodesp.asmx";
+                service.Url = Properties.Settings.Default.TELROZO_PRODESP_wsprodesp;
             }
         }
         #endregion

@@ -58,7 +58,7 @@ namespace SELSATOR.PRODESP.VISTORIA_FIXA
 			try
 			{
 				service = new TELROZO.ProdespMetodos();
-				resultado = service.EnviarVistoriaMeraIdentificacao(empresa_token, json);
+				resultado = service.EnviarVistoriaMeraIdentificacao(json, empresa_token);
 			}
 			catch (Exception er)
 			{
