@@ -20,11 +20,6 @@ namespace wsecvmax.Tests
         static ProdespTests()
         {
             TestDatabase.Ensure();
-            // Mono's settings provider reads the entry assembly's config file, which a test host has not:
-            // apply tests/app.config's applicationSettings to TELROZO's Settings, as Web.config does in the host.
-            var secao = (ClientSettingsSection)ConfigurationManager.GetSection("applicationSettings/TELROZO.Properties.Settings");
-            var settings = (SettingsBase)typeof(TELROZO.ProdespHelper).Assembly.GetType("TELROZO.Properties.Settings").GetProperty("Default").GetValue(null);
-            foreach (SettingElement s in secao.Settings) settings[s.Name] = s.Value.ValueXml.InnerText;
             var banco = new Banco();
             banco.Executar("INSERT INTO tblECVMAX_Projeto (projeto_id, projeto_uf, projeto_descricao) SELECT 4, 'SP', 'SAO PAULO' WHERE NOT EXISTS (SELECT 1 FROM tblECVMAX_Projeto WHERE projeto_id = 4)");
             banco.Executar("INSERT INTO tblECVMAX_Empresa (empresa_id, empresa_cnpj, empresa_razao, empresa_projeto, empresa_ativa) VALUES (91, '11222333000181', 'ECV VISTORIAS PAULISTA', 'SP', 1)");

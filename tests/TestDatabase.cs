@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.Linq;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -22,6 +24,15 @@ namespace wsecvmax.Tests
             File.WriteAllText(Path.Combine(config, "filecnfg.ini"), Regex.Replace(ini, @"(?m)^SERVER=.*$", "SERVER=" + Arquivo));
             string cascade = "/usr/share/opencv4/haarcascades/haarcascade_frontalface_default.xml";
             if (File.Exists(cascade)) File.Copy(cascade, Path.Combine(config, Path.GetFileName(cascade)), true);
+            // Mono's settings provider reads the entry assembly's config file, which a test host has not:
+            // apply tests/app.config's applicationSettings to the Settings classes, as Web.config does in the host.
+            foreach (Type tipo in typeof(TELRERA.DataBase).Assembly.GetTypes().Where(t => typeof(ApplicationSettingsBase).IsAssignableFrom(t)))
+            {
+                var secao = ConfigurationManager.GetSection("applicationSettings/" + tipo.FullName) as ClientSettingsSection;
+                if (secao == null) continue;
+                var settings = (SettingsBase)tipo.GetProperty("Default").GetValue(null);
+                foreach (SettingElement s in secao.Settings) settings[s.Name] = s.Value.ValueXml.InnerText;
+            }
         }
 
         /// <summary>Makes sure the settings above are in place before a test touches the service.</summary>
