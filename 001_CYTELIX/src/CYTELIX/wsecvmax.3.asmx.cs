@@ -576,7 +576,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objRelOs = new OrdemServico();
+                objRelOs = new SELSATOR.RELATORIO.OrdemServico();
                 
                 jsonRetorno = objRelOs.GetRelatorioOrdemServico(filtros);
             }
@@ -602,7 +602,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objRelOs = new OrdemServico();
+                objRelOs = new SELSATOR.RELATORIO.OrdemServico();
 
                 jsonRetorno = objRelOs.GetRelatorioOrdemServicoById(ordemServico_id);
             }

@@ -365,7 +365,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objPagamento = new Pagamento();
+                objPagamento = new SELSATOR.FINANCEIRO.Pagamento();
                 ret = objPagamento.SalvarPagamento(json);
             }
             catch (Exception e)
@@ -385,7 +385,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objPagamento = new Pagamento();
+                objPagamento = new SELSATOR.FINANCEIRO.Pagamento();
                 ret = objPagamento.GetPagamentoAtivoByOrdemServico(empresa_id, ordemServico_id);
             }
             catch (Exception e)
@@ -405,7 +405,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objPagamento = new Pagamento();
+                objPagamento = new SELSATOR.FINANCEIRO.Pagamento();
                 ret = objPagamento.DesativarPagamentoByOrdemServicoID(empresa_id, ordemServico_id, usuario_id);
             }
             catch (Exception e)
@@ -428,7 +428,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objFormaPagamento = new FormaPagamento();
+                objFormaPagamento = new SELSATOR.FINANCEIRO.FormaPagamento();
                 ret = objFormaPagamento.SalvarFormaPagamento(json);
             }
             catch (Exception e)
@@ -449,7 +449,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objFormaPagamento = new FormaPagamento();
+                objFormaPagamento = new SELSATOR.FINANCEIRO.FormaPagamento();
                 ret = objFormaPagamento.DeleteFormaPagamento(formaPagamento_id);
             }
             catch (Exception e)
@@ -470,7 +470,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objFormaPagamento = new FormaPagamento();
+                objFormaPagamento = new SELSATOR.FINANCEIRO.FormaPagamento();
                 ret = objFormaPagamento.GetFormaPagamentoById(formaPagamento_id);
             }
             catch (Exception e)
@@ -491,7 +491,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objFormaPagamento = new FormaPagamento();
+                objFormaPagamento = new SELSATOR.FINANCEIRO.FormaPagamento();
                 ret = objFormaPagamento.GetAllFormaPagamentoByEmpresaID(empresa_id);
             }
             catch (Exception e)
@@ -512,7 +512,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objFormaPagamento = new FormaPagamento();
+                objFormaPagamento = new SELSATOR.FINANCEIRO.FormaPagamento();
                 ret = objFormaPagamento.GetResumoPagamento(empresa_id, json);
             }
             catch (Exception e)
@@ -533,7 +533,7 @@ namespace CYTELIX
                 if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
                 objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) throw new Exception("Credenciais informadas não foram validadas.");
-                objFormaPagamento = new FormaPagamento();
+                objFormaPagamento = new SELSATOR.FINANCEIRO.FormaPagamento();
                 ret = objFormaPagamento.GetFormasPagamentoByOrdemServicoID(ordemServico_id);
             }
             catch (Exception e)

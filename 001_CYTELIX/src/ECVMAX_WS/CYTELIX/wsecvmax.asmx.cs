@@ -803,7 +803,7 @@ namespace CYTELIX
                     if (objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     {
                         objBiometria = new Biometria();
-                        toReturn = objBiometria.getCountBiometriaByidUsuario(usuario_id);
+                        toReturn = objBiometria.GetAllVideosBiometriaByUsuarioId(usuario_id);
                     }
                     else
                         throw new Exception("Credenciais informadas não foram validadas.");

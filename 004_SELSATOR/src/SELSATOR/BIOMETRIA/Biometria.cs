@@ -148,7 +148,7 @@ namespace SELSATOR.BIOMETRIA
       try
       {
         objBiometria = new TELRERA.BIOMETRIA.Biometria();
-        resultado = JsonConvert.SerializeObject(objBiometria.getCountBiometriaByidUsuario(usuario_id));
+        resultado = JsonConvert.SerializeObject(objBiometria.GetAllVideosBiometriaByUsuarioId(usuario_id));
       }
       catch (Exception e)
       {

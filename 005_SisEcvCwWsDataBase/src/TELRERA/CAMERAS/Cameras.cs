@@ -726,6 +726,29 @@ namespace TELRERA.CAMERAS
 
         public void SetIpClientEmpresa(long empresa_id, string ipClient)
         {
+            string SQL = "";
+
+            try
+            {
+                // AS CAMERAS REMOTAS DA EMPRESA SAO ACESSADAS PELO IP DE ONDE A EMPRESA CONSULTA O SERVIDOR
+                SQL = "UPDATE tblECVMAX_CamerasPanoramicas SET cameraPanoramica_ip = ?";
+                SQL += " WHERE empresa_id = " + empresa_id;
+                SQL += " AND cameraPanoramica_remota = 1";
+
+                openConnection();
+
+                CM = new OleDbCommand(SQL, CN);
+                CM.Parameters.Add("cameraPanoramica_ip", OleDbType.VarChar, 250).Value = ipClient;
+                CM.ExecuteNonQuery();
+            }
+            catch (Exception ex)
+            {
+                Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(Cameras).Namespace);
+            }
+            finally
+            {
+                closeConnection();
+            }
         }
 
         /// <summary>
