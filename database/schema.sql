@@ -471,6 +471,15 @@ CREATE TABLE tblDORROVO_LaudoTO (
     laudoTO_numeroSISCSV VARCHAR(15)
 );
 
+CREATE TABLE tblECVMAX_LocaisPermitidos (
+    localPermitido_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
+    localPermitido_endereco VARCHAR(300),
+    localPermitido_latitude VARCHAR(50),
+    localPermitido_longitude VARCHAR(50),
+    localPermitido_ativo BIT,
+    localPermitido_dataCadastro DATETIME
+);
+
 CREATE TABLE tblECVMAX_LogTransacao (
     logTransacao_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
     tipoLog_id NUMERIC(18,0),
@@ -485,6 +494,13 @@ CREATE TABLE tblDORROVO_MarcaModelo (
     marcaModelo_codigo NUMERIC(18,0),
     marcaModelo_descricao VARCHAR(150),
     marcaModelo_dataCadastro DATETIME
+);
+
+CREATE TABLE tblECVMAX_ModalidadesVistoriaSP (
+    grupo_codigo NUMERIC(18,0),
+    item_codigo NUMERIC(18,0),
+    Codigo NUMERIC(18,0),
+    Descricao VARCHAR(MAX)
 );
 
 CREATE TABLE tblECVMAX_MotivoVistoriaDF (
@@ -638,6 +654,14 @@ CREATE TABLE tblECVMAX_TipoPlacaInutilizada (
     tipoPlacaInutulizada_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
     tipoPlacaInutulizada_codigo NUMERIC(18,0),
     tipoPlacaInutulizada_descricao VARCHAR(MAX)
+);
+
+CREATE TABLE tblECVMAX_TiposVeiculosSP (
+    grupo_codigo NUMERIC(18,0),
+    item_codigo NUMERIC(18,0),
+    modalidade_codigo NUMERIC(18,0),
+    Codigo NUMERIC(18,0),
+    Descricao VARCHAR(MAX)
 );
 
 CREATE TABLE tblECVMAX_TipoUsuario (

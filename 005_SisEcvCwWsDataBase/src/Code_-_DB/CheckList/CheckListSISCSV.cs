@@ -31,6 +31,7 @@ namespace TELRERA.CHECKLIST
                 sql += " AND tblECVMAX_ClassificacaoAplicavel.classificacaoVeiculo_codigo <> 0";
                 sql += " AND tblECVMAX_GrupoItensVistoria.grupoItensVistoria_ativo=1";
                 sql += " AND tblECVMAX_ItensVistoria.itensVistoria_ativo=1";
+                sql += " ORDER BY tblECVMAX_ClassificacaoAplicavel.grupoItensVistoria_codigo, tblECVMAX_ClassificacaoAplicavel.itensVistoria_codigo";
                 retorno = select(sql);
                 if (retorno == null)
                     throw new Exception("OCORREU UM PROBLEMA AO BUSCAR CHECKLISTSISCSV."
@@ -96,6 +97,7 @@ namespace TELRERA.CHECKLIST
                 sql += " INNER JOIN tblECVMAX_GrupoItensVistoria ON tblECVMAX_ClassificacaoAplicavel.grupoItensVistoria_codigo = tblECVMAX_GrupoItensVistoria.grupoItensVistoria_codigo";
                 sql += " INNER JOIN tblECVMAX_ItensVistoria ON tblECVMAX_ClassificacaoAplicavel.itensVistoria_codigo = tblECVMAX_ItensVistoria.itensVistoria_codigo";
                 sql += " AND tblECVMAX_ClassificacaoAplicavel.grupoItensVistoria_codigo = tblECVMAX_ItensVistoria.grupoItensVistoria_codigo";
+                sql += " ORDER BY tblECVMAX_ClassificacaoAplicavel.grupoItensVistoria_codigo, tblECVMAX_ClassificacaoAplicavel.itensVistoria_codigo";
                 retorno = select(sql);
                 if (retorno == null)
                     throw new Exception("OCORREU UM PROBLEMA AO BUSCAR CHECKLIST.");
@@ -877,6 +879,7 @@ namespace TELRERA.CHECKLIST
                 sql += " FROM tblECVMAX_GrupoItensVistoria";
                 sql += " INNER JOIN tblECVMAX_ItensVistoria ON tblECVMAX_GrupoItensVistoria.grupoItensVistoria_codigo = tblECVMAX_ItensVistoria.grupoItensVistoria_codigo";
                 sql += " INNER JOIN tblECVMAX_CondicaoItem ON tblECVMAX_ItensVistoria.itensVistoria_codigo = tblECVMAX_CondicaoItem.itensVistoria_codigo";
+                sql += " AND tblECVMAX_ItensVistoria.grupoItensVistoria_codigo = tblECVMAX_CondicaoItem.grupoItensVistoria_codigo";
                 sql += " WHERE tblECVMAX_GrupoItensVistoria.grupoItensVistoria_codigo = " + grupo_codigo;
                 sql += " AND tblECVMAX_ItensVistoria.itensVistoria_codigo = " + item_codigo;
                 sql += " AND tblECVMAX_CondicaoItem.condicaoItem_codigo = " + condicao_codigo;
