@@ -10,7 +10,6 @@ using LANREDOR;
 using Newtonsoft.Json;
 using SELSATOR.VISTORIABOX;
 using ECVMAXWS_UTIL.ERROR;
-using CYTELIX_NEWBOLETO_TO;
 using System.Reflection;
 using SELSATOR.SOLICITACAO_ACESSO;
 using SoapHeaderAttribute = System.Web.Services.Protocols.SoapHeaderAttribute;

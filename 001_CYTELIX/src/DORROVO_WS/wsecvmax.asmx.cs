@@ -28,7 +28,7 @@ namespace CYTELIX
         private SELSATOR.IMAGEM.TipoFotoUF objTipoFotoUF = null;
         private SELSATOR.TIPOPLACA.TipoPlaca objTipoPlaca = null;
         private SELSATOR.CAMERAS.VideoVistoria objVideo = null;
-        private CYTELIX_NEWBOLETO_TO.Boleto objBoleto = null;
+        private SELSATOR.BOLETO.Boleto objBoleto = null;
         private SELSATOR.BOLETO.Boleto objBoletoRetorno = null;
         private SELSATOR.SOLICITACAO_ACESSO.SoapHeader objValidarSoapHeader = null;
         #endregion
@@ -788,8 +788,8 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objBoleto = new CYTELIX_NEWBOLETO_TO.Boleto();
-                strRetorno = objBoleto.VerificaNumeroBoleto(numeroBoleto);
+                objBoleto = new SELSATOR.BOLETO.Boleto();
+                strRetorno = JsonConvert.SerializeObject(objBoleto.VerificaBoletoUsado(numeroBoleto));
             }
             catch (Exception ex)
             {

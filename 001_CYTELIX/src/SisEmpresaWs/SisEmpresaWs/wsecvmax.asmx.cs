@@ -44,7 +44,7 @@ namespace CYTELIX
         private SELSATOR.TIPOPLACA.TipoPlaca objTipoPlaca = null;
         private SELSATOR.CAMERAS.VideoVistoria objVideo = null;
         private SELSATOR.VIDEOVISTORIA.VideoDetran objVideoDetran = null;
-        private ECVMAXWS_NEWBOLETO_TO.Boleto objBoleto = null;
+        private SELSATOR.BOLETO.Boleto objBoleto = null;
         private SELSATOR.BOLETO.BoletoTO objBoletoTOApi = null;
         private SELSATOR.BOLETO.Boleto objBoletoRetorno = null;
         private SELSATOR.DASHBOARD.DashBoard objDashBoard = null;
