@@ -119,7 +119,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objTipoVistoriaTO = new TipoVistoriaTO();
+                objTipoVistoriaTO = new SELSATOR.LAUDO.TipoVistoriaTO();
                 jsonRetorno = objTipoVistoriaTO.getAllTipoVistoriaTO();
                 return jsonRetorno;
             }
@@ -146,7 +146,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objTipoVistoriaTO = new TipoVistoriaTO();
+                objTipoVistoriaTO = new SELSATOR.LAUDO.TipoVistoriaTO();
                 jsonRetorno = objTipoVistoriaTO.getTipoVistoriaTOById(idVistoria);
                 return jsonRetorno;
             }
@@ -414,7 +414,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.RequisitarIDVistoriaBox(idEmpresa, numeroBox);
             }
             catch (Exception e)
@@ -440,7 +440,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.AtualizarVistoriaBox(json);
             }
             catch (Exception e)
@@ -466,7 +466,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.SalvarImagemVistoriaBox(json);
             }
             catch (Exception e)
@@ -492,7 +492,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objVistoriaBox = new VistoriaBox();
+                objVistoriaBox = new SELSATOR.VISTORIABOX.VistoriaBox();
                 jsonRetorno = objVistoriaBox.getAllVistoriaDisponiveis(idEmpresa);
             }
             catch (Exception e)
