@@ -215,6 +215,13 @@ CREATE TABLE tblDORROVO_Cor (
     cor_dataCadastro DATETIME
 );
 
+CREATE TABLE tblECVMAX_CrashApp (
+    crashApp_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
+    usuario_id NUMERIC(18,0),
+    crashApp_json VARCHAR(MAX),
+    crashApp_dataCadastro DATETIME DEFAULT GETDATE()
+);
+
 CREATE TABLE tblECVMAX_DadosDetrannetLaudo (
     detrannet_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
     idLaudo NUMERIC(18,0),
@@ -772,6 +779,13 @@ CREATE TABLE tblECVMAX_Veiculo (
     Municipio_Destino_Codigo NUMERIC(18,0),
     veiculo_motor VARCHAR(50),
     tipoOdometro VARCHAR(1)
+);
+
+CREATE TABLE tblECVMAX_VersaoSistema (
+    versaoSistema_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
+    versaoSistema_sistema VARCHAR(50),
+    versaoSistema_versao VARCHAR(20),
+    versaoSistema_dataCadastro DATETIME DEFAULT GETDATE()
 );
 
 CREATE TABLE tblDORROVO_VideoBiometria (

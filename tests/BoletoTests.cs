@@ -7,6 +7,8 @@ namespace wsecvmax.Tests
     /// <summary>J24: boletos at the provider (stand-in on the host) through SELSATOR.BOLETO.BoletoTO.</summary>
     public class BoletoTests
     {
+        public BoletoTests() { TestDatabase.Ensure(); }
+
         private const string Cliente = "{'fisica':true,'nome':'MARIA DA SILVA','cpfCnpj':'52998224725','cidade':'PALMAS','uf':'TO','placa':'QWE1A23'}";
 
         private static string Config(string chave)
@@ -51,6 +53,43 @@ namespace wsecvmax.Tests
             Assert.Equal(-1, (long)saida["codigoResultado"]);
             Assert.Contains("UNIDADE", (string)saida["descricaoResultado"]);
             Assert.Equal(-1, (long)JObject.Parse(boletoTO.VerificaStatusBoleto("1"))["codigoResultado"]);
+        }
+    
+        [Fact]
+        public void VerificaBoletoUsadoCountsOnlyAuthenticatedReportsOfBothKinds()
+        {
+            var boleto = new SELSATOR.BOLETO.Boleto();
+            Assert.False(boleto.VerificaBoletoUsado("23009001"));
+
+            Sql.Executar("INSERT INTO tblDORROVO_LaudoTO (laudoTO_numeroBoleto, laudoTO_status, laudoTO_autenticado) VALUES ('23009001', 'N', 0)");
+            Assert.False(boleto.VerificaBoletoUsado("23009001"));
+
+            Sql.Executar("INSERT INTO tblDORROVO_LaudoTO (laudoTO_numeroBoleto, laudoTO_status, laudoTO_autenticado) VALUES ('23009001', 'N', 1)");
+            Sql.Executar("INSERT INTO tblECVMAX_LaudoSISCSV (laudoSISCSV_numeroBoleto, laudoSISCSV_status, laudoSISCSV_autenticado) VALUES ('23009002', 'N', 1)");
+            Assert.True(boleto.VerificaBoletoUsado("23009001"));
+            Assert.True(boleto.VerificaBoletoUsado("23009002"));
+        }
+    }
+
+    /// <summary>Runs a statement on the test database through the data classes' own connection.</summary>
+    internal class Sql : TELRERA.DataBase
+    {
+        public static object Executar(string sql)
+        {
+            var banco = new Sql();
+            try
+            {
+                banco.openConnection();
+                banco.CM = Novo(banco.CM, sql, banco.CN);
+                return banco.CM.ExecuteScalar();
+            }
+            finally { banco.closeConnection(); }
+        }
+
+        // the command type by inference: System.Data's OleDb and the service's stand-in share its name
+        private static T Novo<T>(T tipo, params object[] argumentos)
+        {
+            return (T)System.Activator.CreateInstance(typeof(T), argumentos);
         }
     }
 }

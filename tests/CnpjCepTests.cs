@@ -6,6 +6,8 @@ namespace wsecvmax.Tests
     /// <summary>J07 CNPJ look-up and J08 CEP look-up, against their stand-ins on the host.</summary>
     public class CnpjCepTests
     {
+        public CnpjCepTests() { TestDatabase.Ensure(); }
+
         [Fact]
         public void GetDadosCNPJFillsTheCompany()
         {
