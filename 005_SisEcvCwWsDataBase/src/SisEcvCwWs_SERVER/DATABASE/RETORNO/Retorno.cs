@@ -92,7 +92,7 @@ namespace TELRERA.RETORNO
                         {
                             if (lstNaoConformidadeAprovada.Count > 0)
                             {
-                                if (Convert.ToDateTime(lstNaoConformidadeDesaprovada[i].datacadastro) < Convert.ToDateTime(lstNaoConformidadeAprovada[i].datacadastro))
+                                if (Convert.ToDateTime(lstNaoConformidadeDesaprovada[i].datacadastro) < Convert.ToDateTime(lstNaoConformidadeAprovada[0].datacadastro))
                                 {
                                     break;
                                 }
