@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Services;
-using CYTELIX.Properties;
 using LANREDOR;
 using Newtonsoft.Json;
 using SELSATOR.VISTORIABOX;
