@@ -21,6 +21,7 @@ namespace LANREDOR
         public Int64 empresa_telefone2 { get; set; }
         public String empresa_email { get; set; }
         public Boolean empresa_ativa { get; set; }
+        public String empresa_projeto { get; set; }
         public String empresa_dataCadastro { get; set; }
         public string empresa_latitude { get; set; }
         public string empresa_longitude { get; set; }

@@ -36,7 +36,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUGC = new UGC();
+                objUGC = new SELSATOR.UGC.UGC();
                 retorno = objUGC.GetDadosUGCById(idEmpresa);
             }
             catch (System.Exception)
@@ -63,7 +63,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUGC = new UGC();
+                objUGC = new SELSATOR.UGC.UGC();
                 retorno = objUGC.GetAllDadosUGC();
             }
             catch (System.Exception)
@@ -414,7 +414,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuarioWeb = new UsuarioWeb();
+                objUsuarioWeb = new SELSATOR.USUARIO.UsuarioWeb();
                 retorno = objUsuarioWeb.InsertUsuario(json);
             }
             catch (System.Exception)
@@ -441,7 +441,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuarioWeb = new UsuarioWeb();
+                objUsuarioWeb = new SELSATOR.USUARIO.UsuarioWeb();
                 retorno = objUsuarioWeb.UpdateUsuario(json);
             }
             catch (System.Exception)
@@ -468,7 +468,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuarioWeb = new UsuarioWeb();
+                objUsuarioWeb = new SELSATOR.USUARIO.UsuarioWeb();
                 retorno = objUsuarioWeb.GetUsuarioById(usuario_id);
             }
             catch (System.Exception)
@@ -495,7 +495,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuarioWeb = new UsuarioWeb();
+                objUsuarioWeb = new SELSATOR.USUARIO.UsuarioWeb();
                 retorno = objUsuarioWeb.GetAllUsuariosByEmpresaID(empresa_id, usuario_tipo);
             }
             catch (System.Exception)
@@ -522,7 +522,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuarioWeb = new UsuarioWeb();
+                objUsuarioWeb = new SELSATOR.USUARIO.UsuarioWeb();
                 retorno = objUsuarioWeb.GetAllVistoriadoresByEmpresaID(empresa_id, usuario_tipo);
             }
             catch (System.Exception)

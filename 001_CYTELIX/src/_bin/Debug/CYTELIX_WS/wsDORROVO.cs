@@ -47,7 +47,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuario = new Usuario();
+                objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.GetAllItensFuncionalidadeByGrupoId(grupo_id);
             }
             catch (Exception ex)
@@ -528,7 +528,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.salvarDadosEmpresa(json);
             }
             catch (Exception ex)
@@ -555,7 +555,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.AtualizarDadosEmpresa(json);
             }
             catch (Exception ex)
@@ -582,7 +582,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.getDadosEmpresaById(idEmpresa);
             }
             catch (Exception ex)
@@ -609,7 +609,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.getAllDadosEmpresa();
             }
             catch (Exception ex)
@@ -636,7 +636,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.GetAllDadosEmpresaByProjeto(projeto_uf);
             }
             catch (Exception)
@@ -662,7 +662,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.GetAllDadosEmpresaByProjetoUsuario(projeto_uf, usuario_id);
             }
             catch (Exception)
