@@ -271,7 +271,20 @@ CREATE TABLE tblECVMAX_Empresa (
     empresa_razao VARCHAR(MAX),
     empresa_nomeFantasia VARCHAR(MAX),
     empresa_projeto VARCHAR(MAX),
-    empresa_ativa BIT
+    empresa_ativa BIT,
+    empresa_codigoDenatran NUMERIC(18,0),
+    empresa_cep VARCHAR(10),
+    empresa_logradouro VARCHAR(150),
+    empresa_logradouroNumero VARCHAR(20),
+    empresa_complemento VARCHAR(100),
+    empresa_bairro VARCHAR(150),
+    municipio_codigo NUMERIC(18,0),
+    empresa_telefone1 NUMERIC(18,0),
+    empresa_telefone2 NUMERIC(18,0),
+    empresa_email VARCHAR(150),
+    empresa_latitude VARCHAR(50),
+    empresa_longitude VARCHAR(50),
+    empresa_dataCadastro DATETIME
 );
 
 CREATE TABLE tblDORROVO_Especie (
@@ -316,7 +329,11 @@ CREATE TABLE tblECVMAX_GruposItensVistoriasSP (
 
 CREATE TABLE tblECVMAX_GrupoUsuario (
     grupoUsuario_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
-    grupoUsuario_Descricao VARCHAR(150)
+    grupoUsuario_Descricao VARCHAR(150),
+    ugc_id NUMERIC(18,0),
+    grupoUsuario_tipo NUMERIC(18,0),
+    grupoUsuario_ativo BIT,
+    grupoUsuario_dataCadastro DATETIME
 );
 
 CREATE TABLE tblDORROVO_ImagemVistoriaBox (
