@@ -18,7 +18,7 @@ namespace CYTELIX
         #region :: PROPRIEDADES ::
 
 
-        private CYTELIX_NEWBOLETO_TO.Boleto objBoleto = null;
+        private SELSATOR.BOLETO.Boleto objBoleto = null;
         #endregion
 
 
@@ -776,8 +776,8 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objBoleto = new CYTELIX_NEWBOLETO_TO.Boleto();
-                strRetorno = objBoleto.VerificaNumeroBoleto(numeroBoleto);
+                objBoleto = new SELSATOR.BOLETO.Boleto();
+                strRetorno = JsonConvert.SerializeObject(objBoleto.VerificaBoletoUsado(numeroBoleto));
             }
             catch (Exception ex)
             {
