@@ -36,7 +36,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuario = new Usuario();
+                objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.GetAllItensFuncionalidadeByGrupoId(grupo_id);
             }
             catch (Exception ex)
@@ -517,7 +517,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.salvarDadosEmpresa(json);
             }
             catch (Exception ex)
@@ -544,7 +544,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.AtualizarDadosEmpresa(json);
             }
             catch (Exception ex)
@@ -571,7 +571,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.getDadosEmpresaById(idEmpresa);
             }
             catch (Exception ex)
@@ -598,7 +598,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.getAllDadosEmpresa();
             }
             catch (Exception ex)
@@ -625,7 +625,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.GetAllDadosEmpresaByProjeto(projeto_uf);
             }
             catch (Exception)
@@ -651,7 +651,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.GetAllDadosEmpresaByProjetoUsuario(projeto_uf, usuario_id);
             }
             catch (Exception)
