@@ -215,6 +215,13 @@ CREATE TABLE tblDORROVO_Cor (
     cor_dataCadastro DATETIME
 );
 
+CREATE TABLE tblECVMAX_CrashApp (
+    crashApp_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
+    usuario_id NUMERIC(18,0),
+    crashApp_json VARCHAR(MAX),
+    crashApp_dataCadastro DATETIME DEFAULT GETDATE()
+);
+
 CREATE TABLE tblECVMAX_DadosDetrannetLaudo (
     detrannet_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
     idLaudo NUMERIC(18,0),
@@ -272,7 +279,19 @@ CREATE TABLE tblECVMAX_Empresa (
     empresa_nomeFantasia VARCHAR(MAX),
     empresa_projeto VARCHAR(MAX),
     empresa_ativa BIT,
-    empresa_codigoDenatran NUMERIC(18,0)
+    empresa_codigoDenatran NUMERIC(18,0),
+    empresa_cep VARCHAR(10),
+    empresa_logradouro VARCHAR(150),
+    empresa_logradouroNumero VARCHAR(20),
+    empresa_complemento VARCHAR(100),
+    empresa_bairro VARCHAR(150),
+    municipio_codigo NUMERIC(18,0),
+    empresa_telefone1 NUMERIC(18,0),
+    empresa_telefone2 NUMERIC(18,0),
+    empresa_email VARCHAR(150),
+    empresa_latitude VARCHAR(50),
+    empresa_longitude VARCHAR(50),
+    empresa_dataCadastro DATETIME
 );
 
 CREATE TABLE tblDORROVO_Especie (
@@ -317,7 +336,11 @@ CREATE TABLE tblECVMAX_GruposItensVistoriasSP (
 
 CREATE TABLE tblECVMAX_GrupoUsuario (
     grupoUsuario_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
-    grupoUsuario_Descricao VARCHAR(150)
+    grupoUsuario_Descricao VARCHAR(150),
+    ugc_id NUMERIC(18,0),
+    grupoUsuario_tipo NUMERIC(18,0),
+    grupoUsuario_ativo BIT,
+    grupoUsuario_dataCadastro DATETIME
 );
 
 CREATE TABLE tblDORROVO_ImagemVistoriaBox (
@@ -472,6 +495,15 @@ CREATE TABLE tblDORROVO_LaudoTO (
     laudoTO_numeroSISCSV VARCHAR(15)
 );
 
+CREATE TABLE tblECVMAX_LocaisPermitidos (
+    localPermitido_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
+    localPermitido_endereco VARCHAR(300),
+    localPermitido_latitude VARCHAR(50),
+    localPermitido_longitude VARCHAR(50),
+    localPermitido_ativo BIT,
+    localPermitido_dataCadastro DATETIME
+);
+
 CREATE TABLE tblECVMAX_LogTransacao (
     logTransacao_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
     tipoLog_id NUMERIC(18,0),
@@ -486,6 +518,13 @@ CREATE TABLE tblDORROVO_MarcaModelo (
     marcaModelo_codigo NUMERIC(18,0),
     marcaModelo_descricao VARCHAR(150),
     marcaModelo_dataCadastro DATETIME
+);
+
+CREATE TABLE tblECVMAX_ModalidadesVistoriaSP (
+    grupo_codigo NUMERIC(18,0),
+    item_codigo NUMERIC(18,0),
+    Codigo NUMERIC(18,0),
+    Descricao VARCHAR(MAX)
 );
 
 CREATE TABLE tblECVMAX_MotivoVistoriaDF (
@@ -641,6 +680,14 @@ CREATE TABLE tblECVMAX_TipoPlacaInutilizada (
     tipoPlacaInutulizada_descricao VARCHAR(MAX)
 );
 
+CREATE TABLE tblECVMAX_TiposVeiculosSP (
+    grupo_codigo NUMERIC(18,0),
+    item_codigo NUMERIC(18,0),
+    modalidade_codigo NUMERIC(18,0),
+    Codigo NUMERIC(18,0),
+    Descricao VARCHAR(MAX)
+);
+
 CREATE TABLE tblECVMAX_TipoUsuario (
     tipoUsuario_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
     tipoUsuario_descricao VARCHAR(MAX)
@@ -773,6 +820,13 @@ CREATE TABLE tblECVMAX_Veiculo (
     Municipio_Destino_Codigo NUMERIC(18,0),
     veiculo_motor VARCHAR(50),
     tipoOdometro VARCHAR(1)
+);
+
+CREATE TABLE tblECVMAX_VersaoSistema (
+    versaoSistema_id NUMERIC(18,0) IDENTITY(1,1) PRIMARY KEY,
+    versaoSistema_sistema VARCHAR(50),
+    versaoSistema_versao VARCHAR(20),
+    versaoSistema_dataCadastro DATETIME DEFAULT GETDATE()
 );
 
 CREATE TABLE tblDORROVO_VideoBiometria (

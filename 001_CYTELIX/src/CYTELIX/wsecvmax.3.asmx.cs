@@ -5,12 +5,10 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Services;
-using CYTELIX.Properties;
 using LANREDOR;
 using Newtonsoft.Json;
 using SELSATOR.VISTORIABOX;
 using ECVMAXWS_UTIL.ERROR;
-using CYTELIX_NEWBOLETO_TO;
 using System.Reflection;
 using SELSATOR.SOLICITACAO_ACESSO;
 using SoapHeaderAttribute = System.Web.Services.Protocols.SoapHeaderAttribute;
@@ -576,7 +574,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objRelOs = new OrdemServico();
+                objRelOs = new SELSATOR.RELATORIO.OrdemServico();
                 
                 jsonRetorno = objRelOs.GetRelatorioOrdemServico(filtros);
             }
@@ -602,7 +600,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objRelOs = new OrdemServico();
+                objRelOs = new SELSATOR.RELATORIO.OrdemServico();
 
                 jsonRetorno = objRelOs.GetRelatorioOrdemServicoById(ordemServico_id);
             }

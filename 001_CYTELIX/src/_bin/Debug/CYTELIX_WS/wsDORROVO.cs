@@ -1,20 +1,9 @@
 using SELSATOR.BIOMETRIA;
 using SELSATOR.CEP;
 using SELSATOR.EMPRESA;
-using SELSATOR.EVENTO;
-using SELSATOR.GRUPO_EVENTO;
-using SELSATOR.GRUPO_EVENTO_EVENTO;
-using SELSATOR.INTERFACE;
-using SELSATOR.LOTE;
 using SELSATOR.MUNICIPIO;
-using SELSATOR.NEW_BOLETOS;
-using SELSATOR.OPERADOR;
-using SELSATOR.PEDAGIO;
-using SELSATOR.POSTO_ATENDIMENTO;
 using SELSATOR.PRODESP;
-using SELSATOR.PRODUCAO;
 using SELSATOR.SOLICITACAO_ACESSO;
-using SELSATOR.SUGESTOES_MELHORIAS;
 using SELSATOR.USUARIO;
 using SELSATOR.VEICULO;
 using LANREDOR;
@@ -47,7 +36,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objUsuario = new Usuario();
+                objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.GetAllItensFuncionalidadeByGrupoId(grupo_id);
             }
             catch (Exception ex)
@@ -528,7 +517,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.salvarDadosEmpresa(json);
             }
             catch (Exception ex)
@@ -555,7 +544,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.AtualizarDadosEmpresa(json);
             }
             catch (Exception ex)
@@ -582,7 +571,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.getDadosEmpresaById(idEmpresa);
             }
             catch (Exception ex)
@@ -609,7 +598,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.getAllDadosEmpresa();
             }
             catch (Exception ex)
@@ -636,7 +625,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.GetAllDadosEmpresaByProjeto(projeto_uf);
             }
             catch (Exception)
@@ -662,7 +651,7 @@ namespace CYTELIX
                 if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
                     throw new Exception("Credenciais informadas não foram validadas.");
 
-                objEmpresa = new Empresa();
+                objEmpresa = new SELSATOR.EMPRESA.Empresa();
                 result = objEmpresa.GetAllDadosEmpresaByProjetoUsuario(projeto_uf, usuario_id);
             }
             catch (Exception)
