@@ -37,5 +37,32 @@ namespace wsecvmax.Tests
 
         /// <summary>Makes sure the settings above are in place before a test touches the service.</summary>
         public static void Ensure() { }
+
+        /// <summary>Runs a statement on the test database (rows of the tables the service only reads).</summary>
+        public static void Executar(string sql)
+        {
+            new Banco().Executar(sql, false);
+        }
+
+        /// <summary>Runs an INSERT and returns the identity of the new row.</summary>
+        public static long Inserir(string sql)
+        {
+            return new Banco().Executar(sql + "; SELECT SCOPE_IDENTITY()", true);
+        }
+
+        private class Banco : TELRERA.DataBase
+        {
+            // the service's own OleDbCommand (System.Data has one of the same name)
+            static T Criar<T>(T tipo, params object[] argumentos) { return (T)Activator.CreateInstance(typeof(T), argumentos); }
+
+            public long Executar(string sql, bool identidade)
+            {
+                openConnection();
+                CM = Criar(CM, sql, CN);
+                object retorno = identidade ? CM.ExecuteScalar() : CM.ExecuteNonQuery();
+                closeConnection();
+                return Convert.ToInt64(retorno);
+            }
+        }
     }
 }
