@@ -2,13 +2,26 @@
 # Starts the service: Debian's mono-fastcgi-server4 (ASP.NET host) behind nginx, both on 127.0.0.1.
 # The service is served at http://127.0.0.1:$PORT/wsecvmax.asmx, the outside-service stand-ins at /stubs/.
 # Builds both web applications first and creates the database from database/schema.sql when it is missing.
+# `./start.sh test` starts them in the background, runs the tests against them and stops them.
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
 PORT=${PORT:-8080}
+if [ "${1:-}" = test ]; then
+  PORT=$PORT setsid "$0" > "${TMPDIR:-/tmp}/wsecvmax-host-$PORT.log" 2>&1 &
+  HOST=$!
+  trap 'kill -- -$HOST 2>/dev/null || true' EXIT
+  until curl -s -o /dev/null -m 300 "http://127.0.0.1:$PORT/wsecvmax.asmx/GetSoliciacaoByID?solicitacaoAcesso_id=0"; do
+    kill -0 $HOST 2>/dev/null || exit 1; sleep 2
+  done
+  dotnet test tests/wsecvmax.Tests.csproj
+  exit
+fi
 FCGI_PORT=${FCGI_PORT:-$((PORT + 1000))}
 RUN=$ROOT/run
 mkdir -p "$RUN/tmp" 001_CYTELIX/src/App_Data
+# the face detector's cascade, from Debian's opencv-data, where the biometrics read it (ClsUtil.PATHCONFIG)
+ln -sf /usr/share/opencv4/haarcascades/haarcascade_frontalface_default.xml 001_CYTELIX/src/config/
 dotnet build -v q -nologo wsecvmax.csproj
 dotnet build -v q -nologo stubs/web/stubs.csproj
 cat > "$RUN/nginx.conf" <<CONF
@@ -46,4 +59,6 @@ FCGI=$!
 nginx -c "$RUN/nginx.conf" -p "$RUN" &
 NGINX=$!
 trap 'kill $FCGI $NGINX 2>/dev/null' EXIT INT TERM
+# first request: compiles the application and opens the database (created from the schema when missing)
+until curl -s -o /dev/null -m 300 "http://127.0.0.1:$PORT/wsecvmax.asmx/GetSoliciacaoByID?solicitacaoAcesso_id=0"; do sleep 2; done
 wait
