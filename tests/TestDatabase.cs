@@ -38,16 +38,16 @@ namespace wsecvmax.Tests
         /// <summary>Makes sure the settings above are in place before a test touches the service.</summary>
         public static void Ensure() { }
 
-        /// <summary>Runs a statement on the test database (rows of the tables the service only reads).</summary>
-        public static void Executar(string sql)
+        /// <summary>Runs a statement on the test database (rows of the tables the service only reads); values fill its ? marks.</summary>
+        public static void Executar(string sql, params object[] valores)
         {
-            new Banco().Executar(sql, false);
+            new Banco().Executar(sql, false, valores);
         }
 
         /// <summary>Runs an INSERT and returns the identity of the new row.</summary>
-        public static long Inserir(string sql)
+        public static long Inserir(string sql, params object[] valores)
         {
-            return new Banco().Executar(sql + "; SELECT SCOPE_IDENTITY()", true);
+            return new Banco().Executar(sql + "; SELECT SCOPE_IDENTITY()", true, valores);
         }
 
         private class Banco : TELRERA.DataBase
@@ -55,10 +55,11 @@ namespace wsecvmax.Tests
             // the service's own OleDbCommand (System.Data has one of the same name)
             static T Criar<T>(T tipo, params object[] argumentos) { return (T)Activator.CreateInstance(typeof(T), argumentos); }
 
-            public long Executar(string sql, bool identidade)
+            public long Executar(string sql, bool identidade, object[] valores)
             {
                 openConnection();
                 CM = Criar(CM, sql, CN);
+                for (int i = 0; i < valores.Length; i++) CM.Parameters.AddWithValue("p" + i, valores[i]);
                 object retorno = identidade ? CM.ExecuteScalar() : CM.ExecuteNonQuery();
                 closeConnection();
                 return Convert.ToInt64(retorno);

@@ -1,5 +1,7 @@
 using System;
+using System.Configuration;
 using System.IO;
+using System.Reflection;
 using System.Web;
 using Newtonsoft.Json.Linq;
 
@@ -18,6 +20,12 @@ namespace wsecvmax.Tests
         static TestService()
         {
             TestDatabase.Ensure();
+            // the first HttpContext hands the configuration to System.Web, which cannot open it outside a host (the HTTP and
+            // SOAP clients read theirs at first use): keep the test host's
+            FieldInfo configuracao = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object original = configuracao.GetValue(null);
+            Sem();
+            configuracao.SetValue(null, original);
             long cnpj = 11444777000161;
             EmpresaId = TestDatabase.Inserir("INSERT INTO tblECVMAX_Empresa (empresa_cnpj, empresa_razao, empresa_nomeFantasia, empresa_projeto, empresa_ativa) VALUES (" + cnpj + ", 'ECV DOS TESTES LTDA', 'ECV TESTES', 'TO', 1)");
             Token = ECVMAXWS_UTIL.CRYPTO.Cryptography.Encrypt(cnpj + "|00:1A:2B:3C:4D:5E|REDE-TESTES");
