@@ -7,38 +7,33 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // DETRAN-DF (J36) and DETRAN-PA (J37) through their controllers, against the stand-ins on 127.0.0.1:8080
+    // DETRAN-DF (J36) and DETRAN-PA (J37) through the web methods, against the stand-ins of the started host
     public class DetranDFTests
     {
-        private const long EMPRESA_DF = 36;
-
-        public DetranDFTests() { TestDatabase.Ensure(); }
-
-        // the company's DETRAN-DF credentials, as the stand-in's data/detrandf.json knows them
-        private static void ConfigurarEmpresaDF()
+        // the company's DETRAN-DF credentials, stored through the service; the stand-in's data/detrandf.json knows the right ones
+        private static void ConfigurarEmpresaDF(long empresa_id, string senha)
         {
-            Assert.True(new TELRERA.CONFIGURACAO.Configuracao().SalvarConfiguracoesGerais(new List<ConfiguracaoGeral>
+            Assert.Equal("true", TestService.Novo().SalvarConfiguracoesGerais(JsonConvert.SerializeObject(new List<ConfiguracaoGeral>
             {
                 new ConfiguracaoGeral
                 {
-                    empresa_id = EMPRESA_DF, configuracaoGeral_projeto = "DF", configuracaoGeral_grantType = "password",
-                    configuracaoGeral_userName = "ecv.vistoria", configuracaoGeral_passwordDF = "senha-df-1",
+                    empresa_id = empresa_id, configuracaoGeral_projeto = "DF", configuracaoGeral_grantType = "password",
+                    configuracaoGeral_userName = "ecv.vistoria", configuracaoGeral_passwordDF = senha,
                     configuracaoGeral_clientID = "ecv-sisecv", configuracaoGeral_ClientSecret = "segredo-ecv-df"
                 }
-            }));
+            })));
         }
 
         [Fact]
-        public void DetranDFConsultaVeiculoEEnviaVistoria()
+        public void J36_DetranDFConsultaVeiculoEDebitosEEnviaVistoria()
         {
-            ConfigurarEmpresaDF();
-            var df = new SELSATOR.DF.DFIntegracao();
-
-            var dados = JsonConvert.DeserializeObject<LANREDOR.DF.NEW.DadosVeiculo>(df.GetDadosVeiculoNew(EMPRESA_DF, "JKL1A23", "01234567890", "", "DF"));
+            ConfigurarEmpresaDF(36, "senha-df-1");
+            var ws = TestService.Novo();
+            var dados = JsonConvert.DeserializeObject<LANREDOR.DF.NEW.DadosVeiculo>(ws.SISECVGetDadosVeiculoNew(36, "JKL1A23", "01234567890", "", "DF"));
             Assert.Equal(0, dados.codigoResultado);
             Assert.Equal("VW/GOL 1.0", dados.tr921Response.retorno.marcaModelo);
 
-            var debito = JsonConvert.DeserializeObject<LANREDOR.DF.Debito>(df.GetDebitosVeiculo(EMPRESA_DF, "JKL1A23", "01234567890"));
+            var debito = JsonConvert.DeserializeObject<LANREDOR.DF.Debito>(ws.SISECVGetDebitosVeiculo(36, "JKL1A23", "01234567890"));
             Assert.True(debito.temDebito);
             Assert.Equal("126.01", debito.totalLicenciamento);
 
@@ -47,23 +42,28 @@ namespace wsecvmax.Tests
                 placa = dados.tr921Response.placa, renavam = dados.tr921Response.renavam, chassi = dados.dtoConsultaBaseLocal.chassi,
                 codMarcaModelo = dados.tr921Response.retorno.codMarcaModelo, resultadoVistoria = "A", cnpjVistoriadora = "11222333000181"
             };
-            var envio = JsonConvert.DeserializeObject<LANREDOR.DF.NEW.RetornoEnvio>(df.EnvioVistoriaNew(EMPRESA_DF, JsonConvert.SerializeObject(vistoria)));
+            var envio = JsonConvert.DeserializeObject<LANREDOR.DF.NEW.RetornoEnvio>(ws.SISECVEnvioVistoriaNew(36, JsonConvert.SerializeObject(vistoria)));
             Assert.Equal(0, envio.codigoResultado);
             Assert.Equal("201", envio.status.codigoHttp);
             Assert.True(int.Parse(envio.vistoria.idVistoria) > 0);
         }
 
         [Fact]
-        public void DetranDFPlacaDesconhecidaVoltaComoErro()
+        public void DetranDFRecusaCredenciaisErradasEPlacaDesconhecida()
         {
-            ConfigurarEmpresaDF();
-            var veiculo = JsonConvert.DeserializeObject<LANREDOR.DF.R921Veiculo>(new SELSATOR.DF.DFIntegracao().GetDadosVeiculo(EMPRESA_DF, "ZZZ9Z99", "11111111111"));
+            ConfigurarEmpresaDF(37, "senha-errada");
+            ConfigurarEmpresaDF(36, "senha-df-1");
+            var ws = TestService.Novo();
+            var recusado = JsonConvert.DeserializeObject<LANREDOR.DF.NEW.DadosVeiculo>(ws.SISECVGetDadosVeiculoNew(37, "JKL1A23", "01234567890", "", "DF"));
+            Assert.Equal(-1, recusado.codigoResultado);
+            Assert.Contains("HTTP 401", recusado.descricaoResultado);
+            var veiculo = JsonConvert.DeserializeObject<LANREDOR.DF.R921Veiculo>(ws.SISECVGetDadosVeiculo(36, "ZZZ9Z99", "11111111111"));
             Assert.Equal(-1, veiculo.codigoResultado);
             Assert.Equal("VEICULO NAO ENCONTRADO", veiculo.msgRetorno);
         }
 
         [Fact]
-        public void DetranPAEnviaLaudo()
+        public void J37_DetranPAEnviaLaudo()
         {
             string numero = new Random().Next(1, 99999999).ToString();
             var laudo = new LaudoEmitido
@@ -74,7 +74,7 @@ namespace wsecvmax.Tests
                 resultado = new ResultadoVistoria { aprovado = true }
             };
 
-            var resposta = JObject.Parse(new SELSATOR.DETRAN_PARA.DetranPara().EnviarLaudoVistoria(JsonConvert.SerializeObject(laudo), "11222333000181", 4321));
+            var resposta = JObject.Parse(TestService.Novo().EnviarLaudoVistoria(JsonConvert.SerializeObject(laudo), "11222333000181", 4321));
             Assert.Equal("0", (string)resposta["codRetorno"]);
             Assert.Equal(numero, (string)resposta["laudo"]["numeroLaudo"]);
             Assert.Equal("2", (string)resposta["laudo"]["resultadovistoria"]);
