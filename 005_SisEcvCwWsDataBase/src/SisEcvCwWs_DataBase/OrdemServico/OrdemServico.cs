@@ -351,7 +351,7 @@ namespace TELRERA.ORDEMSERVICO
                 if (filtros.codigoTipoLaudo != 0) sql += " AND tblECVMAX_ServicoOs.tipoVistoriaTO_id = " + filtros.codigoTipoLaudo;
                 if (filtros.codigoTipoVeiculo != 0) sql += " AND tblECVMAX_Veiculo.tipoveiculo_codigo = " + filtros.codigoTipoVeiculo;
                 if (filtros.status != "") sql += " AND tblECVMAX_OrdemServico.ordemServico_status = '" + EscaparTexto(filtros.status) + "'";
-                sql += " AND CONVERT(CHAR(10), tblECVMAX_OrdemServico.ordemServico_dataCadastro, 121) BETWEEN '" + Convert.ToDateTime(filtros.dataInicial).ToString("yyyy-MM-dd HH:mm:ss") + "' AND '" + Convert.ToDateTime(filtros.dataFinal).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                sql += " AND CONVERT(CHAR(10), tblECVMAX_OrdemServico.ordemServico_dataCadastro, 121) BETWEEN '" + Convert.ToDateTime(filtros.dataInicial).ToString("yyyy-MM-dd") + "' AND '" + Convert.ToDateTime(filtros.dataFinal).ToString("yyyy-MM-dd") + "'";
 
                 ds = select(sql);
                 if (ds == null) throw new Exception("NENHUM REGISTRO ENCONTRADO PARA OS PARÂMETROS INFORMADOS.\nFILTROS: " + JsonConvert.SerializeObject(filtros));
