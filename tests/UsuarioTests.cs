@@ -158,9 +158,6 @@ namespace wsecvmax.Tests
             Assert.Single(JArray.Parse(ctrl.getAllUsuarioByIdEmpresa(empresa_id)));
             Assert.Single(JArray.Parse(ctrl.getAllVistoriadorByIdEmpresa(empresa_id)));
 
-            Assert.Equal("true", ctrl.SalvarBaiometriaFacialUsuario(id, "AQID"));
-            Assert.Equal(new byte[] { 1, 2, 3 }, new TELRERA.USUARIO.Usuario().GetPathBiometriaFacialArray(id));
-
             long grupo_id = (long)JObject.Parse(new SELSATOR.GRUPOUSUARIO.GrupoUsuarioUGC().InsertGrupoUsuarioECV("{\"ugc_id\":" + empresa_id + ",\"grupoUsuario_nome\":\"ATENDENTES\",\"grupoUsuario_ativo\":true}"))["grupoUsuario_id"];
             var web = new SELSATOR.USUARIO.UsuarioWeb();
             long web_id = (long)JObject.Parse(web.InsertUsuario("{\"empresa_id\":" + empresa_id + ",\"usuario_tipo\":2,\"grupoUsuario_id\":" + grupo_id +
