@@ -1,42 +1,73 @@
+using System;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using Cryptography = ECVMAXWS_UTIL.CRYPTO.Cryptography;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J01: version check, crash reports and the server test read of the client applications.</summary>
+    /// <summary>J01: the service's utilities, the version check, crash reports and the server test read of the client
+    /// applications; and the SOAP-header check as the web methods apply it.</summary>
     public class AppClienteTests
     {
-        public AppClienteTests() { TestDatabase.Ensure(); }
+        [Fact]
+        public void J01_UtilitariosDoServico()
+        {
+            var ws = TestService.Novo();
+            string cifrado = ws.EncriptString("ECV|TESTES");
+            Assert.NotEqual("ECV|TESTES", cifrado);
+            Assert.Equal("ECV|TESTES", ws.DecriptString(cifrado));
+            Assert.Equal("ECV|TESTES", ws.DecriptString_suporte(ws.EncriptString_suporte("ECV|TESTES")));
+            Assert.EndsWith("/wsecvmax.asmx", ws.DecriptString(ws.HelloWorld()));
+            Assert.InRange(DateTime.ParseExact(ws.GetDataHora(), "yyyy-MM-dd HH:mm:ss", null), DateTime.Now.AddMinutes(-1), DateTime.Now);
+            Assert.Equal(0, (long)JObject.Parse(ws.GetInfoServidor())["codigoResultado"]);
+        }
 
         [Fact]
-        public void GetVersionAnswersTheLatestVersionOfTheSystem()
+        public void VersaoUpdateEAUltimaDoSistema()
         {
-            Sql.Executar("INSERT INTO tblECVMAX_VersaoSistema (versaoSistema_sistema, versaoSistema_versao) VALUES ('ECVMAX_DESKTOP', '2.3.0')");
-            Sql.Executar("INSERT INTO tblECVMAX_VersaoSistema (versaoSistema_sistema, versaoSistema_versao) VALUES ('ECVMAX_DESKTOP', '2.4.1')");
-            Sql.Executar("INSERT INTO tblECVMAX_VersaoSistema (versaoSistema_sistema, versaoSistema_versao) VALUES ('ECVMAX_MOBILE', '1.9.0')");
-            var update = new SELSATOR.UPDATE.Update();
+            TestDatabase.Executar("INSERT INTO tblECVMAX_VersaoSistema (versaoSistema_sistema, versaoSistema_versao) VALUES ('ECVMAX_DESKTOP', '2.3.0'), ('ECVMAX_DESKTOP', '2.4.1'), ('ECVMAX_MOBILE', '1.9.0')");
+            var ws = TestService.Novo();
 
-            Assert.Equal("2.4.1", (string)JObject.Parse(update.GetVersion("ECVMAX_DESKTOP"))["versaoSistema_versao"]);
-            var ultima = JObject.Parse(update.GetVersion());
+            Assert.Equal("2.4.1", (string)JObject.Parse(ws.VerifcaVersaoSistemaUpdate("ECVMAX_DESKTOP"))["versaoSistema_versao"]);
+            var ultima = JObject.Parse(ws.VeirifcaVersaoUpdate());
             Assert.Equal("ECVMAX_MOBILE", (string)ultima["versaoSistema_sistema"]);
             Assert.Equal("1.9.0", (string)ultima["versaoSistema_versao"]);
-            Assert.Equal(-1, (long)JObject.Parse(update.GetVersion("OUTRO"))["codigoResultado"]);
+            Assert.Equal(-1, (long)JObject.Parse(ws.VerifcaVersaoSistemaUpdate("OUTRO"))["codigoResultado"]);
         }
 
         [Fact]
-        public void InsertCrashAppStoresTheReport()
+        public void CrashDoAppGravado()
         {
             string relatorio = "{\"app\":\"ECVMAX_MOBILE\",\"versao\":\"1.9.0\",\"erro\":\"NullReferenceException em 'Vistoria'\"}";
-            new SELSATOR.CRASHES.CrashApp().InsertCrashApp(42, relatorio);
-            Assert.Equal(relatorio, Sql.Executar("SELECT crashApp_json FROM tblECVMAX_CrashApp WHERE usuario_id = 42"));
+            TestService.Sem().WsExceptionInsertCrash(42, relatorio);
+            Assert.Equal(relatorio, TestDatabase.Ler("SELECT crashApp_json FROM tblECVMAX_CrashApp WHERE usuario_id = 42"));
         }
 
         [Fact]
-        public void GetTableDataReadsThePlateStatusTable()
+        public void GetServidorTESTELeOsTiposDePlaca()
         {
-            Sql.Executar("INSERT INTO tblECVMAX_TipoPlacaInutilizada (tipoPlacaInutulizada_codigo, tipoPlacaInutulizada_descricao) VALUES (3, 'EXTRAVIADA')");
-            var tipos = JArray.Parse(new SELSATOR.RPA.StiaucaoPlaca().GetTableData().Result);
-            Assert.Contains(tipos, t => (string)t["tipoPlacaInutulizada_descricao"] == "EXTRAVIADA");
+            TestDatabase.Executar("INSERT INTO tblECVMAX_TipoPlacaInutilizada (tipoPlacaInutulizada_codigo, tipoPlacaInutulizada_descricao) VALUES (3, 'EXTRAVIADA')");
+            Assert.Contains(JArray.Parse(TestService.Sem().GetServidorTESTE()), t => (string)t["tipoPlacaInutulizada_descricao"] == "EXTRAVIADA");
+        }
+
+        [Fact]
+        public void CabecalhoRecusaAusenteDesconhecidoPendenteOuRecusado()
+        {
+            string cifrado = Cryptography.Encrypt("segredo");
+            var ws = TestService.Sem();
+            Assert.Equal("Credenciais não informadas.", ws.DecriptString(cifrado));
+
+            ws._SoapHeader = new LANREDOR.SoapHeaderHelp { client_type = "1", client_identify = "testes", client_token = "token-desconhecido" };
+            Assert.Equal("Credenciais informadas não foram validadas.", ws.DecriptString(cifrado));
+
+            // another workstation of the company asks for access and is not approved yet, then refused
+            ws._SoapHeader.client_token = Cryptography.Encrypt(Cryptography.Decrypt(TestService.Token).Replace("REDE-TESTES", "REDE-PENDENTE"));
+            long solicitacao = (long)JObject.Parse(ws.ValidarAcesso(ws._SoapHeader.client_token))["solicitacao_id"];
+            Assert.Equal("Credenciais informadas não foram validadas.", ws.DecriptString(cifrado));
+            ws.SetStatusSolicitacaoAcesso(solicitacao, "R");
+            Assert.Equal("Credenciais informadas não foram validadas.", ws.DecriptString(cifrado));
+
+            Assert.Equal("segredo", TestService.Novo().DecriptString(cifrado));
         }
     }
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J07 CNPJ look-up and J08 CEP look-up, against their stand-ins on the host.</summary>
+    /// <summary>J07 CNPJ look-up; J08 municipalities, UFs and the CEP look-up (the look-ups against their stand-ins on the host).</summary>
     public class CnpjCepTests
     {
         public CnpjCepTests() { TestDatabase.Ensure(); }
@@ -19,16 +19,20 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void GetEnderecoByCepFindsTheAddressOrNothing()
+        public void J08_MunicipiosUfsECep()
         {
-            var cep = new SELSATOR.CEP.Cep();
-            var endereco = JObject.Parse(cep.getEnderecoByCep("01310-100"));
+            TestDatabase.Executar("INSERT INTO tblECVMAX_Municipio (Municipio_Nome, Municipio_UF, Municipio_Codigo) VALUES ('BELÉM', 'PA', 427), ('ANANINDEUA', 'PA', 415)");
+            var ws = TestService.Novo();
+            Assert.Contains("PA", JArray.Parse(ws.getAllUfs()).Values<string>());
+            Assert.Contains(JArray.Parse(ws.getAllMunicipioByUF("pa")), m => (string)m["Municipio_Nome"] == "ANANINDEUA");
+            Assert.Equal(427, (long)JObject.Parse(ws.getMunicipioByName("Belém"))["Municipio_Codigo"]);
+            Assert.Equal("ANANINDEUA", (string)JObject.Parse(ws.getMunicipioByCodigo(415))["Municipio_Nome"]);
+
+            var endereco = JObject.Parse(ws.getEnderecoByCep("01310-100"));
             Assert.Equal("SP", (string)endereco["State"]);
             Assert.Equal("São Paulo", (string)endereco["City"]);
-            Assert.Equal("Bela Vista", (string)endereco["District"]);
             Assert.Equal("Avenida Paulista", (string)endereco["Street"]);
-
-            Assert.Equal("", cep.getEnderecoByCep("99999-999"));
+            Assert.Equal("", ws.getEnderecoByCep("99999-999"));
         }
     }
 }

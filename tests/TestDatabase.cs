@@ -50,6 +50,12 @@ namespace wsecvmax.Tests
             return new Banco().Executar(sql + "; SELECT SCOPE_IDENTITY()", true);
         }
 
+        /// <summary>The first value a query gives (rows the service writes and no web method reads).</summary>
+        public static object Ler(string sql)
+        {
+            return new Banco().Ler(sql);
+        }
+
         private class Banco : TELRERA.DataBase
         {
             // the service's own OleDbCommand (System.Data has one of the same name)
@@ -62,6 +68,15 @@ namespace wsecvmax.Tests
                 object retorno = identidade ? CM.ExecuteScalar() : CM.ExecuteNonQuery();
                 closeConnection();
                 return Convert.ToInt64(retorno);
+            }
+
+            public object Ler(string sql)
+            {
+                openConnection();
+                CM = Criar(CM, sql, CN);
+                object retorno = CM.ExecuteScalar();
+                closeConnection();
+                return retorno;
             }
         }
     }

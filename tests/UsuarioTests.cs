@@ -6,7 +6,7 @@ using Xunit;
 namespace wsecvmax.Tests
 {
     // Jobs J02 (solicitacao de acesso), J03 (login), J04 (usuarios), J05 (grupos) e J07 (empresas e UGCs)
-    // pelos controllers SELSATOR, e a verificacao do cabecalho SOAP.
+    // pelos controllers SELSATOR.
     public class UsuarioTests
     {
         private static long seq = System.DateTime.Now.Ticks % 1000000000 * 100;
@@ -81,23 +81,6 @@ namespace wsecvmax.Tests
             JObject denovo = JObject.Parse(new SELSATOR.VALIDAR_ACESSO.ValidarAcesso().ValidaPermissaoAcesso(token, "127.0.0.1"));
             Assert.Equal(1L, (long)denovo["permitido"]);
             Assert.Equal(id, (long)denovo["solicitacao_id"]);
-        }
-
-        [Fact]
-        public void CabecalhoRecusaTokenAusenteDesconhecidoOuNaoAprovado()
-        {
-            var header = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
-            Assert.False(header.ValidarSoapHeader(null, "testes"));
-            Assert.False(Cabecalho(null));
-            Assert.False(Cabecalho(""));
-            Assert.False(Cabecalho("token-desconhecido"));
-
-            JObject dados;
-            string token = PedirAcesso(Empresa("TO"), out dados);
-            Assert.False(Cabecalho(token));
-
-            new SELSATOR.SOLICITACAO_ACESSO.SolicitacaoAcesso().SetStatusSolicitacaoAcesso((long)dados["solicitacao_id"], "R");
-            Assert.False(Cabecalho(token));
         }
 
         [Fact]

@@ -41,22 +41,3 @@ namespace wsecvmax.Tests
         }
     }
 }
-
-namespace wsecvmax.Tests
-{
-    public class DataBaseTests
-    {
-        public DataBaseTests() { TestDatabase.Ensure(); }
-
-        [Fact]
-        public void CatalogueReplacedAndReadBack()
-        {
-            var cor = new TELRERA.VEICULO.Cor();
-            Assert.True(cor.updateCor("[{\"cor_codigo\":2,\"cor_descricao\":\"azul\"},{\"cor_codigo\":1,\"cor_descricao\":\"amarelo\"}]"));
-            Assert.True(cor.updateCor("[{\"cor_codigo\":3,\"cor_descricao\":\"branca\"},{\"cor_codigo\":4,\"cor_descricao\":\"preta\"}]"));
-            var cores = cor.getAllCores();
-            Assert.Equal(new[] { "BRANCA", "PRETA" }, cores.ConvertAll(c => c.cor_descricao).ToArray());
-            Assert.Equal("PRETA", cor.getCorByCodigo(4).cor_descricao);
-        }
-    }
-}

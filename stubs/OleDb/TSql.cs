@@ -273,6 +273,16 @@ namespace System.Data.OleDb
             }
         }
 
+        // COLLATE NOCASE, which stands for SQL Server's case-insensitive collations: letters beyond ASCII fold too (É = é).
+        [SqliteFunction(Name = "NOCASE", FuncType = FunctionType.Collation)]
+        private class NoCase : SqliteFunction
+        {
+            public override int Compare(string a, string b)
+            {
+                return string.CompareOrdinal(a.ToUpperInvariant(), b.ToUpperInvariant());
+            }
+        }
+
         // STUFF(s, start, length, insert)
         [SqliteFunction(Name = "STUFF", Arguments = 4, FuncType = FunctionType.Scalar)]
         private class Stuff : SqliteFunction

@@ -181,7 +181,7 @@ namespace TELRERA.BIOMETRIA
 
                 openConnection();
                 CM = new OleDbCommand(LCSql, CN);
-                CM.Parameters.Add("usuario_id", OleDbType.Numeric, 18).Value = bio.biometriaUsuario_id;
+                CM.Parameters.Add("usuario_id", OleDbType.Numeric, 18).Value = bio.usuario_id;
                 CM.Parameters.Add("biometriaUsuario_digital", OleDbType.VarBinary, bio.biometriaUsuario_digital.Length).Value = bio.biometriaUsuario_digital;
                 CM.Parameters.Add("biometriaUsuario_ativo", OleDbType.Boolean).Value = true;
 
@@ -191,7 +191,7 @@ namespace TELRERA.BIOMETRIA
                     throw new Exception("OPS! OCORREU UM PROBLEMA AO SALVAR BIOMETRIA NO DATA CENTER");
 
                 //REALIZA LOG
-                SalvarLogTransacao(7, bio.biometriaUsuario_id, "USUÁRIO REALIZOU CADASTRO DE IMPRESSÃO DIGITAL NA SOLUÇÃO SISECV.");
+                SalvarLogTransacao(7, bio.usuario_id, "USUÁRIO REALIZOU CADASTRO DE IMPRESSÃO DIGITAL NA SOLUÇÃO SISECV.");
             }
             catch (Exception ex)
             {
