@@ -3,20 +3,10 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J07 CNPJ look-up and J08 CEP look-up, against their stand-ins on the host.</summary>
+    /// <summary>J08 CEP look-up, against its stand-in on the host (the CNPJ look-up is in UsuarioTests, J07).</summary>
     public class CnpjCepTests
     {
         public CnpjCepTests() { TestDatabase.Ensure(); }
-
-        [Fact]
-        public void GetDadosCNPJFillsTheCompany()
-        {
-            var empresa = JObject.Parse(new SELSATOR.RF.ReceitaFederal().GetDadosCNPJ("11.222.333/0001-81"));
-            Assert.Equal(11222333000181L, (long)empresa["empresa_cnpj"]);
-            Assert.Equal("VISTORIA MODELO LTDA", (string)empresa["empresa_razao"]);
-            Assert.Equal("PALMAS", (string)empresa["municipio_nome"]);
-            Assert.Equal(0, (long)empresa["codigoResultado"]);
-        }
 
         [Fact]
         public void GetEnderecoByCepFindsTheAddressOrNothing()
