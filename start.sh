@@ -14,6 +14,9 @@ if [ "${1:-}" = test ]; then
   until curl -s -o /dev/null -m 300 "http://127.0.0.1:$PORT/wsecvmax.asmx/GetSoliciacaoByID?solicitacaoAcesso_id=0"; do
     kill -0 $HOST 2>/dev/null || exit 1; sleep 2
   done
+  for standin in stubs/web/*.as[hm]x; do   # the stand-ins compile at their first request
+    curl -s -o /dev/null -m 300 "http://127.0.0.1:$PORT/stubs/$(basename "$standin")" || true
+  done
   dotnet test tests/wsecvmax.Tests.csproj
   exit
 fi
