@@ -122,26 +122,4 @@ namespace wsecvmax.Tests
             Assert.False((bool)JObject.Parse(ws.VerificaRetorno(TestService.EmpresaId, placa, "", 0, ""))["isRetorno"]);
         }
     }
-
-    /// <summary>Runs a statement on the test database through the data classes' own connection.</summary>
-    internal class Sql : TELRERA.DataBase
-    {
-        public static object Executar(string sql)
-        {
-            var banco = new Sql();
-            try
-            {
-                banco.openConnection();
-                banco.CM = Novo(banco.CM, sql, banco.CN);
-                return banco.CM.ExecuteScalar();
-            }
-            finally { banco.closeConnection(); }
-        }
-
-        // the command type by inference: System.Data's OleDb and the service's stand-in share its name
-        private static T Novo<T>(T tipo, params object[] argumentos)
-        {
-            return (T)System.Activator.CreateInstance(typeof(T), argumentos);
-        }
-    }
 }
