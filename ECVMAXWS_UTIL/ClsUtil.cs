@@ -41,7 +41,12 @@ namespace ECVMAXWS_UTIL
                 Type tipo = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
                 if (tipo.IsEnum) valor = Enum.ToObject(tipo, Convert.ToInt64(valor));
                 else if (tipo == typeof(Guid)) valor = new Guid(valor.ToString());
-                else if (!tipo.IsInstanceOfType(valor)) valor = Convert.ChangeType(valor, tipo);
+                else if (!tipo.IsInstanceOfType(valor))
+                {
+                    // a value of another kind (e.g. 'SISCSV' AS tipoVistoriaTO_id) is left out, as the readers expect
+                    try { valor = Convert.ChangeType(valor, tipo); }
+                    catch (FormatException) { continue; }
+                }
                 prop.SetValue(obj, valor, null);
             }
             return obj;

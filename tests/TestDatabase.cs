@@ -50,10 +50,19 @@ namespace wsecvmax.Tests
             return new Banco().Executar(sql + "; SELECT SCOPE_IDENTITY()", true);
         }
 
+        /// <summary>The first row a query gives (null when none), for what no web method reads back.</summary>
+        public static System.Data.DataRow Linha(string sql)
+        {
+            var ds = new Banco().Consultar(sql);
+            return ds == null ? null : ds.Tables["TBL"].Rows[0];
+        }
+
         private class Banco : TELRERA.DataBase
         {
             // the service's own OleDbCommand (System.Data has one of the same name)
             static T Criar<T>(T tipo, params object[] argumentos) { return (T)Activator.CreateInstance(typeof(T), argumentos); }
+
+            public System.Data.DataSet Consultar(string sql) { return select(sql); }
 
             public long Executar(string sql, bool identidade)
             {

@@ -496,12 +496,12 @@ namespace TELRERA.LAUDO
                 idinserido = Convert.ToInt64(CM.ExecuteScalar());
                 if (idinserido == 0)
                     throw new Exception("OPS! OCORREU UM PROBLEMA AO SALVAR DADOS DO LAUDO NO DATA CENTER");
-                TO = getlaudoTOByid(idinserido);
-                lret = TO.laudo;
                 if(TO.inicialProprietario.Tipo == "4") // CASO TENHA SIDO FEITO RETORNO DE INSPEÇÃO
                 {
                     AtualizaLaudoRetorno(idinserido);
                 }
+                TO = getlaudoTOByid(idinserido);
+                lret = TO.laudo;
                 
             }
             catch (Exception e)

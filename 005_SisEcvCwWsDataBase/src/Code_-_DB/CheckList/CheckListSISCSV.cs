@@ -307,6 +307,7 @@ namespace TELRERA.CHECKLIST
                     CheckList check = new CheckList();
                     check.grupo = new GrupoItensVistoria();
                     check.grupo.grupoItensVistoria_codigo = Convert.ToInt64(retorno.Tables["TBL"].Rows[i]["grupoItensVistoria_codigo"]);
+                    if (listaCheck.Exists(c => c.grupo.grupoItensVistoria_codigo == check.grupo.grupoItensVistoria_codigo)) continue;
                     check.itens = new List<ItemCheckList>();
 
                     filter = "grupoItensVistoria_codigo = " + check.grupo.grupoItensVistoria_codigo;
@@ -316,6 +317,7 @@ namespace TELRERA.CHECKLIST
                         ItemCheckList item = new ItemCheckList();
                         item.item = new ItensVistoria();
                         item.item.itensVistoria_codigo = Convert.ToInt64(rowCheck[j]["itensVistoria_codigo"]);
+                        if (check.itens.Exists(c => c.item.itensVistoria_codigo == item.item.itensVistoria_codigo)) continue;
                         item.condicoes = new List<CondicaoItem>();
 
                         filter = "grupoItensVistoria_codigo = " + check.grupo.grupoItensVistoria_codigo + " AND itensVistoria_codigo =" + item.item.itensVistoria_codigo;
@@ -646,6 +648,7 @@ namespace TELRERA.CHECKLIST
                     CheckList check = new CheckList();
                     check.grupo = new GrupoItensVistoria();
                     check.grupo.grupoItensVistoria_codigo = Convert.ToInt64(retorno.Tables["TBL"].Rows[i]["grupoItensVistoria_codigo"]);
+                    if (listaCheck.Exists(c => c.grupo.grupoItensVistoria_codigo == check.grupo.grupoItensVistoria_codigo)) continue;
                     check.itens = new List<ItemCheckList>();
 
                     filter = "grupoItensVistoria_codigo = " + check.grupo.grupoItensVistoria_codigo;
@@ -655,6 +658,7 @@ namespace TELRERA.CHECKLIST
                         ItemCheckList item = new ItemCheckList();
                         item.item = new ItensVistoria();
                         item.item.itensVistoria_codigo = Convert.ToInt64(rowCheck[j]["itensVistoria_codigo"]);
+                        if (check.itens.Exists(c => c.item.itensVistoria_codigo == item.item.itensVistoria_codigo)) continue;
                         item.condicoes = new List<CondicaoItem>();
 
                         filter = "grupoItensVistoria_codigo = " + check.grupo.grupoItensVistoria_codigo + " AND itensVistoria_codigo =" + item.item.itensVistoria_codigo;
