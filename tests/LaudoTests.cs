@@ -187,7 +187,7 @@ namespace wsecvmax.Tests
 
             var cancelamento = new LogTransacao { tipoLog_id = 20, usuario_id = 7, logTransacao_descricao = "CANCELADO A PEDIDO DO CLIENTE", tipolaudo = 2, numeroLaudo = retorno.laudo.laudo_id };
             Assert.Equal(0, De<LogTransacao>(ws.SalvarCancelamentoLaudo(JsonConvert.SerializeObject(cancelamento))).codigoResultado);
-            Assert.NotNull(TestDatabase.Linha("SELECT logTransacao_id FROM tblECVMAX_LogTransacao WHERE tipoLog_id = 20 AND numeroLaudo = " + retorno.laudo.laudo_id));
+            Assert.NotNull(TestDatabase.Ler("SELECT logTransacao_id FROM tblECVMAX_LogTransacao WHERE tipoLog_id = 20 AND numeroLaudo = " + retorno.laudo.laudo_id));
             Assert.Equal(-1, De<LogTransacao>(ws.SalvarCancelamentoLaudo("nada")).codigoResultado);
         }
     }

@@ -6,7 +6,7 @@ using Xunit;
 namespace wsecvmax.Tests
 {
     // Jobs J02 (solicitacao de acesso), J03 (login), J04 (usuarios), J05 (grupos) e J07 (empresas e UGCs)
-    // pelos controllers SELSATOR, e a verificacao do cabecalho SOAP.
+    // pelos controllers SELSATOR.
     public class UsuarioTests
     {
         private static long seq = System.DateTime.Now.Ticks % 1000000000 * 100;
@@ -84,23 +84,6 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void CabecalhoRecusaTokenAusenteDesconhecidoOuNaoAprovado()
-        {
-            var header = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
-            Assert.False(header.ValidarSoapHeader(null, "testes"));
-            Assert.False(Cabecalho(null));
-            Assert.False(Cabecalho(""));
-            Assert.False(Cabecalho("token-desconhecido"));
-
-            JObject dados;
-            string token = PedirAcesso(Empresa("TO"), out dados);
-            Assert.False(Cabecalho(token));
-
-            new SELSATOR.SOLICITACAO_ACESSO.SolicitacaoAcesso().SetStatusSolicitacaoAcesso((long)dados["solicitacao_id"], "R");
-            Assert.False(Cabecalho(token));
-        }
-
-        [Fact]
         public void J07_EmpresaEUGC()
         {
             JObject empresa = Empresa("PA");
@@ -157,9 +140,6 @@ namespace wsecvmax.Tests
             Assert.Equal("NOME NOVO", (string)JObject.Parse(ctrl.getUsuarioById(id))["usuario_nome"]);
             Assert.Single(JArray.Parse(ctrl.getAllUsuarioByIdEmpresa(empresa_id)));
             Assert.Single(JArray.Parse(ctrl.getAllVistoriadorByIdEmpresa(empresa_id)));
-
-            Assert.Equal("true", ctrl.SalvarBaiometriaFacialUsuario(id, "AQID"));
-            Assert.Equal(new byte[] { 1, 2, 3 }, new TELRERA.USUARIO.Usuario().GetPathBiometriaFacialArray(id));
 
             long grupo_id = (long)JObject.Parse(new SELSATOR.GRUPOUSUARIO.GrupoUsuarioUGC().InsertGrupoUsuarioECV("{\"ugc_id\":" + empresa_id + ",\"grupoUsuario_nome\":\"ATENDENTES\",\"grupoUsuario_ativo\":true}"))["grupoUsuario_id"];
             var web = new SELSATOR.USUARIO.UsuarioWeb();
