@@ -5,6 +5,9 @@ using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 
+// one database for all tests, some of which replace whole catalogue tables: the test classes run one at a time
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace wsecvmax.Tests
 {
     /// <summary>
