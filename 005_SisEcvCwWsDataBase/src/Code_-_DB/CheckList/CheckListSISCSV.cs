@@ -467,7 +467,7 @@ namespace TELRERA.CHECKLIST
             try
             {
                 string sql = "SELECT DISTINCT itensVistoria_codigo";
-                sql += " , (SELECT TOP 1 itensVistoria_descricao FROM tblECVMAX_ItensVistoria WHERE itensVistoria_codigo = tblECVMAX_CheckListVistoria.itensVistoria_codigo) AS itensVistoria_descricao";
+                sql += " , (SELECT TOP 1 itensVistoria_descricao FROM tblECVMAX_ItensVistoria WHERE itensVistoria_codigo = tblECVMAX_CheckListVistoria.itensVistoria_codigo AND grupoItensVistoria_codigo = " + grupoItensVistoria_codigo + ") AS itensVistoria_descricao";
                 sql += " FROM tblECVMAX_CheckListVistoria";
                 sql += " WHERE vistoria_id = " + idLaudo;
                 sql += " AND grupoItensVistoria_codigo = " + grupoItensVistoria_codigo;
@@ -501,7 +501,7 @@ namespace TELRERA.CHECKLIST
             try
             {
                 string sql = "SELECT DISTINCT itensVistoria_codigo";
-                sql += " , (SELECT TOP 1 itensVistoria_descricao FROM tblECVMAX_ItensVistoria WHERE itensVistoria_codigo = tblECVMAX_CheckListVistoriaTO.itensVistoria_codigo) AS itensVistoria_descricao";
+                sql += " , (SELECT TOP 1 itensVistoria_descricao FROM tblECVMAX_ItensVistoria WHERE itensVistoria_codigo = tblECVMAX_CheckListVistoriaTO.itensVistoria_codigo AND grupoItensVistoria_codigo = " + grupoItensVistoria_codigo + ") AS itensVistoria_descricao";
                 sql += " FROM tblECVMAX_CheckListVistoriaTO";
                 sql += " WHERE vistoria_id = " + idLaudo;
                 sql += " AND grupoItensVistoria_codigo = " + grupoItensVistoria_codigo;
