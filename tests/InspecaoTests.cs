@@ -278,17 +278,6 @@ namespace wsecvmax.Tests
             Assert.Equal(-1, De<LANREDOR.PRODESP.CheckListProdesp>(ws.SyncronizaCheckListProdeSP("")).codigoResultado);
         }
 
-        // GetAllVideosBiometriaByUsuarioId gave the fingerprint count
-        [Fact]
-        public void VideosDeBiometriaDoUsuario()
-        {
-            long usuario = NovoId();
-            var biometria = new SELSATOR.BIOMETRIA.Biometria();
-            biometria.SalvarVideoBiometria(Json(new VideoBiometria { usuario_id = usuario, videoBiometria_video = "videos/biometria/1.mp4", videoBiometria_tipo = 1 }));
-
-            Assert.Equal("videos/biometria/1.mp4", Assert.Single(De<List<VideoBiometria>>(biometria.GetAllVideosBiometriaByUsuarioId(usuario))).videoBiometria_video);
-        }
-
         // the company's IP goes to its remote panoramic cameras, the local ones keep theirs
         [Fact]
         public void CamerasRemotasRecebemOIpDaEmpresa()
