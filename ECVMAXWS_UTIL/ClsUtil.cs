@@ -39,9 +39,7 @@ namespace ECVMAXWS_UTIL
                 object valor = row[prop.Name];
                 if (valor == null || valor == DBNull.Value) continue;
                 Type tipo = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
-                if (tipo.IsEnum) valor = Enum.ToObject(tipo, Convert.ToInt64(valor));
-                else if (tipo == typeof(Guid)) valor = new Guid(valor.ToString());
-                else if (!tipo.IsInstanceOfType(valor))
+                if (!tipo.IsInstanceOfType(valor))
                 {
                     // a value of another kind (e.g. 'SISCSV' AS tipoVistoriaTO_id) is left out, as the readers expect
                     try { valor = Convert.ChangeType(valor, tipo); }
