@@ -179,29 +179,7 @@ namespace Stubs
                 "Placa: " + boleto.cliente.placa,
                 "Situacao: " + boleto.statusPagamento
             };
-            string texto = "BT /F1 11 Tf 50 800 Td 18 TL\n" + string.Concat(linhas.Select(l =>
-                "(" + (l ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") '\n")) + "ET";
-            var latin1 = System.Text.Encoding.GetEncoding("ISO-8859-1");
-            string[] objetos =
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 5 0 R >> >> /Contents 4 0 R >>",
-                "<< /Length " + latin1.GetByteCount(texto) + " >>\nstream\n" + texto + "\nendstream",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"
-            };
-            var pdf = new System.Text.StringBuilder("%PDF-1.4\n");
-            var posicoes = new List<int>();
-            for (int i = 0; i < objetos.Length; i++)
-            {
-                posicoes.Add(latin1.GetByteCount(pdf.ToString()));
-                pdf.Append((i + 1) + " 0 obj\n" + objetos[i] + "\nendobj\n");
-            }
-            int xref = latin1.GetByteCount(pdf.ToString());
-            pdf.Append("xref\n0 " + (objetos.Length + 1) + "\n0000000000 65535 f \n");
-            foreach (int p in posicoes) pdf.Append(p.ToString("D10") + " 00000 n \n");
-            pdf.Append("trailer\n<< /Size " + (objetos.Length + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-            return latin1.GetBytes(pdf.ToString());
+            return PdfSimples.Gerar(linhas);
         }
     }
 }

@@ -1,4 +1,4 @@
-// The report document the DENATRAN relay stand-in returns: one page of text lines (PDF 1.4, Helvetica).
+// One page of text lines as a PDF 1.4 (Helvetica): the documents the stand-ins return (reports, boletos).
 using System.Collections.Generic;
 using System.Text;
 
@@ -10,7 +10,7 @@ namespace Stubs
         {
             StringBuilder conteudo = new StringBuilder("BT /F1 11 Tf 14 TL 50 790 Td\n");
             foreach (string linha in linhas)
-                conteudo.Append("(").Append(linha.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
+                conteudo.Append("(").Append((linha ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
             conteudo.Append("ET");
             string[] objetos = {
                 "<< /Type /Catalog /Pages 2 0 R >>",
