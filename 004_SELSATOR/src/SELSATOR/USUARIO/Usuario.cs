@@ -21,14 +21,7 @@ namespace SELSATOR.USUARIO
 
         public string ValidarUsuarioMobile(string login, string pwd)
         {
-            string retorno = "";
-            try
-            {
-                objUsuario = new TELRERA.USUARIO.Usuario();
-                retorno = ECVMAXWS_UTIL.JSON.Convert.toJson(objUsuario.validarLoginUsuario(login, pwd));
-            }
-            catch (Exception e) { ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(Usuario).Namespace); }
-            return retorno;
+            return ValidarUsuario(login, pwd);
         }
 
         public void SalvarUsuarioLogado(long usuario_id)

@@ -56,14 +56,7 @@ namespace SELSATOR.USUARIO
 
         public string GetUsuarioWebByID(long usuario_id)
         {
-            string retorno = "";
-            try
-            {
-                objUsuario = new TELRERA.WEB.USUARIO.Usuario();
-                retorno = ECVMAXWS_UTIL.JSON.Convert.toJson(objUsuario.GetUsuarioById(usuario_id));
-            }
-            catch (Exception e) { ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(UsuarioWeb).Namespace); }
-            return retorno;
+            return GetUsuarioById(usuario_id);
         }
 
         public string GetAllUsuariosByEmpresaID(long empresa_id, long usuario_tipo)
