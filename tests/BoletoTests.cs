@@ -81,10 +81,12 @@ namespace wsecvmax.Tests
             return placa;
         }
 
+        // the report takes an id no SISCSV report has: the return check looks a report's service order up by id in both report tables
         private static void Laudo(long veiculo_id, bool aprovado, int dias, long ordemServico_id = 0)
         {
-            TestDatabase.Executar("INSERT INTO tblDORROVO_LaudoTO (empresa_id, veiculo_id, ordemServico_id, laudoTO_numeroBoleto, laudoTO_status, laudoTO_aprovado, laudoTO_autenticado, laudoTO_dataCadastro)" +
-                " VALUES (" + TestService.EmpresaId + ", " + veiculo_id + ", " + ordemServico_id + ", '23001" + dias + "', 'N', " + (aprovado ? 1 : 0) + ", 1, GETDATE() - " + dias + ")");
+            TestDatabase.Executar("INSERT INTO tblDORROVO_LaudoTO (laudoTO_id, empresa_id, veiculo_id, ordemServico_id, laudoTO_numeroBoleto, laudoTO_status, laudoTO_aprovado, laudoTO_autenticado, laudoTO_dataCadastro)" +
+                " SELECT ISNULL(MAX(id), 0) + 1, " + TestService.EmpresaId + ", " + veiculo_id + ", " + ordemServico_id + ", '23001" + dias + "', 'N', " + (aprovado ? 1 : 0) + ", 1, GETDATE() - " + dias +
+                " FROM (SELECT MAX(laudoTO_id) AS id FROM tblDORROVO_LaudoTO UNION ALL SELECT MAX(laudoSISCSV_id) FROM tblECVMAX_LaudoSISCSV) AS ids");
         }
 
         [Fact]
