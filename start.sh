@@ -29,6 +29,7 @@ dotnet build -v q -nologo wsecvmax.csproj
 dotnet build -v q -nologo stubs/web/stubs.csproj
 cat > "$RUN/nginx.conf" <<CONF
 daemon off;
+user $(id -un) $(id -gn);
 pid $RUN/nginx.pid;
 error_log stderr;
 events {}

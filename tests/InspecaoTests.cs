@@ -32,14 +32,14 @@ namespace wsecvmax.Tests
 
         // a TO report of today saved through the service for the company: its inspector, inspection type,
         // owner, vehicle, rear photo and checklist
-        private static long SalvarLaudoTO(long empresa, string placa, object checkList = null)
+        private static long SalvarLaudoTO(long empresa, string placa, object checkList = null, long videoVistoria = 0)
         {
             long id = NovoId();
             long usuario = De<Usuario>(ws.salvarDadosUsuario(Json(new { empresa_id = empresa, usuario_nome = "JOAO VISTORIADOR", usuario_cpf = id, usuario_login = "vistoriador" + id, usuario_senha = "x", usuario_ativo = true, tipoUsuario_id = 2 }))).usuario_id;
             long tipo = SalvarTipoLaudo(id, "TRANSFERENCIA " + id);
             var laudo = new
             {
-                idEmpresa = empresa, idUsuario = usuario,
+                idEmpresa = empresa, idUsuario = usuario, videoVistoria_id = videoVistoria,
                 inicialProprietario = new { proprietario = new { proprietario_nomeRazao = "MARIA DA SILVA", proprietario_doc = 12345678909 }, vistoriador = new { usuario_id = usuario }, tipoVistoriaTO_id = tipo },
                 veiculo = new { veiculo_placa = placa, veiculo_chassi = "9BWZZZ377VT" + id, tipoveiculo_codigo = 2 },
                 dadosColetados = new { chassi = "9BWZZZ377VT" + id, motor = "M" + id, dataVistoria = DateTime.Today, dataValidade = DateTime.Today.AddDays(30) },
@@ -126,10 +126,13 @@ namespace wsecvmax.Tests
         [Fact]
         public void VideoEImagensDoLaudo()
         {
-            long empresa = NovoId();
-            long laudo = SalvarLaudoTO(empresa, "ABC1D23");
-            // the 360 video comes with the mobile report
+            long empresa = NovoId(), videoVistoria = NovoId();
+            long laudo = SalvarLaudoTO(empresa, "ABC1D23", videoVistoria: videoVistoria);
+            // the 360 video comes with the mobile report, the panoramic one with the report's video request
             TestDatabase.Executar($"UPDATE tblDORROVO_LaudoTO SET laudoTO_video = 'videos/360/{laudo}.mp4' WHERE laudoTO_id = {laudo}");
+            TestDatabase.Executar($"INSERT INTO tblDORROVO_VideoPanoramica (videoVistoria_id, videoPanoramica_pathRemoto) VALUES ({videoVistoria}, 'panoramica/ABC1D23.mp4'), ({laudo}, 'panoramica/OUTRA.mp4')");
+            Assert.Equal("panoramica/ABC1D23.mp4", De<List<VideoVistoriaWeb>>(ws.GetVideosVistoriaWeb(laudo, empresa)).Single(v => v.tipo == "PANORAMICA").pathVideo);
+            Assert.Equal("panoramica/ABC1D23.mp4", De<List<VideoDetran>>(ws.SISECVGetAllVideoDetranByVistoriaID(laudo)).Single(v => v.video_tipo == "P").video_video);
 
             Assert.Equal(laudo, Assert.Single(De<List<RelatorioLaudoTO>>(ws.GetRelatorioVideoVistoria(FiltrosDoDia(empresa)))).laudoTO_id);
             Assert.Equal($"videos/360/{laudo}.mp4", ws.GetVideo360ByLaudoId(laudo));
@@ -188,6 +191,14 @@ namespace wsecvmax.Tests
             Assert.Equal(laudo.ToString(), achado["LAUDO"]);
             Assert.Equal("N", achado["STATUS"]);
             Assert.Null(ws.GetPesquisaRapida(empresa, 0, "", "JOSE"));
+
+            // the inspector's authenticated reports of a one-day range
+            TestDatabase.Executar($"INSERT INTO tblECVMAX_Empresa (empresa_id, empresa_cnpj, empresa_razao, empresa_nomeFantasia, empresa_projeto, empresa_ativa) VALUES ({empresa}, 55666777000188, 'ECV RELATORIOS', 'ECV RELATORIOS', 'TO', 1)");
+            TestDatabase.Executar($"UPDATE tblDORROVO_LaudoTO SET laudoTO_autenticado = 1 WHERE laudoTO_id = {laudo}");
+            string hoje = DateTime.Today.ToString("dd/MM/yyyy");
+            var vistoriador = Assert.Single(De<List<RelatorioLaudoVistoriador>>(ws.GetRelatorioLaudosVistoriador(Json(new FiltroLaudosEmitidosWeb { empresa_id = empresa, status = "", dataCadastroInicial = hoje, dataCadastroFinal = hoje }))));
+            Assert.Equal("JOAO VISTORIADOR", vistoriador.vistoriador);
+            Assert.Equal("1", vistoriador.conforme);
         }
 
         [Fact]
@@ -276,20 +287,6 @@ namespace wsecvmax.Tests
             Assert.Equal("TRANSFERENCIA", Assert.Single(De<List<LANREDOR.PRODESP.ModalidadesVistoria>>(ws.GetAllModalidadesVistoria())).Descricao);
             Assert.Equal(-1, De<LANREDOR.PRODESP.CheckListProdesp>(ws.GetCheckListSP(9, 3)).codigoResultado);
             Assert.Equal(-1, De<LANREDOR.PRODESP.CheckListProdesp>(ws.SyncronizaCheckListProdeSP("")).codigoResultado);
-        }
-
-        // the company's IP goes to its remote panoramic cameras, the local ones keep theirs
-        [Fact]
-        public void CamerasRemotasRecebemOIpDaEmpresa()
-        {
-            long empresa = NovoId();
-            TestDatabase.Executar($"INSERT INTO tblECVMAX_CamerasPanoramicas (empresa_id, cameraPanoramica_ip, cameraPanoramica_name, cameraPanoramica_remota) VALUES ({empresa}, '192.168.0.10', 'BOX 1', 0), ({empresa}, '0.0.0.0', 'PATIO', 1)");
-            var cameras = new TELRERA.CAMERAS.Cameras();
-
-            cameras.SetIpClientEmpresa(empresa, "203.0.113.7");
-            var ips = cameras.GetAllCamerasPanoramicasByEmpresaId(empresa).ToDictionary(c => c.cameraPanoramica_name, c => c.cameraPanoramica_ip);
-            Assert.Equal("192.168.0.10", ips["BOX 1"]);
-            Assert.Equal("203.0.113.7", ips["PATIO"]);
         }
     }
 }

@@ -92,7 +92,11 @@ namespace wsecvmax.Tests
             Assert.Equal("true", ws.SetNotaFiscalOrdemServico(TestService.EmpresaId, codigo, DateTime.Today.ToString("dd/MM/yyyy"), "NF-" + codigo));
             Assert.Equal("false", ws.SetNotaFiscalOrdemServico(TestService.EmpresaId, -codigo, DateTime.Today.ToString("dd/MM/yyyy"), "NF-0"));
             Assert.True(ws.UpdateDadosProcessoOrdemServico(id, 7788, 2026));
-            Assert.Equal(7788, De<OrdemServicoEmitida>(ws.GetOrdemServicoById(id)).ordemServico.ordemServico_numeroLaudo);
+            LANREDOR.OrdemServico porId = De<OrdemServicoEmitida>(ws.GetOrdemServicoById(id)).ordemServico;
+            Assert.Equal(7788, porId.ordemServico_numeroLaudo);
+            Assert.Equal("NF-" + codigo, porId.ordemServico_numeroNF);
+            Assert.Equal(DateTime.Today, Convert.ToDateTime(porId.ordemServico_dataEmissao));
+            Assert.Equal("NF-" + codigo, De<OrdemServicoEmitida>(ws.GetOrdemServicoByEmpresaCodigo(TestService.EmpresaId, codigo)).ordemServico.ordemServico_numeroNF);
 
             // a range of one day holds that day's orders
             var filtros = new Filtros { empresa_id = TestService.EmpresaId, placa = os.veiculo.veiculo_placa, chassi = "", status = "", dataInicial = DateTime.Today, dataFinal = DateTime.Today };

@@ -44,7 +44,7 @@ namespace wsecvmax.Tests
         {
             var ws = TestService.Novo();
             long veiculo = (long)JObject.Parse(ws.salvarDadosVeiculo("{\"veiculo_placa\":\"QWE1R23\",\"veiculo_chassi\":\"9BWZZZ377VT004252\",\"veiculo_renavam\":98765432101,\"marcaModelo_codigo\":155013,\"veiculo_carga\":0.45,\"tipoOdometro\":\"K\"}"))["veiculo_id"];
-            ws.UpdateCodigoConsultaBIN("{\"veiculo_id\":" + veiculo + ",\"veiculo_CodConsultaBIN\":778899}");
+            Assert.Equal(veiculo, (long)JObject.Parse(ws.UpdateCodigoConsultaBIN("{\"veiculo_id\":" + veiculo + ",\"veiculo_CodConsultaBIN\":778899}"))["veiculo_id"]);
 
             var lido = JObject.Parse(ws.getVeiculoByPlacaChassiRenavam("QWE-1R23", "", 0));
             Assert.Equal(veiculo, (long)lido["veiculo_id"]);

@@ -766,7 +766,7 @@ namespace TELRERA.RELATORIO
                 strSql += " FROM BaseLaudos B";
                 strSql += " INNER JOIN [dbo].[tblECVMAX_Empresa] E ON B.empresa_id = E.empresa_id";
                 strSql += " INNER JOIN [dbo].[tblECVMAX_Usuario] U ON B.usuario_idVistoriador = U.usuario_id";
-                strSql += " WHERE B.DataLaudo BETWEEN '" + Convert.ToDateTime(filtro.dataCadastroInicial).ToString("yyyy-MM-dd") + "' AND '" + Convert.ToDateTime(filtro.dataCadastroFinal).ToString("yyyy-MM-dd") + "'";
+                strSql += " WHERE CONVERT(CHAR(10), B.DataLaudo, 121) BETWEEN '" + Convert.ToDateTime(filtro.dataCadastroInicial).ToString("yyyy-MM-dd") + "' AND '" + Convert.ToDateTime(filtro.dataCadastroFinal).ToString("yyyy-MM-dd") + "'";
                 if (filtro.projeto_id != 0)
                 {
                     switch (filtro.projeto_id)

@@ -180,6 +180,8 @@ namespace TELRERA.ORDEMSERVICO
                 sql += " , vistoriador_id";
                 sql += " , ordemServico_anoProcesso";
                 sql += " , ordemServico_nf";
+                sql += " , ordemServico_numeroNF";
+                sql += " , ordemServico_dataEmissao";
                 sql += " , ordemServico_placa";
                 sql += " , ordemServico_chassi";
                 sql += " , ordemServico_renavam";
@@ -231,6 +233,8 @@ namespace TELRERA.ORDEMSERVICO
                 sql += " ,ordemServico_numeroLaudo";
                 sql += " ,ordemServico_anoProcesso";
                 sql += " ,ordemServico_nf";
+                sql += " ,ordemServico_numeroNF";
+                sql += " ,ordemServico_dataEmissao";
                 sql += " ,ordemServico_placa";
                 sql += " ,ordemServico_chassi";
                 sql += " ,ordemServico_renavam";

@@ -25,7 +25,7 @@ namespace TELRERA.VIDEO
                 SQL = "SELECT tblDORROVO_VideoPanoramica.videoPanoramica_pathRemoto AS video_video";
                 SQL += " , 'P' as video_tipo";
                 SQL += " FROM tblDORROVO_VideoPanoramica ";
-                SQL += " INNER JOIN tblDORROVO_LaudoTO ON tblDORROVO_VideoPanoramica.videoVistoria_id = tblDORROVO_LaudoTO.laudoTO_id";
+                SQL += " INNER JOIN tblDORROVO_LaudoTO ON tblDORROVO_VideoPanoramica.videoVistoria_id = tblDORROVO_LaudoTO.videoVistoria_id";
                 SQL += " WHERE tblDORROVO_LaudoTO.laudoTO_id = " + vistoria_id;
                 SQL += " UNION ALL";
                 SQL += " SELECT laudoTO_video AS video_video";

@@ -457,6 +457,8 @@ namespace TELRERA.VEICULO
                 idRetorno = CM.ExecuteNonQuery();
                 if (idRetorno == 0)
                     throw new Exception("OCORREU UM PROBLEMA AO SALVAR DADOS DO VEÍCULO");
+
+                resultado = veiculo;
             }
             catch (Exception ex)
             {
