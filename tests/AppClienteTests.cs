@@ -20,6 +20,8 @@ namespace wsecvmax.Tests
             Assert.EndsWith("/wsecvmax.asmx", ws.DecriptString(ws.HelloWorld()));
             Assert.InRange(DateTime.ParseExact(ws.GetDataHora(), "yyyy-MM-dd HH:mm:ss", null), DateTime.Now.AddMinutes(-1), DateTime.Now);
             Assert.Equal(0, (long)JObject.Parse(ws.GetInfoServidor())["codigoResultado"]);
+            // the server test reads the types of unusable plate, with no header
+            Assert.Equal(ws.GetAllTipoPlacaInutilizada(), TestService.Sem().GetServidorTESTE());
         }
 
         [Fact]
@@ -41,13 +43,6 @@ namespace wsecvmax.Tests
             string relatorio = "{\"app\":\"ECVMAX_MOBILE\",\"versao\":\"1.9.0\",\"erro\":\"NullReferenceException em 'Vistoria'\"}";
             TestService.Sem().WsExceptionInsertCrash(42, relatorio);
             Assert.Equal(relatorio, TestDatabase.Ler("SELECT crashApp_json FROM tblECVMAX_CrashApp WHERE usuario_id = 42"));
-        }
-
-        [Fact]
-        public void GetServidorTESTELeOsTiposDePlaca()
-        {
-            TestDatabase.Executar("INSERT INTO tblECVMAX_TipoPlacaInutilizada (tipoPlacaInutulizada_codigo, tipoPlacaInutulizada_descricao) VALUES (3, 'EXTRAVIADA')");
-            Assert.Contains(JArray.Parse(TestService.Sem().GetServidorTESTE()), t => (string)t["tipoPlacaInutulizada_descricao"] == "EXTRAVIADA");
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using LANREDOR;
 using Newtonsoft.Json;
 using Xunit;
@@ -19,8 +20,15 @@ namespace wsecvmax.Tests
             var ws = TestService.Novo();
             long siscsv = Laudos.SISCSV("BRA2E19", 500001, 41019, out long empresa_siscsv);
             long to = Laudos.TO("MVX1234", 41017, out long empresa_to);
+            TestDatabase.Executar($"INSERT INTO tblECVMAX_CamerasPanoramicas (empresa_id, cameraPanoramica_ip, cameraPanoramica_name, cameraPanoramica_remota) VALUES ({empresa_to}, '192.168.0.10', 'BOX 1', 0), ({empresa_to}, '0.0.0.0', 'PATIO', 1)");
             Assert.Single(JsonConvert.DeserializeObject<List<LaudoEmitido>>(ws.getLaudosAutenticacao(empresa_siscsv)));
+            // a request from a workstation at 127.0.0.1
+            System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.Hosting.SimpleWorkerRequest("/", AppDomain.CurrentDomain.BaseDirectory, "wsecvmax.asmx", "", new StringWriter()));
             Assert.Single(JsonConvert.DeserializeObject<List<LaudoEmitido>>(ws.getLaudosAutenticacao(empresa_to)));
+            // the listing hands the workstation's address to the company's remote panoramic cameras, the local ones keep theirs
+            var ips = JsonConvert.DeserializeObject<List<LANREDOR.CAMERAS.CamerasPanoramicas>>(ws.GetAllCamerasPanoramicasByEmpresaId(empresa_to)).ToDictionary(c => c.cameraPanoramica_name, c => c.cameraPanoramica_ip);
+            Assert.Equal("192.168.0.10", ips["BOX 1"]);
+            Assert.Equal("127.0.0.1", ips["PATIO"]);
 
             // SISCSV: registered at DENATRAN, which answers its number and PDF
             LaudoEmitido lau = JsonConvert.DeserializeObject<LaudoEmitido>(ws.AutenticarLaudoSISCSVMobile(siscsv));

@@ -50,12 +50,11 @@ namespace wsecvmax.Tests
         [Fact]
         public void ProviderRefusalsComeBackWithItsReason()
         {
-            TestDatabase.Ensure();
-            var boletoTO = new SELSATOR.BOLETO.BoletoTO();
-            var saida = JObject.Parse(boletoTO.GerarBoleto("{'unidade':999,'servico':1,'cliente':" + Cliente + "}"));
+            var ws = TestService.Novo();
+            var saida = JObject.Parse(ws.GerarBoleto("{'unidade':999,'servico':1,'cliente':" + Cliente + "}"));
             Assert.Equal(-1, (long)saida["codigoResultado"]);
             Assert.Contains("UNIDADE", (string)saida["descricaoResultado"]);
-            Assert.Equal(-1, (long)JObject.Parse(boletoTO.VerificaStatusBoleto("1"))["codigoResultado"]);
+            Assert.Equal(-1, (long)JObject.Parse(ws.VerificaStatusBoleto("1"))["codigoResultado"]);
         }
 
         [Fact]

@@ -78,15 +78,16 @@ namespace Emgu.CV
         }
 
         /// <summary>
-        /// Draws the outline of the rectangle on this image, the line centred on the rectangle's border
-        /// pixels; a negative thickness fills it.
+        /// Draws the outline of the rectangle on this (Bgr) image, the line centred on the rectangle's border
+        /// pixels.
         /// </summary>
         public void Draw(Rectangle rect, TColor color, int thickness)
         {
-            byte[] value = ValuesOf(color);
+            var bgr = (Bgr)(object)color;
+            byte[] value = { Clamp(bgr.Blue), Clamp(bgr.Green), Clamp(bgr.Red) };
             int x1 = rect.Left, y1 = rect.Top, x2 = rect.Right - 1, y2 = rect.Bottom - 1;
-            int outer = thickness < 0 ? 0 : thickness / 2;
-            int inner = thickness < 0 ? int.MaxValue / 4 : thickness - 1 - outer;
+            int outer = thickness / 2;
+            int inner = thickness - 1 - outer;
             for (int y = Math.Max(0, y1 - outer); y <= Math.Min(height - 1, y2 + outer); y++)
                 for (int x = Math.Max(0, x1 - outer); x <= Math.Min(width - 1, x2 + outer); x++)
                 {
@@ -97,7 +98,7 @@ namespace Emgu.CV
                 }
         }
 
-        /// <summary>Writes the image; the format follows the file extension.</summary>
+        /// <summary>Writes the image as JPEG.</summary>
         public void Save(string fileName)
         {
             Pixels.Save(FilePath.Normalize(fileName), data, width, height, channels);
@@ -114,17 +115,6 @@ namespace Emgu.CV
         {
             if (typeof(TDepth) != typeof(byte))
                 throw new NotSupportedException("Only 8-bit (byte) images are supported.");
-        }
-
-        private static byte[] ValuesOf(TColor color)
-        {
-            object boxed = color;
-            if (boxed is Bgr)
-            {
-                var bgr = (Bgr)boxed;
-                return new[] { Clamp(bgr.Blue), Clamp(bgr.Green), Clamp(bgr.Red) };
-            }
-            return new[] { Clamp(((Gray)boxed).Intensity) };
         }
 
         private static byte Clamp(double v)

@@ -12,13 +12,12 @@ namespace Emgu.CV
     /// <summary>Pixel work on plain 8-bit arrays (rows top-down, channels interleaved, BGR order).</summary>
     internal static class Pixels
     {
-        /// <summary>Loads an image file as 3-channel BGR, turned upright by its EXIF orientation.</summary>
+        /// <summary>Loads an image file as 3-channel BGR.</summary>
         internal static byte[] LoadBgr(string path, out int width, out int height)
         {
             using (var stream = new MemoryStream(File.ReadAllBytes(path)))
             using (var bitmap = new Bitmap(stream))
             {
-                ApplyOrientation(bitmap);
                 width = bitmap.Width;
                 height = bitmap.Height;
                 var bgr = new byte[width * height * 3];
@@ -37,37 +36,9 @@ namespace Emgu.CV
             }
         }
 
-        private static void ApplyOrientation(Bitmap bitmap)
-        {
-            const int orientationTag = 0x0112;
-            if (!bitmap.PropertyIdList.Contains(orientationTag)) return;
-            byte[] value = bitmap.GetPropertyItem(orientationTag).Value;
-            if (value == null || value.Length < 2) return;
-            switch (BitConverter.ToUInt16(value, 0))
-            {
-                case 2: bitmap.RotateFlip(RotateFlipType.RotateNoneFlipX); break;
-                case 3: bitmap.RotateFlip(RotateFlipType.Rotate180FlipNone); break;
-                case 4: bitmap.RotateFlip(RotateFlipType.Rotate180FlipX); break;
-                case 5: bitmap.RotateFlip(RotateFlipType.Rotate90FlipX); break;
-                case 6: bitmap.RotateFlip(RotateFlipType.Rotate90FlipNone); break;
-                case 7: bitmap.RotateFlip(RotateFlipType.Rotate270FlipX); break;
-                case 8: bitmap.RotateFlip(RotateFlipType.Rotate270FlipNone); break;
-            }
-        }
-
-        /// <summary>Saves 1- or 3-channel pixels; the file format follows the extension.</summary>
+        /// <summary>Saves 1- or 3-channel pixels as JPEG.</summary>
         internal static void Save(string path, byte[] data, int width, int height, int channels)
         {
-            ImageFormat format;
-            switch (Path.GetExtension(path).ToLowerInvariant())
-            {
-                case ".jpg": case ".jpeg": case ".jpe": format = ImageFormat.Jpeg; break;
-                case ".png": format = ImageFormat.Png; break;
-                case ".bmp": format = ImageFormat.Bmp; break;
-                case ".gif": format = ImageFormat.Gif; break;
-                case ".tif": case ".tiff": format = ImageFormat.Tiff; break;
-                default: throw new NotSupportedException("Unknown image file extension: " + path);
-            }
             byte[] bgr = channels == 3 ? data : GrayToBgr(data, width * height);
             using (var bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb))
             {
@@ -82,18 +53,11 @@ namespace Emgu.CV
                 {
                     bitmap.UnlockBits(bits);
                 }
-                if (format.Equals(ImageFormat.Jpeg))
+                ImageCodecInfo codec = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Jpeg.Guid);
+                using (var parameters = new EncoderParameters(1))
                 {
-                    ImageCodecInfo codec = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Jpeg.Guid);
-                    using (var parameters = new EncoderParameters(1))
-                    {
-                        parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 95L);
-                        bitmap.Save(path, codec, parameters);
-                    }
-                }
-                else
-                {
-                    bitmap.Save(path, format);
+                    parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 95L);
+                    bitmap.Save(path, codec, parameters);
                 }
             }
         }
@@ -121,11 +85,11 @@ namespace Emgu.CV
         /// </summary>
         internal static byte[] Resize(byte[] src, int srcW, int srcH, int channels, int dstW, int dstH, Inter inter)
         {
-            int taps;
+            int taps = inter == Inter.Linear ? 2 : 4;
             int[] xIndex, yIndex;
             float[] xWeight, yWeight;
-            Taps(srcW, dstW, inter, out taps, out xIndex, out xWeight);
-            Taps(srcH, dstH, inter, out taps, out yIndex, out yWeight);
+            Taps(srcW, dstW, taps, out xIndex, out xWeight);
+            Taps(srcH, dstH, taps, out yIndex, out yWeight);
 
             // horizontal pass: srcH rows of dstW pixels
             var tmp = new float[srcH * dstW * channels];
@@ -157,20 +121,13 @@ namespace Emgu.CV
             return dst;
         }
 
-        private static void Taps(int srcLen, int dstLen, Inter inter, out int taps, out int[] index, out float[] weight)
+        private static void Taps(int srcLen, int dstLen, int taps, out int[] index, out float[] weight)
         {
             double scale = (double)srcLen / dstLen;
-            taps = inter == Inter.Nearest ? 1 : inter == Inter.Linear ? 2 : 4;
             index = new int[dstLen * taps];
             weight = new float[dstLen * taps];
             for (int d = 0; d < dstLen; d++)
             {
-                if (inter == Inter.Nearest)
-                {
-                    index[d] = Math.Min((int)Math.Floor(d * scale), srcLen - 1);
-                    weight[d] = 1f;
-                    continue;
-                }
                 double pos = (d + 0.5) * scale - 0.5;
                 int left = (int)Math.Floor(pos);
                 int first = taps == 2 ? left : left - 1;

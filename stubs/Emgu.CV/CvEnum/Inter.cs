@@ -4,7 +4,6 @@ namespace Emgu.CV.CvEnum
     /// <summary>Interpolation used by Image.Resize.</summary>
     public enum Inter
     {
-        Nearest = 0,
         Linear = 1,
         Cubic = 2
     }

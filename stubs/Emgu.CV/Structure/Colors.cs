@@ -19,11 +19,5 @@ namespace Emgu.CV.Structure
     /// <summary>One-channel intensity.</summary>
     public struct Gray
     {
-        public Gray(double intensity)
-        {
-            Intensity = intensity;
-        }
-
-        public double Intensity { get; set; }
     }
 }

@@ -3,23 +3,18 @@ using LANREDOR.DF;
 using RestSharp;
 using System;
 using System.Collections.Generic;
-using System.Net;
 using System.Reflection;
 
 namespace SELSATOR.DF
 {
     /// <summary>
     /// INTEGRACAO COM A API DO DETRAN-DF: CONSULTA DO VEICULO (R921), DEBITOS E ENVIO DA VISTORIA.
-    /// O TOKEN (OAUTH2) E PEDIDO COM AS CREDENCIAIS DA EMPRESA (CONFIGURACAO GERAL) E GUARDADO ATE EXPIRAR.
+    /// O TOKEN (OAUTH2) E PEDIDO A CADA CHAMADA COM AS CREDENCIAIS DA EMPRESA (CONFIGURACAO GERAL).
     /// </summary>
     public class DFIntegracao
     {
         private string URL = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANDF", "URL");
         private string URL_TOKEN = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini", "DETRANDF", "URL_TOKEN");
-
-        // TOKEN DE CADA EMPRESA E A HORA EM QUE FOI EMITIDO
-        private static Dictionary<long, Token> tokens = new Dictionary<long, Token>();
-        private static Dictionary<long, DateTime> emissaoTokens = new Dictionary<long, DateTime>();
 
         private TELRERA.CONFIGURACAO.Configuracao objConfiguracao;
 
@@ -129,19 +124,11 @@ namespace SELSATOR.DF
             return request;
         }
 
-        // EXECUTA A CHAMADA COM O TOKEN DA EMPRESA; SE O DETRAN-DF RECUSAR O TOKEN, PEDE OUTRO E TENTA DE NOVO
+        // EXECUTA A CHAMADA COM UM TOKEN PEDIDO COM AS CREDENCIAIS DA EMPRESA
         private T Executar<T>(long empresa_id, RestRequest request) where T : Resultado, new()
         {
-            RestClient client = new RestClient(new RestClientOptions(URL));
-            RestResponse response = null;
-            for (int tentativa = 0; tentativa < 2; tentativa++)
-            {
-                string token = GetToken(empresa_id, tentativa > 0);
-                request.AddOrUpdateHeader("Authorization", "Bearer " + token);
-                response = client.Execute(request);
-                if (response.StatusCode != HttpStatusCode.Unauthorized)
-                    break;
-            }
+            request.AddHeader("Authorization", "Bearer " + GetToken(empresa_id).access_token);
+            RestResponse response = new RestClient(new RestClientOptions(URL)).Execute(request);
 
             if (response.ErrorException != null && response.StatusCode == 0)
                 throw response.ErrorException;
@@ -155,33 +142,8 @@ namespace SELSATOR.DF
             return retorno;
         }
 
-        // TOKEN VALIDO DA EMPRESA: O GUARDADO, O RENOVADO PELO refresh_token OU UM NOVO PEDIDO COM AS CREDENCIAIS
-        private string GetToken(long empresa_id, bool recusado)
-        {
-            lock (tokens)
-            {
-                Token token = null;
-                if (!recusado && tokens.TryGetValue(empresa_id, out token))
-                {
-                    DateTime emissao = emissaoTokens[empresa_id];
-                    if (DateTime.Now < emissao.AddSeconds(Convert.ToDouble(token.expires_in) - 10))
-                        return token.access_token;
-                    if (DateTime.Now < emissao.AddSeconds(Convert.ToDouble(token.refresh_expires_in) - 10))
-                        token = PedirToken(empresa_id, "refresh_token", token.refresh_token);
-                    else
-                        token = null;
-                }
-                if (token == null)
-                    token = PedirToken(empresa_id, null, null);
-
-                tokens[empresa_id] = token;
-                emissaoTokens[empresa_id] = DateTime.Now;
-                return token.access_token;
-            }
-        }
-
-        // PEDE O TOKEN AO DETRAN-DF; SEM refresh_token USA O grant_type E AS CREDENCIAIS DA CONFIGURACAO DA EMPRESA
-        private Token PedirToken(long empresa_id, string grantType, string refreshToken)
+        // PEDE O TOKEN AO DETRAN-DF COM O grant_type E AS CREDENCIAIS DA CONFIGURACAO DA EMPRESA
+        private Token GetToken(long empresa_id)
         {
             objConfiguracao = new TELRERA.CONFIGURACAO.Configuracao();
             List<ConfiguracaoGeral> configuracoes = objConfiguracao.GetAllConfiguracaoGeralByEmpresaId(empresa_id);
@@ -192,25 +154,13 @@ namespace SELSATOR.DF
             RestRequest request = new RestRequest(URL_TOKEN, Method.Post);
             request.AddParameter("client_id", configuracao.configuracaoGeral_clientID);
             request.AddParameter("client_secret", configuracao.configuracaoGeral_ClientSecret);
-            if (grantType == "refresh_token")
-            {
-                request.AddParameter("grant_type", grantType);
-                request.AddParameter("refresh_token", refreshToken);
-            }
-            else
-            {
-                request.AddParameter("grant_type", configuracao.configuracaoGeral_grantType);
-                request.AddParameter("username", configuracao.configuracaoGeral_userName);
-                request.AddParameter("password", configuracao.configuracaoGeral_passwordDF);
-            }
+            request.AddParameter("grant_type", configuracao.configuracaoGeral_grantType);
+            request.AddParameter("username", configuracao.configuracaoGeral_userName);
+            request.AddParameter("password", configuracao.configuracaoGeral_passwordDF);
 
             RestResponse response = new RestClient(new RestClientOptions(URL_TOKEN)).Execute(request);
             if (!response.IsSuccessful)
-            {
-                if (grantType == "refresh_token")
-                    return null;
                 throw new Exception("DETRAN-DF RECUSOU AS CREDENCIAIS DA EMPRESA: HTTP " + (int)response.StatusCode + " " + response.Content);
-            }
             return ECVMAXWS_UTIL.JSON.Convert.toObject<Token>(response.Content);
         }
 

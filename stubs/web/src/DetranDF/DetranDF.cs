@@ -18,13 +18,11 @@ namespace Stubs
         {
             public string Cliente;
             public DateTime Expira;
-            public DateTime RefreshExpira;
         }
 
         private static readonly object trava = new object();
         private static JObject dados;
         private static readonly Dictionary<string, Sessao> tokens = new Dictionary<string, Sessao>();
-        private static readonly Dictionary<string, Sessao> refreshTokens = new Dictionary<string, Sessao>();
         private static readonly List<JObject> vistorias = new List<JObject>();
 
         public bool IsReusable { get { return true; } }
@@ -66,7 +64,7 @@ namespace Stubs
             }
         }
 
-        // POST token: grant_type=password (client_id, client_secret, username, password) or refresh_token
+        // POST token: grant_type=password (client_id, client_secret, username, password)
         private void Token(HttpContext context)
         {
             var f = context.Request.Form;
@@ -76,45 +74,26 @@ namespace Stubs
                 Responder(context, 401, ErroOAuth("invalid_client", "Invalid client credentials"));
                 return;
             }
-            if (f["grant_type"] == "password")
-            {
-                if (!cliente["usuarios"].Any(u => (string)u["username"] == f["username"] && (string)u["password"] == f["password"]))
-                {
-                    Responder(context, 401, ErroOAuth("invalid_grant", "Invalid user credentials"));
-                    return;
-                }
-            }
-            else if (f["grant_type"] == "refresh_token")
-            {
-                Sessao anterior;
-                if (!refreshTokens.TryGetValue(f["refresh_token"] ?? "", out anterior) || anterior.Cliente != f["client_id"] || anterior.RefreshExpira < DateTime.Now)
-                {
-                    Responder(context, 400, ErroOAuth("invalid_grant", "Invalid refresh token"));
-                    return;
-                }
-                refreshTokens.Remove(f["refresh_token"]);
-            }
-            else
+            if (f["grant_type"] != "password")
             {
                 Responder(context, 400, ErroOAuth("unsupported_grant_type", "Unsupported grant_type"));
                 return;
             }
+            if (!cliente["usuarios"].Any(u => (string)u["username"] == f["username"] && (string)u["password"] == f["password"]))
+            {
+                Responder(context, 401, ErroOAuth("invalid_grant", "Invalid user credentials"));
+                return;
+            }
 
-            DateTime agora = DateTime.Now;
-            foreach (var velho in tokens.Where(t => t.Value.Expira < agora).Select(t => t.Key).ToList()) tokens.Remove(velho);
-            foreach (var velho in refreshTokens.Where(t => t.Value.RefreshExpira < agora).Select(t => t.Key).ToList()) refreshTokens.Remove(velho);
-
-            int expiresIn = (int)dados["token"]["expires_in"], refreshExpiresIn = (int)dados["token"]["refresh_expires_in"];
-            var sessao = new Sessao { Cliente = f["client_id"], Expira = agora.AddSeconds(expiresIn), RefreshExpira = agora.AddSeconds(refreshExpiresIn) };
-            string access = Guid.NewGuid().ToString("N"), refresh = Guid.NewGuid().ToString("N");
-            tokens[access] = sessao;
-            refreshTokens[refresh] = sessao;
+            int expiresIn = (int)dados["token"]["expires_in"];
+            string access = Guid.NewGuid().ToString("N");
+            tokens[access] = new Sessao { Cliente = f["client_id"], Expira = DateTime.Now.AddSeconds(expiresIn) };
             Responder(context, 200, new JObject
             {
                 ["access_token"] = access,
                 ["expires_in"] = expiresIn,
-                ["refresh_expires_in"] = refreshExpiresIn,
-                ["refresh_token"] = refresh,
+                ["refresh_expires_in"] = dados["token"]["refresh_expires_in"],
+                ["refresh_token"] = Guid.NewGuid().ToString("N"),
                 ["token_type"] = "Bearer",
                 ["not-before-policy"] = 0,
                 ["session_state"] = Guid.NewGuid().ToString(),
