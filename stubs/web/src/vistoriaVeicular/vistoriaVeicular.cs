@@ -24,7 +24,7 @@ namespace Stubs
             if (string.IsNullOrWhiteSpace(placa) && string.IsNullOrWhiteSpace(chassi))
                 throw new Exception("Informe o chassi ou a placa do veículo.");
             Dictionary<string, string> veiculo = dados.veiculos.FirstOrDefault(v =>
-                (!string.IsNullOrWhiteSpace(placa) && DetranNetDados.Mercosul(v["Placa"]) == DetranNetDados.Mercosul(placa))
+                (!string.IsNullOrWhiteSpace(placa) && DenatranDados.Mercosul(v["Placa"]) == DenatranDados.Mercosul(placa))
                 || (!string.IsNullOrWhiteSpace(chassi) && v["Chassi"] == chassi.Trim().ToUpper())
                 || (!string.IsNullOrWhiteSpace(renavam) && v["Renavam"] == renavam.Trim()));
             if (veiculo == null)
@@ -122,13 +122,6 @@ namespace Stubs
         public Dictionary<string, string> Processo(int ano, int numero)
         {
             return veiculos.FirstOrDefault(v => v["AnoLaudo"] == ano.ToString() && v["NumLaudo"] == numero.ToString());
-        }
-
-        public static string Mercosul(string placa)
-        {
-            placa = (placa ?? "").Replace("-", "").Trim().ToUpper();
-            if (placa.Length != 7 || !char.IsDigit(placa[4])) return placa;
-            return placa.Substring(0, 4) + (char)('A' + (placa[4] - '0')) + placa.Substring(5);
         }
     }
 }
