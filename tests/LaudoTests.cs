@@ -99,14 +99,14 @@ namespace wsecvmax.Tests
             Assert.Equal("1:1/1+2,2/1", CheckList(lido.resultado));
         }
 
-        // the support save takes no header; a deactivated mobile report no longer counts as pending
+        // the support save; a deactivated mobile report no longer counts as pending
         [Fact]
         public void LaudoSISCSVMobileDesativadoDeixaDePendente()
         {
             long empresa = Empresa();
             var ws = TestService.Novo();
             JObject os = OrdemServico(empresa, "MOB2D34");
-            var salvo = De<LaudoEmitidoMobile>(TestService.Sem().salvarLaudoSISCSVMobile_Suporte(Laudo(empresa, os, "MOB2D34", true, true)));
+            var salvo = De<LaudoEmitidoMobile>(ws.salvarLaudoSISCSVMobile_Suporte(Laudo(empresa, os, "MOB2D34", true, true)));
             Assert.Equal(0, salvo.codigoResultado);
 
             var lido = De<LaudoEmitidoMobile>(ws.getLaudoSISCSVMobileById(salvo.laudo.laudo_id));

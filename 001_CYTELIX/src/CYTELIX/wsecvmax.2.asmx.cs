@@ -349,11 +349,16 @@ namespace CYTELIX
 
 
         [WebMethod(Description = "METODO RESPONSAVEL EM RETONAR SALVAR LAUDO SISCSV MOBILE DO DATA CENTER")]
+        [SoapHeader("_SoapHeader", Direction = SoapHeaderDirection.InOut)]
         public string salvarLaudoSISCSVMobile_Suporte(string json)
         {
             string rs = "";
             try
             {
+                if (_SoapHeader == null) { throw new Exception("Credenciais não informadas."); }
+                objValidarSoapHeader = new SoapHeader();
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) { throw new Exception("Credenciais informadas não foram validadas."); }
+
                 objLaudo = new LaudoSISCSV();
                 rs = objLaudo.salvarDadosLaudoSISCSVMobile(json);
             }
@@ -412,11 +417,16 @@ namespace CYTELIX
         
         
         [WebMethod(Description = "METODO RESPONSAVEL EM RETONAR SALVAR LAUDO TO MOBILE DO DATA CENTER")]
+        [SoapHeader("_SoapHeader", Direction = SoapHeaderDirection.InOut)]
         public string salvarLaudoTOMobile_Suporte(string json)
         {
             string rs = "";
             try
             {
+                if (_SoapHeader == null) { throw new Exception("Credenciais não informadas."); }
+                objValidarSoapHeader = new SoapHeader();
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent)) { throw new Exception("Credenciais informadas não foram validadas."); }
+
                 objLaudoTO = new LaudoTO();
                 rs = objLaudoTO.salvarDadosLaudoTOMobile(json);
             }
