@@ -51,6 +51,7 @@ namespace wsecvmax.Tests
             string cifrado = Cryptography.Encrypt("segredo");
             var ws = TestService.Sem();
             Assert.Equal("Credenciais não informadas.", ws.DecriptString(cifrado));
+            Assert.Equal("Credenciais não informadas.", ws.DecriptString_suporte(cifrado));
 
             ws._SoapHeader = new LANREDOR.SoapHeaderHelp { client_type = "1", client_identify = "testes", client_token = "token-desconhecido" };
             Assert.Equal("Credenciais informadas não foram validadas.", ws.DecriptString(cifrado));

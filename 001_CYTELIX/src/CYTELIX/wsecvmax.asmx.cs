@@ -53,10 +53,18 @@ namespace CYTELIX {
         }
 
         [WebMethod]
+        [System.Web.Services.Protocols.SoapHeader("_SoapHeader", Direction = System.Web.Services.Protocols.SoapHeaderDirection.InOut)]
         public string DecriptString_suporte(string str) {
             string result = "";
 
             try {
+                if (_SoapHeader == null)
+                    throw new Exception("Credenciais não informadas.");
+
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 result = ECVMAXWS_UTIL.CRYPTO.Cryptography.Decrypt(str);
             } catch (Exception ex) {
                 result = ex.Message.ToString();
@@ -372,6 +380,13 @@ namespace CYTELIX {
         public string getUsuarioByCpf(long CPFUsuario) {
             string result = "";
             try {
+                if (_SoapHeader == null)
+                    throw new Exception("Credenciais não informadas.");
+
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 objUsuario = new SELSATOR.USUARIO.Usuario();
                 result = objUsuario.getUsuarioByCPF(CPFUsuario);
             } catch (Exception e) {
