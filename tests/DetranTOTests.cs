@@ -32,7 +32,7 @@ namespace wsecvmax.Tests
             var informado = JsonConvert.DeserializeObject<InformarLaudo>(ws.InformarResultadoLaudo(JsonConvert.SerializeObject(envio), 1, 1));
             Assert.Equal(-1, informado.codigoResultado);
             Assert.Contains("NÃO ENCONTRADO", informado.descricaoResultado);
-            Assert.Equal(-1, JsonConvert.DeserializeObject<ConsultaLaudo>(TestService.Sem().ConsultaLaudoDentrannet_suporte(2025, 1)).codigoResultado);
+            Assert.Equal(-1, JsonConvert.DeserializeObject<ConsultaLaudo>(ws.ConsultaLaudoDentrannet_suporte(2025, 1)).codigoResultado);
         }
     }
 }

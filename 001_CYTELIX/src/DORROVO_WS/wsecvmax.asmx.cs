@@ -212,12 +212,18 @@ namespace CYTELIX
 
 
         [WebMethod]
+        [SoapHeader("_SoapHeader", Direction = SoapHeaderDirection.InOut)]
         public string ConsultarVeiculoNovo_Suporte(string placa, string renavam, string chassi, string motor, long vistoriador_id)
         {
             string strRetorno = "";
 
             try
             {
+                if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 objDetranTO = new SELSATOR.DETRANTO.DetranTO();
                 strRetorno = objDetranTO.ConsultarVeiculoNovo(placa, renavam, chassi, motor, vistoriador_id);
             }
@@ -280,12 +286,18 @@ namespace CYTELIX
 
 
         [WebMethod]
+        [SoapHeader("_SoapHeader", Direction = SoapHeaderDirection.InOut)]
         public string ConsultaLaudoDentrannet_suporte(int anoLaudo, int numeroLaudo)
         {
             string strRetorno = "";
 
             try
             {
+                if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, System.Web.HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 objDetranTO = new SELSATOR.DETRANTO.DetranTO();
                 strRetorno = objDetranTO.ConsultaLaudo(anoLaudo, numeroLaudo);
             }
