@@ -44,9 +44,10 @@ namespace CYTELIX
                         throw new Exception("Credenciais informadas não foram validadas.");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 toReturn = "";
+                Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
             return toReturn;
         }
@@ -109,9 +110,10 @@ namespace CYTELIX
                         throw new Exception("Credenciais informadas não foram validadas.");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 toReturn = "";
+                Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
             return toReturn;
         }
@@ -304,9 +306,10 @@ namespace CYTELIX
                         throw new Exception("Credenciais informadas não foram validadas.");
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 toReturn = "";
+                Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
             return toReturn;
         }
@@ -845,9 +848,10 @@ namespace CYTELIX
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 toReturn = "";
+                Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
             return toReturn;
         }
@@ -877,9 +881,10 @@ namespace CYTELIX
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 toReturn = "";
+                Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(wsecvmax).Namespace);
             }
             return toReturn;
         }
