@@ -60,7 +60,7 @@ namespace wsecvmax.Tests
             ws._SoapHeader.client_token = Cryptography.Encrypt(Cryptography.Decrypt(TestService.Token).Replace("REDE-TESTES", "REDE-PENDENTE"));
             long solicitacao = (long)JObject.Parse(ws.ValidarAcesso(ws._SoapHeader.client_token))["solicitacao_id"];
             Assert.Equal("Credenciais informadas não foram validadas.", ws.DecriptString(cifrado));
-            ws.SetStatusSolicitacaoAcesso(solicitacao, "R");
+            TestService.Novo().SetStatusSolicitacaoAcesso(solicitacao, "R");
             Assert.Equal("Credenciais informadas não foram validadas.", ws.DecriptString(cifrado));
 
             Assert.Equal("segredo", TestService.Novo().DecriptString(cifrado));

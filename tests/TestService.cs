@@ -9,8 +9,8 @@ namespace wsecvmax.Tests
 {
     /// <summary>
     /// The web service as a client meets it: an HttpContext for the request and a SOAP header holding the
-    /// token of an access request that a company's workstation asked for (ValidarAcesso) and that was
-    /// approved through the service (SetStatusSolicitacaoAcesso).
+    /// token of an access request that a company's workstation asked for (ValidarAcesso) and that support
+    /// approved in the database, as the first workstation is (SetStatusSolicitacaoAcesso wants an approved one).
     /// </summary>
     public static class TestService
     {
@@ -31,7 +31,7 @@ namespace wsecvmax.Tests
             Token = ECVMAXWS_UTIL.CRYPTO.Cryptography.Encrypt(cnpj + "|00:1A:2B:3C:4D:5E|REDE-TESTES");
             var ws = Sem();
             long solicitacao = (long)JObject.Parse(ws.ValidarAcesso(Token))["solicitacao_id"];
-            ws.SetStatusSolicitacaoAcesso(solicitacao, "A");
+            TestDatabase.Executar("UPDATE tblECVMAX_SolicitacaoAcesso SET solicitacaoAcesso_status = 'A' WHERE solicitacaoAcesso_id = " + solicitacao);
         }
 
         /// <summary>The service with no SOAP header.</summary>

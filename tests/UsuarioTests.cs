@@ -46,7 +46,8 @@ namespace wsecvmax.Tests
             Assert.Equal(0L, (long)pedido["permitido"]);
             Assert.Contains(JArray.Parse(TestService.Novo().GetAllSolicitacoesAcesso()), s => (long)s["solicitacaoAcesso_id"] == id);
 
-            Assert.Equal("true", ws.SetStatusSolicitacaoAcesso(id, "A"));
+            Assert.Null(ws.SetStatusSolicitacaoAcesso(id, "A"));
+            Assert.Equal("true", TestService.Novo().SetStatusSolicitacaoAcesso(id, "A"));
             Assert.Equal("A", (string)JObject.Parse(ws.GetSoliciacaoByID(id))["solicitacaoAcesso_status"]);
             JObject denovo = JObject.Parse(ws.ValidarAcesso(token));
             Assert.Equal(1L, (long)denovo["permitido"]);

@@ -372,11 +372,19 @@ namespace CYTELIX
         //-------------SOLICITAÇÃO-DE-ACESSO----------
 
         [WebMethod]
+        [SoapHeader("_SoapHeader", Direction = SoapHeaderDirection.InOut)]
         public String SetStatusSolicitacaoAcesso(long solicitacao_id, string solicitacao_status)
         {
             String retorno = null;
             try
             {
+                if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
+
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 objSolicitacao = new SELSATOR.SOLICITACAO_ACESSO.SolicitacaoAcesso();
 
                 retorno = objSolicitacao.SetStatusSolicitacaoAcesso(solicitacao_id, solicitacao_status);
@@ -392,12 +400,20 @@ namespace CYTELIX
         }
 
         [WebMethod]
+        [SoapHeader("_SoapHeader", Direction = SoapHeaderDirection.InOut)]
         public String SetStatusSolicitacaoAcessoMobile(long solicitacao_id, string imei, string solicitacao_status)
         {
             String retorno = null;
 
             try
             {
+                if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
+
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 objSolicitacao = new SELSATOR.SOLICITACAO_ACESSO.SolicitacaoAcesso();
 
                 retorno = objSolicitacao.SetStatusSolicitacaoAcessoMobile(solicitacao_id, imei, solicitacao_status);
