@@ -91,6 +91,7 @@ namespace wsecvmax.Tests
 
             Assert.Equal("true", ws.SetNotaFiscalOrdemServico(TestService.EmpresaId, codigo, DateTime.Today.ToString("dd/MM/yyyy"), "NF-" + codigo));
             Assert.Equal("false", ws.SetNotaFiscalOrdemServico(TestService.EmpresaId, -codigo, DateTime.Today.ToString("dd/MM/yyyy"), "NF-0"));
+            Assert.False(TestService.Sem().UpdateDadosProcessoOrdemServico(id, 1, 2026));
             Assert.True(ws.UpdateDadosProcessoOrdemServico(id, 7788, 2026));
             LANREDOR.OrdemServico porId = De<OrdemServicoEmitida>(ws.GetOrdemServicoById(id)).ordemServico;
             Assert.Equal(7788, porId.ordemServico_numeroLaudo);

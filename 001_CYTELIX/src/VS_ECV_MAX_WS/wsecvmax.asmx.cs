@@ -384,6 +384,14 @@ namespace CYTELIX
 
             try
             {
+                if (_SoapHeader == null)
+                    throw new Exception("Credenciais não informadas.");
+
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 objOrdemServico = new SELSATOR.ORDEMSERVICO.OrdemServico();
 
                 retorno = objOrdemServico.UpdateDadosProcessoOrdemServico(ordemServico_id, ordemServico_numeroLaudo, ordemServico_anoProcesso);
