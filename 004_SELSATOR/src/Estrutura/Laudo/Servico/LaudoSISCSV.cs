@@ -202,7 +202,7 @@ namespace SELSATOR.LAUDO
             }
             catch (Exception e)
             {
-                jsonRetorno = toJson(false);
+                jsonRetorno = "";
             }
             return jsonRetorno;
         }
