@@ -341,7 +341,7 @@ namespace SELSATOR.AUTENTICACAO
                 {
                     if (info.Placa.Replace("-", "").Trim().ToUpper() != laudoSelecionado.veiculo.veiculo_placa.Replace("-", "").Trim().ToUpper())
                         if (info.Placa.Replace("-", "").Trim().ToUpper() != ClsUtil.CorrigirMercosul(laudoSelecionado.veiculo.veiculo_placa.Replace("-", "").Trim().ToUpper()))
-                            throw new Exception("A PLACA INFORMADA NÃO ESTÁ VINCULADA AO PROCESSO DO DETRAN");
+                            throw new InvalidOperationException("A PLACA INFORMADA NÃO ESTÁ VINCULADA AO PROCESSO DO DETRAN");
                 }
 
                 if (isCheckResultado)
@@ -350,6 +350,10 @@ namespace SELSATOR.AUTENTICACAO
                         throw new Exception("NENHUM RESULTADO FOI ENCONTRADO NO DETRANNET PARA ESTE PROCESSO!.");
                 }
 
+            }
+            catch (InvalidOperationException)
+            {
+                throw;
             }
             catch (Exception)
             {
