@@ -14,7 +14,13 @@ namespace SELSATOR.SOLICITACAO_ACESSO
                 objSolicitacao = new TELRERA.SOLICITACAO_ACESSO.SolicitacaoAcesso();
                 retorno = objSolicitacao.InsertSolicitacaoAcesso(solicitacao);
             }
-            catch (Exception e) { ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(SolicitacaoAcesso).Namespace); }
+            catch (Exception e)
+            {
+                retorno = new LANREDOR.SolicitacaoAcesso();
+                retorno.codigoResultado = -1;
+                retorno.descricaoResultado = e.Message;
+                ECVMAXWS_UTIL.ERROR.Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(SolicitacaoAcesso).Namespace);
+            }
             return retorno;
         }
 
