@@ -129,6 +129,7 @@ namespace TELRERA.CHECKLIST
                         item.item = new LANREDOR.ItensVistoria();
                         item.item.itensVistoria_codigo = Convert.ToInt64(retorno.Tables[0].Rows[i]["itensVistoria_codigo"]);
                         item.item.itensVistoria_descricao = retorno.Tables[0].Rows[i]["itensVistoria_descricao"].ToString();
+                        if (check.itens.Exists(c => c.item.itensVistoria_codigo == item.item.itensVistoria_codigo)) continue;
                         check.itens.Add(item);
                         //Buscavimos as condições desse item                      
                         check.itens[check.itens.Count - 1].condicoes = getCondicoesItemByIdGrupoIdItem(check.grupo.grupoItensVistoria_codigo, item.item.itensVistoria_codigo);
