@@ -248,7 +248,7 @@ namespace TELRERA.VEICULO
 
                 if (placa != "")
                     sql += " WHERE veiculo_placa = '" + placa.Replace("-", "").Replace("'", "''") + "'";
-                else if (chassi != "")
+                else if (!string.IsNullOrEmpty(chassi))
                     sql += " WHERE veiculo_chassi = '" + (chassi == null ? null : chassi.Replace("'", "''")) + "'";
                 else
                     sql += " WHERE veiculo_renavam = " + renavam.ToString();
