@@ -1396,6 +1396,8 @@ namespace TELRERA.LAUDO
 
                 //salvar laudo
                 laudo.laudo = salvarDadosLaudoMobile(laudo);
+                if (laudo.laudo == null) throw new Exception("OPS! OCORREU UM PROBLEMA AO SALVAR DADOS DO LAUDO NO SERVIDOR.");
+                if (laudo.laudo.codigoResultado != 0) throw new Exception(laudo.laudo.descricaoResultado);
 
                 //salvar dados Detrannet
                 if (!objDetrannet.salvarDadosDetrannetSISCSVMobile(laudo))
