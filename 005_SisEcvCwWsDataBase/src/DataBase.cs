@@ -41,8 +41,9 @@ namespace TELRERA
                 if (!DS.Tables.Contains("TBL")) throw new Exception("OPS! OCORREU UM PROBLEMA AO BUSCAR ITENS NO DATA CENTER.");
                 if (DS.Tables["TBL"].Rows.Count == 0) throw new Exception("OPS! NEHUM ITEM ENCONTRADO NO DATA CENTER.\nSQL:" + sql);
             }
-            catch (Exception)
+            catch (Exception xe)
             {
+                Err.LogError(xe, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(DataBase).Namespace);
                 closeConnection();
                 DS = null;
             }
