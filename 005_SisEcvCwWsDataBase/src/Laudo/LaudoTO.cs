@@ -36,6 +36,8 @@ namespace TELRERA.LAUDO
                 laudo.inicialProprietario.proprietario = objProprietario.salvarDadosProprietario(laudo.inicialProprietario.proprietario);
                 laudo.veiculo = objVeiculo.salvarDadosVeiculo(laudo.veiculo);
                 laudo.laudo = salvarDadosLaudo(laudo);
+                if (laudo.laudo.codigoResultado == (long)TipoErro.ERRO_DATA_CENTER)
+                    throw new Exception(laudo.laudo.descricaoResultado);
                 if (!objDetrannet.salvarDadosDetrannetTO(laudo))
                 {
                     RollBackLaudoDetran(laudo.laudo.laudo_id);
@@ -191,6 +193,8 @@ namespace TELRERA.LAUDO
                 laudo.inicialProprietario.proprietario = objProprietario.salvarDadosProprietario(laudo.inicialProprietario.proprietario);
                 laudo.veiculo = objVeiculo.salvarDadosVeiculo(laudo.veiculo);
                 laudo.laudo = salvarDadosLaudoMobile(laudo);
+                if (laudo.laudo.codigoResultado == (long)TipoErro.ERRO_DATA_CENTER)
+                    throw new Exception(laudo.laudo.descricaoResultado);
                 if (!objDetrannet.salvarDadosDetrannetTOMobile(laudo))
                 {
                     RollBackLaudoDetran(laudo.laudo.laudo_id);
