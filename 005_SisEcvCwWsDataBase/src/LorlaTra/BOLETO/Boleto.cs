@@ -120,19 +120,21 @@ namespace TELRERA.BOLETO
             try
             {
                 //VERIFICAR BOLETO
-                sql = "SELECT TOP 1 laudoTO_id AS laudo_id";
+                sql = "SELECT * FROM (SELECT TOP 1 laudoTO_id AS laudo_id";
                 sql += " , laudoTO_mobile AS laudo_mobile";
                 sql += " FROM tblDORROVO_LaudoTO";
                 sql += " WHERE empresa_id = " + empresa_id;
                 sql += " AND laudoTO_status = 'I'";
                 sql += " AND laudoTO_numeroBoleto = '" + EscapeSql(numeroBoleto) + "'";
+                sql += " ORDER BY laudoTO_id DESC) T1";
                 sql += " UNION ALL";
-                sql += " SELECT TOP 1 laudoSISCSV_id AS laudo_id";
+                sql += " SELECT * FROM (SELECT TOP 1 laudoSISCSV_id AS laudo_id";
                 sql += " , laudoSISCSV_mobile AS laudo_mobile";
                 sql += " FROM tblDORROVO_LaudoSISCSV";
                 sql += " WHERE empresa_id = " + empresa_id;
                 sql += " AND laudoSISCSV_status IN('I', 'IA')";
                 sql += " AND laudoSISCSV_numeroBoleto = '" + EscapeSql(numeroBoleto) + "'";
+                sql += " ORDER BY laudoSISCSV_id DESC) T2";
                 sql += " ORDER BY laudo_id DESC";
                 ds = select(sql);
                 if (ds == null)
