@@ -69,8 +69,8 @@ namespace TELRERA.CAMERAS
                 CM = new System.Data.OleDb.OleDbCommand(sql, CN);
                 CM.Parameters.Add("videoVistoria_path", OleDbType.VarChar, 500).Value = video.videoVistoria_path;
                 CM.Parameters.Add("videoVistoria_status", OleDbType.VarChar, 1).Value = video.videoVistoria_status;
-                CM.Parameters.Add("videoVistoria_placa", OleDbType.VarChar, 10).Value = video.videoVistoria_placa;
-                CM.Parameters.Add("videoVistoria_thumbnail", OleDbType.LongVarChar).Value = video.videoVistoria_thumbnail;
+                CM.Parameters.Add("videoVistoria_placa", OleDbType.VarChar, 10).Value = video.videoVistoria_placa == null ? "" : video.videoVistoria_placa;
+                CM.Parameters.Add("videoVistoria_thumbnail", OleDbType.LongVarChar).Value = (object)video.videoVistoria_thumbnail ?? DBNull.Value;
                 i = CM.ExecuteNonQuery();
                 if (i == 0)
                     throw new Exception("ERRO AO SALVAR SOLICITACAO DE VIDEO.");
