@@ -34,6 +34,8 @@ namespace wsecvmax.Tests
             var ws = TestService.Novo();
             Assert.True(ws.updateCor("[{\"cor_codigo\":2,\"cor_descricao\":\"azul\"},{\"cor_codigo\":1,\"cor_descricao\":\"amarelo\"}]"));
             Assert.True(ws.updateCor("[{\"cor_codigo\":3,\"cor_descricao\":\"branca\"},{\"cor_codigo\":4,\"cor_descricao\":\"preta\"}]"));
+            // a list that fails part way leaves the colours as they were
+            Assert.False(ws.updateCor("[{\"cor_codigo\":5,\"cor_descricao\":\"verde\"},{\"cor_codigo\":6}]"));
 
             Assert.Equal(new[] { "BRANCA", "PRETA" }, JArray.Parse(ws.getAllCores()).Select(c => (string)c["cor_descricao"]));
             Assert.Equal(-2011, (long)JObject.Parse(ws.getCorByCodigo(1))["codigoResultado"]);

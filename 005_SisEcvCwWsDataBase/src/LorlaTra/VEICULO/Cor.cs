@@ -51,10 +51,14 @@ namespace TELRERA.VEICULO
         {
             string sql = "";
             bool ret = true;
+            List<LANREDOR.Cor> anteriores = null;
 
             try
             {
                 List<LANREDOR.Cor> cor = JsonConvert.DeserializeObject<List<LANREDOR.Cor>>(json);
+
+                // Guardar dados atuais para restaurar em caso de erro
+                anteriores = getAllCores();
 
                 // Apagar Dados antes
                 deleteAllCor();
@@ -67,6 +71,12 @@ namespace TELRERA.VEICULO
             }
             catch (Exception e)
             {
+                if (anteriores != null)
+                {
+                    deleteAllCor();
+                    foreach (LANREDOR.Cor item in anteriores)
+                        InsertCor(item);
+                }
                 ret = false;
                 Err.LogError(e, MethodBase.GetCurrentMethod().Name, GetType().Namespace);
             }
