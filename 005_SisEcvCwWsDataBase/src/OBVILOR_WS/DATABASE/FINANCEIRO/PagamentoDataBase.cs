@@ -26,7 +26,10 @@ namespace TELRERA.FINANCEIRO
 
                 //SALVA ITENS DO PAGAMENTO
                 if(!SalvarItemsPagamento(pagamentoCompleto))
+                {
+                    ExcluirPagamento(pagamentoCompleto.pagamento.pagamento_id);
                     throw new Exception("OPS! OCORREU UM PROBLEMA AO SALVAR ITENS DO PAGAMENTO NO SERVIDOR.");
+                }
             }
             catch (Exception e)
             {
@@ -39,6 +42,30 @@ namespace TELRERA.FINANCEIRO
             }
 
             return pagamentoCompleto;
+        }
+
+        /// <summary>
+        /// FUNÇÃO RESPONSÁVEL POR EXCLUIR O PAGAMENTO E SEUS ITENS NO SERVIDOR.
+        /// </summary>
+        /// <param name="pagamento_id">IDENTIFICADOR ÚNICO DO PAGAMENTO</param>
+        private void ExcluirPagamento(long pagamento_id)
+        {
+            try
+            {
+                openConnection();
+                CM = new OleDbCommand("DELETE FROM tblECVMAX_ItemPagamento WHERE pagamento_id = " + pagamento_id.ToString(), CN);
+                CM.ExecuteNonQuery();
+                CM = new OleDbCommand("DELETE FROM tblECVMAX_Pagamento WHERE pagamento_id = " + pagamento_id.ToString(), CN);
+                CM.ExecuteNonQuery();
+            }
+            catch (Exception e)
+            {
+                Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(FormaPagamento).Namespace);
+            }
+            finally
+            {
+                closeConnection();
+            }
         }
 
         /// <summary>
