@@ -33,7 +33,7 @@ namespace TELRERA.CAPTADOR
                 CM.Parameters.Add("usuario_id", System.Data.OleDb.OleDbType.Numeric).Value = captador.usuario_id;
                 CM.Parameters.Add("captador_cpf", System.Data.OleDb.OleDbType.Numeric).Value = captador.captador_cpf;
                 CM.Parameters.Add("captador_nome", System.Data.OleDb.OleDbType.VarChar).Value = captador.captador_nome;
-                CM.Parameters.Add("captador_dataNascimento", System.Data.OleDb.OleDbType.Date).Value = (captador.captador_dataNascimento == "" ? null : Convert.ToDateTime(captador.captador_dataNascimento).ToString("yyyy-MM-dd"));
+                CM.Parameters.Add("captador_dataNascimento", System.Data.OleDb.OleDbType.Date).Value = (captador.captador_dataNascimento == "" ? (object)DBNull.Value : Convert.ToDateTime(captador.captador_dataNascimento).ToString("yyyy-MM-dd"));
                 CM.Parameters.Add("captador_telefone", System.Data.OleDb.OleDbType.VarChar).Value = captador.captador_telefone;
                 CM.Parameters.Add("captador_ativo", System.Data.OleDb.OleDbType.Boolean).Value = captador.captador_ativo;
                 CM.Parameters.Add("captador_dataCadastro", System.Data.OleDb.OleDbType.Date).Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
@@ -68,7 +68,7 @@ namespace TELRERA.CAPTADOR
                 CMD += " ,captador_dataNascimento = ?";
                 CMD += " ,captador_telefone = ?";
                 CMD += " ,captador_ativo = ?";
-                CMD += " ,captador_dataCadastro = ?";
+                CMD += " ,captador_dataCadastro = COALESCE(?, captador_dataCadastro)";
                 CMD += " WHERE captador_id = " + captador.captador_id.ToString();
 
                 openConnection();
@@ -78,10 +78,10 @@ namespace TELRERA.CAPTADOR
                 CM.Parameters.Add("usuario_id", System.Data.OleDb.OleDbType.Numeric).Value = captador.usuario_id;
                 CM.Parameters.Add("captador_cpf", System.Data.OleDb.OleDbType.Numeric).Value = captador.captador_cpf;
                 CM.Parameters.Add("captador_nome", System.Data.OleDb.OleDbType.VarChar).Value = captador.captador_nome;
-                CM.Parameters.Add("captador_dataNascimento", System.Data.OleDb.OleDbType.Date).Value = (captador.captador_dataNascimento == "" ? null : Convert.ToDateTime(captador.captador_dataNascimento).ToString("yyyy-MM-dd"));
+                CM.Parameters.Add("captador_dataNascimento", System.Data.OleDb.OleDbType.Date).Value = (captador.captador_dataNascimento == "" ? (object)DBNull.Value : Convert.ToDateTime(captador.captador_dataNascimento).ToString("yyyy-MM-dd"));
                 CM.Parameters.Add("captador_telefone", System.Data.OleDb.OleDbType.VarChar).Value = captador.captador_telefone;
                 CM.Parameters.Add("captador_ativo", System.Data.OleDb.OleDbType.Boolean).Value = captador.captador_ativo;
-                CM.Parameters.Add("captador_dataCadastro", System.Data.OleDb.OleDbType.Date).Value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                CM.Parameters.Add("captador_dataCadastro", System.Data.OleDb.OleDbType.Date).Value = DBNull.Value;
 
                 resultado = Convert.ToInt32(CM.ExecuteNonQuery());
 
