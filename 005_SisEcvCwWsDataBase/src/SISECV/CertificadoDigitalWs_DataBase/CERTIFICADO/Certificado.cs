@@ -61,6 +61,7 @@ namespace TELRERA.CERTIFICADO
                 CMD += ", certificado_dataCadastro";
                 CMD += " FROM tblECVMAX_Certificado";
                 CMD += " WHERE usuario_id = " + usuario_id.ToString();
+                CMD += " AND ceritifcado_status = 1";
 
                 openConnection();
 
