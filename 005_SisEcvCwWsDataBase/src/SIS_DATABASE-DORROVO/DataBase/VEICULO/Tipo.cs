@@ -64,7 +64,7 @@ namespace TELRERA.VEICULO
             {
                 List<LANREDOR.TipoVeiculo> tipoVeiculo_lista = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LANREDOR.TipoVeiculo>>(json);
 
-                deleteAllTipos();
+                if (!deleteAllTipos()) throw new Exception("");
 
                 for (int i = 0; i < tipoVeiculo_lista.Count; i++)
                 {
