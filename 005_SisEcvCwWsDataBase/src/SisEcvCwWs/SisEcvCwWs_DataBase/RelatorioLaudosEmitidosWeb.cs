@@ -295,7 +295,7 @@ namespace TELRERA.RELATORIO
                 }
                 strSql += " UNION ALL";
                 strSql += " SELECT laudoTO_id AS laudo_id";
-                strSql += " , tipoVistoriaTO_id AS tipoVistoria";
+                strSql += " , 0 AS tipoVistoria";
                 strSql += " , laudoTO_mobile AS laudo_mobile";
                 strSql += " , laudoTO_dataCadastro AS data_cadastro";
                 strSql += " , laudoTO_aprovado as laudo_aprovado";
@@ -506,7 +506,7 @@ namespace TELRERA.RELATORIO
                 strSql += " AND empresa_id = " + empresa_id.ToString();
                 strSql += " UNION ALL";
                 strSql += " SELECT laudoTO_id AS laudo_id";
-                strSql += " , tipoVistoriaTO_id AS tipoVistoria";
+                strSql += " , 0 AS tipoVistoria";
                 strSql += " , laudoTO_mobile AS laudo_mobile";
                 strSql += " , laudoTO_dataCadastro AS data_cadastro";
                 strSql += " , laudoTO_aprovado as laudo_aprovado";
@@ -645,7 +645,7 @@ namespace TELRERA.RELATORIO
                 {
                     string valor = dsReturn.Tables["TBL"].Rows[i]["Valor"].ToString();
                     if (!string.IsNullOrEmpty(valor))
-                        total = total + Convert.ToDecimal(valor.Replace("R$", "").Replace(".", ","));
+                        total = total + Convert.ToDecimal(valor.Replace("R$", ""));
                 }
             }
             catch
@@ -667,7 +667,7 @@ namespace TELRERA.RELATORIO
                 strSql += " COALESCE(";
                 strSql += " TRY_CONVERT(DECIMAL(10,2), laudoTO_valorBoleto),";
                 strSql += " TRY_CONVERT(DECIMAL(10,2), (";
-                strSql += " SELECT tblECVMAX_TipoVistoriaTO.tipoVistoriaTO_valorFixa ";
+                strSql += " SELECT tblECVMAX_TipoVistoriaTO.tipoVistoriaTO_valorMovel ";
                 strSql += " FROM tblECVMAX_ServicoOs ";
                 strSql += " INNER JOIN tblECVMAX_TipoVistoriaTO ";
                 strSql += " ON tblECVMAX_TipoVistoriaTO.tipoVistoriaTO_id = tblECVMAX_ServicoOs.tipoVistoriaTO_id ";
@@ -687,7 +687,7 @@ namespace TELRERA.RELATORIO
                 strSql += " COALESCE(";
                 strSql += " TRY_CONVERT(DECIMAL(10,2), laudoSISCSV_valorBoleto),";
                 strSql += " TRY_CONVERT(DECIMAL(10,2), (";
-                strSql += " SELECT tblECVMAX_TipoVistoriaTO.tipoVistoriaTO_valorFixa ";
+                strSql += " SELECT tblECVMAX_TipoVistoriaTO.tipoVistoriaTO_valorMovel ";
                 strSql += " FROM tblECVMAX_ServicoOs ";
                 strSql += " INNER JOIN tblECVMAX_TipoVistoriaTO ";
                 strSql += " ON tblECVMAX_TipoVistoriaTO.tipoVistoriaTO_id = tblECVMAX_ServicoOs.tipoVistoriaTO_id ";
@@ -710,7 +710,7 @@ namespace TELRERA.RELATORIO
                 {
                     string valor = dsReturn.Tables["TBL"].Rows[i]["Valor"].ToString();
                     if (!string.IsNullOrEmpty(valor))
-                        total = total + Convert.ToDecimal(valor.Replace("R$", "").Replace(".", ","));
+                        total = total + Convert.ToDecimal(valor.Replace("R$", ""));
                 }
             }
             catch
