@@ -87,7 +87,7 @@ namespace TELRERA.DETRANNET
 
                 CM.Parameters.Add("idLaudo", OleDbType.Numeric, 18).Value = laudo.laudo.laudo_id;
                 CM.Parameters.Add("detrannet_numeroProcesso", OleDbType.Numeric, 18).Value = laudo.inicialProprietario.numeroProcesso;
-                CM.Parameters.Add("detrannet_anoProcesso", OleDbType.Numeric, 18).Value = laudo.inicialProprietario.anoProcesso;
+                CM.Parameters.Add("detrannet_anoProcesso", OleDbType.Numeric, 18).Value = laudo.inicialProprietario.anoProcesso == "" ? "2021" : laudo.inicialProprietario.anoProcesso;
                 CM.Parameters.Add("detrannet_observacao", OleDbType.VarChar).Value = laudo.resultado.observacao;
                 CM.Parameters.Add("detrannet_remarcarMotor", OleDbType.Boolean).Value = laudo.resultado.remarcarMotor;
                 CM.Parameters.Add("detrannet_remarcarChassi", OleDbType.Boolean).Value = laudo.resultado.remarcarChassi;
