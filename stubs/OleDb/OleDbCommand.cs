@@ -98,8 +98,14 @@ namespace System.Data.OleDb
             Parameters = new OleDbParameterCollection();
         }
 
+        public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction) : this(cmdText, connection)
+        {
+            Transaction = transaction;
+        }
+
         public string CommandText { get; set; }
         public OleDbConnection Connection { get; set; }
+        public OleDbTransaction Transaction { get; set; }
         public OleDbParameterCollection Parameters { get; private set; }
 
         public int ExecuteNonQuery()
@@ -128,6 +134,8 @@ namespace System.Data.OleDb
         {
             if (Connection == null || Connection.Sqlite == null)
                 throw new InvalidOperationException("The command needs an open connection.");
+            if (Connection.Pending != null && Transaction != Connection.Pending)
+                throw new InvalidOperationException("The command needs the transaction its connection has pending.");
             DataTable result = null;
             affected = 0;
             int next = 0;

@@ -62,8 +62,18 @@ namespace System.Data.OleDb
             }
         }
 
+        // The local transaction in progress: SQL Server wants it on every command of the connection.
+        internal OleDbTransaction Pending;
+
+        public OleDbTransaction BeginTransaction()
+        {
+            if (Sqlite == null) throw new InvalidOperationException("The transaction needs an open connection.");
+            return Pending = new OleDbTransaction(this, Sqlite.BeginTransaction());
+        }
+
         public void Close()
         {
+            Pending = null;
             if (Sqlite != null) Sqlite.Dispose();
             Sqlite = null;
         }

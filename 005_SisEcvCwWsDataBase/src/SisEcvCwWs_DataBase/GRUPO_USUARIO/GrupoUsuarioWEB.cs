@@ -239,11 +239,14 @@ namespace TELRERA.WEB.GRUPO_USUARIO
         {
             bool ret = true;
             string sql = "";
+            OleDbTransaction TR = null;
             try
             {
                 openConnection();
 
-                CM = new OleDbCommand("DELETE FROM tblECVMAX_ItemFuncionalidadeGrupoUsuario WHERE grupoUsuario_id = " + itens[0].grupoUsuario_id, CN);
+                TR = CN.BeginTransaction();
+
+                CM = new OleDbCommand("DELETE FROM tblECVMAX_ItemFuncionalidadeGrupoUsuario WHERE grupoUsuario_id = " + itens[0].grupoUsuario_id, CN, TR);
                 CM.ExecuteNonQuery();
 
                 sql = "INSERT INTO tblECVMAX_ItemFuncionalidadeGrupoUsuario";
@@ -254,7 +257,7 @@ namespace TELRERA.WEB.GRUPO_USUARIO
 
                 for (int i = 0; i < itens.Count; i++)
                 {
-                    CM = new OleDbCommand(sql, CN);
+                    CM = new OleDbCommand(sql, CN, TR);
                     CM.Parameters.Add("grupoUsuario_id", OleDbType.Numeric, 18).Value = itens[0].grupoUsuario_id;
                     CM.Parameters.Add("grupoFuncionalidade_id", OleDbType.Numeric, 18).Value = itens[i].grupoFuncionalidade_id;
                     CM.Parameters.Add("itemFuncionalidade_id", OleDbType.Numeric, 18).Value = itens[i].itemFuncionalidade_id;
@@ -262,10 +265,14 @@ namespace TELRERA.WEB.GRUPO_USUARIO
                     if (CM.ExecuteNonQuery() == 0)
                         throw new Exception("OCORREU UM PROBLEMA AO SALVAR FUNCIONALIDADE DO GRUPO DE USUÁRIO.");
                 }
+
+                TR.Commit();
             }
             catch (Exception ex)
             {
                 ret = false;
+                if (TR != null)
+                    TR.Rollback();
                 Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(GrupoUsuarioWEB).Namespace);
             }
             finally
