@@ -532,7 +532,8 @@ namespace TELRERA.MUNICIPIO
                 for (int i = 0; i < municipios.Count; i++)
                 {
                     //Grava os novos municipios
-                    InsertMunicipioSP(municipios[i]);
+                    if (!InsertMunicipioSP(municipios[i]))
+                        ret = false;
                 }
 
 
@@ -598,6 +599,7 @@ namespace TELRERA.MUNICIPIO
             }
             catch (Exception ex)
             {
+                ret = false;
                 Err.LogError(ex, MethodInfo.GetCurrentMethod().Name, typeof(Municipio).Namespace);
             }
             finally
