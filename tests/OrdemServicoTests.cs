@@ -101,7 +101,7 @@ namespace wsecvmax.Tests
 
             // a range of one day holds that day's orders
             var filtros = new Filtros { empresa_id = TestService.EmpresaId, placa = os.veiculo.veiculo_placa, chassi = "", status = "", dataInicial = DateTime.Today, dataFinal = DateTime.Today };
-            Assert.Contains(id, De<List<RelatorioOrdeServico>>(ws.GetAllOrdemServicoByFiltro(Json(filtros))).Select(o => o.ordemServico_id));
+            Assert.Equal(id, Assert.Single(De<List<RelatorioOrdeServico>>(ws.GetAllOrdemServicoByFiltro(Json(filtros)))).ordemServico_id);
         }
 
         [Fact]

@@ -328,7 +328,7 @@ namespace TELRERA.ORDEMSERVICO
 
             try
             {
-                sql = "SELECT tblECVMAX_OrdemServico.ordemServico_id";
+                sql = "SELECT DISTINCT tblECVMAX_OrdemServico.ordemServico_id";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_codigo";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_condutor";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_status";
@@ -386,7 +386,7 @@ namespace TELRERA.ORDEMSERVICO
 
             try
             {
-                sql = "SELECT tblECVMAX_OrdemServico.ordemServico_id";
+                sql = "SELECT DISTINCT tblECVMAX_OrdemServico.ordemServico_id";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_codigo";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_condutor";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_status";
@@ -450,7 +450,7 @@ namespace TELRERA.ORDEMSERVICO
 
             try
             {
-                sql = "SELECT tblECVMAX_OrdemServico.ordemServico_id";
+                sql = "SELECT DISTINCT tblECVMAX_OrdemServico.ordemServico_id";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_codigo";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_condutor";
                 sql += " , tblECVMAX_OrdemServico.ordemServico_status";
