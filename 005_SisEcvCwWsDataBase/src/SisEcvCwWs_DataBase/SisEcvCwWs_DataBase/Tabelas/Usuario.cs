@@ -811,9 +811,9 @@ namespace TELRERA.USUARIO
                 result = CM.ExecuteNonQuery();
                 if (result == 0) throw new Exception("OPS! OCORREU UM PROBLEMA AO ATUALIZAR DADOS DO USUÁRIO.");
                 
-                if (situacaoUsuario == 1)//Antiga era "Ativo", agora está "Inativo"
+                if (situacaoUsuario == 1 && !usuario.usuario_ativo)//Antiga era "Ativo", agora está "Inativo"
                     SalvarLogTransacao(20, usuario.usuario_id, "USUÁRIO DESATIVADO.");
-                else
+                else if (situacaoUsuario == 2 && usuario.usuario_ativo)
                     SalvarLogTransacao(21, usuario.usuario_id, "USUÁRIO REATIVADO.");
             }
             catch (Exception ex)
