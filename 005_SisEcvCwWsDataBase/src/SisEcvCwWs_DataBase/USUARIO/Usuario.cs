@@ -133,7 +133,7 @@ namespace TELRERA.WEB.USUARIO
                 sql = sql + " , usuario_dataAdmissao = ?";
                 sql = sql + " , usuario_dataDesligamento = ?";
                 sql = sql + " , usuario_motivoSuspensao = ?";
-                sql = sql + " , usuario_dataCadastro = ?";
+                sql = sql + " , usuario_dataCadastro = COALESCE(usuario_dataCadastro, ?)";
                 sql = sql + " WHERE usuario_id = " + usuario.usuario_id;
 
                 openConnection();
