@@ -110,7 +110,7 @@ namespace TELRERA.RETORNO
                                         lstInfo.Add("A NÃO CONFORMIDADE ENCONTRA-SE ATIVA NO SISTEMA.");
                                         bNaoConformidadeAtiva = true;
                                     }
-                                    lstInfo.Add(GetOrdemServicoByLaudo(lstNaoConformidadeDesaprovada[i].laudoID));
+                                    lstInfo.Add(GetOrdemServicoByLaudo(lstNaoConformidadeDesaprovada[i].laudoID, lstNaoConformidadeDesaprovada[i].tipo));
                                 }
                             }
                             else
@@ -127,7 +127,7 @@ namespace TELRERA.RETORNO
                                     lstInfo.Add("A NÃO CONFORMIDADE ENCONTRA-SE ATIVA NO SISTEMA.");
                                     bNaoConformidadeAtiva = true;
                                 }
-                                lstInfo.Add(GetOrdemServicoByLaudo(lstNaoConformidadeDesaprovada[i].laudoID));
+                                lstInfo.Add(GetOrdemServicoByLaudo(lstNaoConformidadeDesaprovada[i].laudoID, lstNaoConformidadeDesaprovada[i].tipo));
                             }
                         }
                         else
@@ -141,7 +141,7 @@ namespace TELRERA.RETORNO
                                 lstInfo.Add("A NÃO CONFORMIDADE ENCONTRA-SE ATIVA NO SISTEMA.");
                                 bNaoConformidadeAtiva = true;
                             }
-                            lstInfo.Add(GetOrdemServicoByLaudo(lstNaoConformidadeDesaprovada[i].laudoID));
+                            lstInfo.Add(GetOrdemServicoByLaudo(lstNaoConformidadeDesaprovada[i].laudoID, lstNaoConformidadeDesaprovada[i].tipo));
                         }
                     }
                 }
@@ -162,7 +162,7 @@ namespace TELRERA.RETORNO
             return sRetorno;
         }
 
-        private string GetOrdemServicoByLaudo(long laudoID)
+        private string GetOrdemServicoByLaudo(long laudoID, string tipo)
         {
             string selComando = "";
             string retorno = "";
@@ -175,12 +175,14 @@ namespace TELRERA.RETORNO
                 selComando += " FROM tblECVMAX_LaudoSISCSV";
                 selComando += " INNER JOIN tblECVMAX_OrdemServico ON tblECVMAX_LaudoSISCSV.ordemServico_id = tblECVMAX_OrdemServico.ordemServico_id";
                 selComando += " WHERE laudoSISCSV_id = " + laudoID;
+                if (tipo == "COMUM") selComando += " AND 1 = 0";
                 selComando += " UNION ALL";
                 selComando += " SELECT (CASE WHEN tblECVMAX_OrdemServico.ordemServico_codigo IS NULL THEN 0 ELSE tblECVMAX_OrdemServico.ordemServico_codigo  END) AS ordemServico_id";
                 selComando += " , laudoTO_dataCadastro AS dataCadastro";
                 selComando += " FROM tblECVMAX_LaudoTO";
                 selComando += " INNER JOIN tblECVMAX_OrdemServico ON tblECVMAX_LaudoTO.ordemServico_id = tblECVMAX_OrdemServico.ordemServico_id";
                 selComando += " WHERE laudoTO_id = " + laudoID;
+                if (tipo == "SISCSV") selComando += " AND 1 = 0";
                 selComando += " ORDER BY dataCadastro DESC";
 
                 dsRetorno = this.select(selComando);
