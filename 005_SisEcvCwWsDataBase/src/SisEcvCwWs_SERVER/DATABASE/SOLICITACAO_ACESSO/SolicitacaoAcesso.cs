@@ -52,6 +52,11 @@ namespace TELRERA.SOLICITACAO_ACESSO
             catch (Exception ex)
             {
                 iRetAdd = 0;
+
+                if (solicitacao == null) solicitacao = new LANREDOR.SolicitacaoAcesso();
+
+                solicitacao.codigoResultado = -1;
+                solicitacao.descricaoResultado = ex.Message;
             }
             finally
             {
