@@ -25,6 +25,7 @@ namespace TELRERA.PRODESP
                     throw new Exception("OPS! CHECKLIST PRODESP NÃO INFORMADO.");
 
                 openConnection();
+                transacaoSync = CN.BeginTransaction();
 
                 Executar("DELETE FROM tblECVMAX_TiposVeiculosSP");
                 Executar("DELETE FROM tblECVMAX_ModalidadesVistoriaSP");
@@ -53,6 +54,7 @@ namespace TELRERA.PRODESP
                     }
                 }
 
+                transacaoSync.Commit();
                 checkList.codigoResultado = 0;
                 checkList.descricaoResultado = "CHECKLIST PRODESP SINCRONIZADO COM SUCESSO.";
             }
@@ -65,6 +67,8 @@ namespace TELRERA.PRODESP
             }
             finally
             {
+                if (transacaoSync != null) transacaoSync.Dispose();
+                transacaoSync = null;
                 closeConnection();
             }
 
@@ -176,11 +180,14 @@ namespace TELRERA.PRODESP
             return modalidades;
         }
 
+        private OleDbTransaction transacaoSync;
+
         private void Executar(string sql, params object[] valores)
         {
             CM = new OleDbCommand(sql, CN);
+            CM.Transaction = transacaoSync;
             for (int i = 0; i < valores.Length; i++)
-                CM.Parameters.Add("", valores[i] is string ? OleDbType.VarChar : OleDbType.Numeric).Value = valores[i];
+                CM.Parameters.Add("", valores[i] is string ? OleDbType.VarChar : OleDbType.Numeric).Value = valores[i] ?? DBNull.Value;
             CM.ExecuteNonQuery();
         }
     }
