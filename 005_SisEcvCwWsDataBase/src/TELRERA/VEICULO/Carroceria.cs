@@ -85,11 +85,15 @@ namespace TELRERA.VEICULO
             try
             {
                 var carroceria = JsonConvert.DeserializeObject<List<LANREDOR.Carroceria>>(json);
+                var anteriores = getAllCarrocerias();
                 deleteAllCarroceria();
                 for (int index = 0; index < carroceria.Count; index++)
                 {
                     if (!InsertCorroceria(carroceria[index]))
+                    {
+                        restaurarCarrocerias(anteriores);
                         throw new Exception("");
+                    }
                 }
                 ret = true;
             }
@@ -136,6 +140,15 @@ namespace TELRERA.VEICULO
                 closeConnection();
             }
             return ret;
+        }
+
+        private void restaurarCarrocerias(List<LANREDOR.Carroceria> anteriores)
+        {
+            deleteAllCarroceria();
+            if (anteriores == null)
+                return;
+            foreach (var c in anteriores)
+                InsertCorroceria(c);
         }
 
         private bool deleteAllCarroceria()
