@@ -21,7 +21,7 @@ namespace TELRERA.WEB.VIDEO
                 sql += " UNION ALL";
                 sql += " SELECT '360' AS tipo, videomobile_video AS pathVideo FROM tblDORROVO_VideoMobile WHERE laudo_id = " + laudo_id;
                 sql += " UNION ALL ";
-                sql += " SELECT 'PANORAMICA' AS tipo , videoPanoramica_pathRemoto AS pathVideo FROM tblDORROVO_VideoPanoramica INNER JOIN tblDORROVO_LaudoTO ON tblDORROVO_VideoPanoramica.videoVistoria_id = tblDORROVO_LaudoTO.videoVistoria_id WHERE laudoTO_id = " + laudo_id;
+                sql += " SELECT 'PANORAMICA' AS tipo , videoPanoramica_pathRemoto AS pathVideo FROM tblDORROVO_VideoPanoramica INNER JOIN tblDORROVO_LaudoTO ON tblDORROVO_VideoPanoramica.videoVistoria_id = tblDORROVO_LaudoTO.videoVistoria_id WHERE laudoTO_id = " + laudo_id + " AND tblDORROVO_LaudoTO.empresa_id = " + empresa_id;
 
                 dt = select(sql);
                 if (dt == null) throw new Exception("NENHUM REGISTRO ENCONTRADO PARA O LAUDO INFORMADO.");
