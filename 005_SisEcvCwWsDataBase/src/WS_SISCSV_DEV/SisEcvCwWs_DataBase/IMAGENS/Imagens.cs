@@ -21,11 +21,16 @@ namespace TELRERA.IMAGENS
         {
             bool _resultado = true;
             string _sql = "";
+            OleDbTransaction _transacao = null;
 
             try
             {
 
-                deleteAllImagensByVistoriaId(idVistoria);
+                openConnection();
+                _transacao = CN.BeginTransaction();
+
+                CM = new OleDbCommand("DELETE FROM tblECVMAX_ImagemVistoriaSISCSV WHERE vistoriaSISCSV_id = " + idVistoria, CN, _transacao);
+                CM.ExecuteNonQuery();
 
                 _sql = "INSERT INTO tblECVMAX_ImagemVistoriaSISCSV";
                 _sql += " (vistoriaSISCSV_id";
@@ -34,13 +39,11 @@ namespace TELRERA.IMAGENS
                 _sql += " , imagemVistoria_imagem)";
                 _sql += " VALUES(?,?,?,?)";
 
-                openConnection();
-
                 int _resExe;
 
                 for (int i = 0; i < lista.Count; i++)
                 {
-                    CM = new OleDbCommand(_sql, CN);
+                    CM = new OleDbCommand(_sql, CN, _transacao);
 
                     CM.Parameters.Add("vistoriaSISCSV_id", OleDbType.Numeric, 18).Value = idVistoria;
                     CM.Parameters.Add("imagemVistoria_tipo", OleDbType.VarChar, 3).Value = lista[i].imagemVistoria_tipo;
@@ -52,11 +55,18 @@ namespace TELRERA.IMAGENS
                     if (_resExe == 0)
                         throw new Exception("OPS! OCORREU UM PROBLEMA AO SALVAR IMAGENS DA VISTORIA.");
                 }
+
+                _transacao.Commit();
             }
             catch (Exception ex)
             {
                 _resultado = false;
                 Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(Imagens).Namespace);
+                if (_transacao != null)
+                {
+                    try { _transacao.Rollback(); }
+                    catch (Exception) { }
+                }
             }
             finally
             {
