@@ -116,7 +116,7 @@ namespace TELRERA.UGC
                 query += " , ugc_ativa = ?";
                 query += " , ugc_projeto = ?";
                 query += " , ugc_logoMarca = ?";
-                query += " , ugc_dataCadastro = ?";
+                query += " , ugc_dataCadastro = COALESCE(ugc_dataCadastro, ?)";
                 query += " WHERE ugc_id = " + emp.ugc_id.ToString();
 
                 openConnection();
