@@ -85,10 +85,14 @@ namespace TELRERA.VEICULO
         {
             string sql = "";
             bool ret = true;
+            List<LANREDOR.Combustivel> anteriores = null;
 
             try
             {
                 List<LANREDOR.Combustivel> combustivel = JsonConvert.DeserializeObject<List<LANREDOR.Combustivel>>(json);
+
+                // Guardar dados atuais para restaurar em caso de erro
+                anteriores = getAllCombustiveis();
 
                 // Apagar Dados antes
                 deleteAllCombustivel();
@@ -101,6 +105,12 @@ namespace TELRERA.VEICULO
             }
             catch (Exception e)
             {
+                if (anteriores != null)
+                {
+                    deleteAllCombustivel();
+                    foreach (LANREDOR.Combustivel item in anteriores)
+                        InsertCombustivel(item);
+                }
                 ret = false;
                 Err.LogError(e, MethodBase.GetCurrentMethod().Name, GetType().Namespace);
             }

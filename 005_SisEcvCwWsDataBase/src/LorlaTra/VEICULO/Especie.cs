@@ -85,10 +85,14 @@ namespace TELRERA.VEICULO
         {
             string sql = "";
             bool ret = true;
+            List<LANREDOR.Especie> anteriores = null;
 
             try
             {
                 List<LANREDOR.Especie> especie = JsonConvert.DeserializeObject<List<LANREDOR.Especie>>(json);
+
+                // Guardar dados atuais para restaurar em caso de erro
+                anteriores = getAllEspeciesVeiculo();
 
                 // Apagar Dados antes
                 deleteAllEspecie();
@@ -101,6 +105,12 @@ namespace TELRERA.VEICULO
             }
             catch (Exception e)
             {
+                if (anteriores != null)
+                {
+                    deleteAllEspecie();
+                    foreach (LANREDOR.Especie item in anteriores)
+                        InsertEspecie(item);
+                }
                 ret = false;
                 Err.LogError(e, MethodBase.GetCurrentMethod().Name, GetType().Namespace);
             }

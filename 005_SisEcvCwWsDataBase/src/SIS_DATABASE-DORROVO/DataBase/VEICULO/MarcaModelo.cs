@@ -72,10 +72,13 @@ namespace TELRERA.VEICULO
         {
             string sql = "";
             bool retorno = false;
+            List<LANREDOR.MarcaModelo> anteriores = null;
 
             try
             {
                 List<LANREDOR.MarcaModelo> MMs = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LANREDOR.MarcaModelo>>(json);
+
+                anteriores = getAllMarcaModelo();
 
                 deleteAllMarcaModelo();
 
@@ -89,6 +92,12 @@ namespace TELRERA.VEICULO
 
             catch (Exception ex)
             {
+                if (anteriores != null)
+                {
+                    deleteAllMarcaModelo();
+                    foreach (LANREDOR.MarcaModelo item in anteriores)
+                        InsertMarcaModelo(item);
+                }
                 retorno = false;
                 ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(MarcaModelo).Namespace);
             }

@@ -59,10 +59,13 @@ namespace TELRERA.VEICULO
         {
             string sql = "";
             bool retorno = false;
+            List<LANREDOR.TipoVeiculo> anteriores = null;
 
             try
             {
                 List<LANREDOR.TipoVeiculo> tipoVeiculo_lista = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LANREDOR.TipoVeiculo>>(json);
+
+                anteriores = getAllTiposVeiculo();
 
                 if (!deleteAllTipos()) throw new Exception("");
 
@@ -76,6 +79,11 @@ namespace TELRERA.VEICULO
 
             catch (Exception ex)
             {
+                if (anteriores != null && deleteAllTipos())
+                {
+                    foreach (LANREDOR.TipoVeiculo item in anteriores)
+                        InsertTipoVeiculo(item);
+                }
                 retorno = false;
                 ECVMAXWS_UTIL.ERROR.Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(Especie).Namespace);
             }
