@@ -69,7 +69,7 @@ namespace TELRERA.TIPO_LAUDO
                 SQL += " , tipoVistoriaTO_valorFixa = ?";
                 SQL += " , tipoVistoriaTO_valorMovel = ?";
                 SQL += " , tipoVistoriaTO_ativo = ?";
-                SQL += " , tipoVistoriaTO_dataCadastro = ?";
+                SQL += " , tipoVistoriaTO_dataCadastro = COALESCE(tipoVistoriaTO_dataCadastro, ?)";
                 SQL += " , tipoVistoriaTO_denatran = ?";
                 SQL += " , projeto_id = ?";
                 SQL += " WHERE tipoVistoriaTO_id = " + tl.tipoVistoriaTO_id.ToString() + "";

@@ -161,7 +161,7 @@ namespace TELRERA.POSTO
                 cmd += " ,postoPatio_latitude = ?";
                 cmd += " ,postoPatio_longitude = ?";
                 cmd += " ,postoPatio_ativo = ?";
-                cmd += " ,postoPatio_dataCadastro = ?";
+                cmd += " ,postoPatio_dataCadastro = COALESCE(postoPatio_dataCadastro, ?)";
                 cmd += " WHERE postoPatio_id = " + postoPatio.postoPatio_id.ToString();
 
                 openConnection();
