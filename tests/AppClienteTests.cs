@@ -5,12 +5,12 @@ using Cryptography = ECVMAXWS_UTIL.CRYPTO.Cryptography;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J01: the service's utilities, the version check, crash reports and the server test read of the client
+    /// <summary>The service's utilities, the version check, crash reports and the server test read of the client
     /// applications; and the SOAP-header check as the web methods apply it.</summary>
     public class AppClienteTests
     {
         [Fact]
-        public void J01_UtilitariosDoServico()
+        public void UtilitariosDoServico()
         {
             var ws = TestService.Novo();
             string cifrado = ws.EncriptString("ECV|TESTES");

@@ -10,12 +10,12 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // J16 report authentication through the web methods, against the DENATRAN and DETRANNET stand-ins of the started host
+    // Report authentication through the web methods, against the DENATRAN and DETRANNET stand-ins of the started host
     // (their vehicles and processes: stubs/web/data/wssisecvdenatran.json and vistoriaveicular.json)
     public class AutenticacaoTests
     {
         [Fact]
-        public void J16_MobileSISCSVAndTOReportsListedThenAuthenticatedEndToEnd()
+        public void MobileSISCSVAndTOReportsListedThenAuthenticatedEndToEnd()
         {
             var ws = TestService.Novo();
             long siscsv = Laudos.SISCSV("BRA2E19", 500001, 41019, out long empresa_siscsv);

@@ -4,11 +4,11 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J06 biometrics: a user's fingerprints and biometric videos, the company's biometric configuration.</summary>
+    /// <summary>Biometrics: a user's fingerprints and biometric videos, the company's biometric configuration.</summary>
     public class BiometriaDigitalTests
     {
         [Fact]
-        public void J06_DigitaisEVideosDoUsuario()
+        public void DigitaisEVideosDoUsuario()
         {
             var ws = TestService.Novo();
             long usuario = TestDatabase.Inserir("INSERT INTO tblECVMAX_Usuario (usuario_nome, empresa_id) VALUES ('VISTORIADOR BIOMETRIA', " + TestService.EmpresaId + ")");

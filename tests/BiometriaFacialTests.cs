@@ -7,7 +7,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // Job J06, biometria facial, pelos metodos do servico: a face de um usuario cadastrada de uma foto
+    // Biometria facial, pelos metodos do servico: a face de um usuario cadastrada de uma foto
     // (deteccao Haar, recorte 100x100) e reconhecida (LBPH) numa copia alterada da foto. As fotos sao as do
     // scikit-image do Debian (python3-skimage): astronaut.png e os rostos de lfw_subset.npy (outras pessoas).
     public class BiometriaFacialTests
@@ -71,7 +71,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J06_FaceCadastradaReconhecida()
+        public void FaceCadastradaReconhecida()
         {
             var ws = TestService.Novo();
             long empresa_id = Empresa(ws);

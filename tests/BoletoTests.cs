@@ -6,7 +6,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J24: boletos at the provider (stand-in on the host), the used-boleto check and the return-inspection check.</summary>
+    /// <summary>Boletos at the provider (stand-in on the host), the used-boleto check and the return-inspection check.</summary>
     public class BoletoTests
     {
         private const string Cliente = "{'fisica':true,'nome':'MARIA DA SILVA','cpfCnpj':'52998224725','cidade':'PALMAS','uf':'TO','placa':'QWE1A23'}";

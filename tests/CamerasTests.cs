@@ -7,7 +7,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // J17 bay capture, J18 cameras and streaming requests, J19 panoramic video and photo of an inspection,
+    // Bay capture, cameras and streaming requests, panoramic video and photo of an inspection,
     // through the web methods, each test on a company of its own
     public class CamerasTests
     {

@@ -3,13 +3,13 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J08 municipalities, UFs and the CEP look-up against its stand-in on the host (the CNPJ look-up is in UsuarioTests, J07).</summary>
+    /// <summary>Municipalities, UFs and the CEP look-up against its stand-in on the host (the CNPJ look-up is in UsuarioTests).</summary>
     public class CnpjCepTests
     {
         public CnpjCepTests() { TestDatabase.Ensure(); }
 
         [Fact]
-        public void J08_MunicipiosUfsECep()
+        public void MunicipiosUfsECep()
         {
             TestDatabase.Executar("INSERT INTO tblECVMAX_Municipio (Municipio_Nome, Municipio_UF, Municipio_Codigo) VALUES ('BELÉM', 'PA', 427), ('ANANINDEUA', 'PA', 415)");
             var ws = TestService.Novo();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // DETRAN-DF (J36) and DETRAN-PA (J37) through the web methods, against the stand-ins of the started host
+    // DETRAN-DF and DETRAN-PA through the web methods, against the stand-ins of the started host
     public class DetranDFTests
     {
         // the company's DETRAN-DF credentials, stored through the service; the stand-in's data/detrandf.json knows the right ones
@@ -25,7 +25,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J36_DetranDFConsultaVeiculoEDebitosEEnviaVistoria()
+        public void DetranDFConsultaVeiculoEDebitosEEnviaVistoria()
         {
             ConfigurarEmpresaDF(36, "senha-df-1");
             var ws = TestService.Novo();
@@ -63,7 +63,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J37_DetranPAEnviaLaudo()
+        public void DetranPAEnviaLaudo()
         {
             string numero = new Random().Next(1, 99999999).ToString();
             var laudo = new LaudoEmitido

@@ -5,12 +5,12 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // J35 DETRAN-TO (DETRANNET) through the web methods, against the vistoriaVeicular stand-in of the started host
+    // DETRAN-TO (DETRANNET) through the web methods, against the vistoriaVeicular stand-in of the started host
     // (its vehicles and processes: stubs/web/data/vistoriaveicular.json)
     public class DetranTOTests
     {
         [Fact]
-        public void J35_VeiculoConsultadoResultadoInformadoVoltaNaConsultaDoLaudo()
+        public void VeiculoConsultadoResultadoInformadoVoltaNaConsultaDoLaudo()
         {
             var ws = TestService.Novo();
             var veiculo = JObject.Parse(ws.ConsultarVeiculoNovo("QKA5B21", "", "", "", 1));

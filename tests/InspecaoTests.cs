@@ -9,7 +9,7 @@ using Xunit;
 namespace wsecvmax.Tests
 {
     // Inspection types, checklists, media, payments, reports, configuration, documents, allowed places,
-    // signatures and the SP checklist (J11-J13, J20, J23, J25-J28, J31, J33) through the web methods
+    // signatures and the SP checklist through the web methods
     public class InspecaoTests
     {
         private static readonly Random sorteio = new Random();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // J14 SISCSV and J15 TO inspection reports through the web methods: a service order opened at the desk,
+    // SISCSV and TO inspection reports through the web methods: a service order opened at the desk,
     // the report saved with owner, vehicle, checklist and images in one go, read back, updated, deactivated
     public class LaudoTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // Service orders (J22) and the analysis desk (J21) through the web methods: an order, the TO report saved
+    // Service orders and the analysis desk through the web methods: an order, the TO report saved
     // for it (tblDORROVO_LaudoTO) and the desk's review of that report (read as tblECVMAX_LaudoTO)
     public class OrdemServicoTests
     {

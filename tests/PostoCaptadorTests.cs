@@ -7,7 +7,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // Posts/patios (J29) and lead sources (J30) through the web methods
+    // Posts/patios and lead sources through the web methods
     public class PostoCaptadorTests
     {
         private static readonly Random sorteio = new Random();

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // Prodesp (DETRAN-SP) jobs J32-J34 through the web methods, against the wsprodesp stand-in of the started host
+    // Prodesp (DETRAN-SP) through the web methods, against the wsprodesp stand-in of the started host
     // (its seed data: stubs/web/data/wsprodesp.json).
     public class ProdespTests
     {
@@ -48,7 +48,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J32_StoredFixedSiteReportSentWithNewConsultationAndAuthenticated()
+        public void StoredFixedSiteReportSentWithNewConsultationAndAuthenticated()
         {
             // consultation 1 is unknown to Prodesp: it answers 71, the controller consults the vehicle again and resends
             long laudo = Laudo(3201, 91, "FSP-1A23", 123456789, "9BWZZZ377VT004251", 1);
@@ -62,7 +62,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J33_CodeTablesAndInspectionItemsFromProdesp()
+        public void CodeTablesAndInspectionItemsFromProdesp()
         {
             var ws = TestService.Novo();
             foreach (var listar in new Func<string, string>[] { ws.ListarCarroceria_Prodesp, ws.ListarCategoria_Prodesp, ws.ListarCombustivel_Prodesp, ws.ListarCor_Prodesp,
@@ -73,7 +73,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J34_MobileReportAuthorisedAtThePostAndSentRetryingOnCode19()
+        public void MobileReportAuthorisedAtThePostAndSentRetryingOnCode19()
         {
             // the stand-in answers 19 to the first two sends of each consultation of this vehicle; only a send asked to block retries
             var ws = TestService.Novo();

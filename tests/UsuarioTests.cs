@@ -5,7 +5,7 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    // Jobs J02 (solicitacao de acesso), J03 (login), J04 (usuarios), J05 (grupos) e J07 (empresas, UGCs e consulta de CNPJ)
+    // Solicitacao de acesso, login, usuarios, grupos, empresas, UGCs e consulta de CNPJ
     // pelos metodos do servico.
     public class UsuarioTests
     {
@@ -37,7 +37,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J02_SolicitacaoDeAcessoAprovadaPeloSuporte()
+        public void SolicitacaoDeAcessoAprovadaPeloSuporte()
         {
             string token = ECVMAXWS_UTIL.CRYPTO.Cryptography.Encrypt(Empresa("TO")["empresa_cnpj"] + "|00:11:22:33:44:55|REDE");
             var ws = TestService.Sem();
@@ -55,7 +55,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J07_EmpresaPelaConsultaDoCNPJEUGC()
+        public void EmpresaPelaConsultaDoCNPJEUGC()
         {
             var ws = TestService.Novo();
             JObject empresa = JObject.Parse(ws.GetDadosCNPJReceitaFederal("11.222.333/0001-81"));
@@ -79,7 +79,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J03_LoginDesktopEWeb()
+        public void LoginDesktopEWeb()
         {
             var ws = TestService.Novo();
             long empresa_id = (long)Empresa("TO")["empresa_id"];
@@ -106,7 +106,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J04_UsuariosDesktopEWeb()
+        public void UsuariosDesktopEWeb()
         {
             var ws = TestService.Novo();
             long empresa_id = (long)Empresa("DF")["empresa_id"];
@@ -131,7 +131,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J05_GruposDesktopEWeb()
+        public void GruposDesktopEWeb()
         {
             var ws = TestService.Novo();
             long grupo_id = (long)JObject.Parse(ws.salvarGrupoUsuario("{\"grupoUsuario_Descricao\":\"GRUPO " + Novo() + "\"}"))["grupoUsuario_id"];

@@ -4,11 +4,11 @@ using Xunit;
 
 namespace wsecvmax.Tests
 {
-    /// <summary>J09 the vehicle catalogue tables, J10 vehicle and owner records.</summary>
+    /// <summary>The vehicle catalogue tables, vehicle and owner records.</summary>
     public class VeiculoTests
     {
         [Fact]
-        public void J09_CaracteristicasDoVeiculoPeloCatalogo()
+        public void CaracteristicasDoVeiculoPeloCatalogo()
         {
             var ws = TestService.Novo();
             ws.updateMarcaModelo("[{\"marcaModelo_codigo\":155013,\"marcaModelo_descricao\":\"VW/GOL 1.0\"}]");
@@ -42,7 +42,7 @@ namespace wsecvmax.Tests
         }
 
         [Fact]
-        public void J10_VeiculoEProprietario()
+        public void VeiculoEProprietario()
         {
             var ws = TestService.Novo();
             long veiculo = (long)JObject.Parse(ws.salvarDadosVeiculo("{\"veiculo_placa\":\"QWE1R23\",\"veiculo_chassi\":\"9BWZZZ377VT004252\",\"veiculo_renavam\":98765432101,\"marcaModelo_codigo\":155013,\"veiculo_carga\":0.45,\"tipoOdometro\":\"K\"}"))["veiculo_id"];
