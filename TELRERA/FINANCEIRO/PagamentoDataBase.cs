@@ -229,7 +229,7 @@ namespace TELRERA.FINANCEIRO
         /// <returns>BOOLEANO CONTENDO O RESULTADO DE UM PROCESSO.</returns>
         private bool SalvarItemsPagamento(PagamentoCompleto pagamentoCompleto)
         {
-            bool erro = true;
+            bool sucesso = true;
 
             try
             {
@@ -241,11 +241,11 @@ namespace TELRERA.FINANCEIRO
             }
             catch (Exception e)
             {
-                erro = false;
+                sucesso = false;
                 Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(FormaPagamento).Namespace);
             }
 
-            return erro;
+            return sucesso;
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace TELRERA.FINANCEIRO
         /// <param name="itemPagamento">OBJETO RESPONSÁVEL POR ARMAZENAR ITEM DO PAGAMENTO.</param>
         private bool InsertItemPagamento(long pagamento_id, ItemPagamento itemPagamento)
         {
-            bool erro = true;
+            bool sucesso = true;
             string sql = "";    //RESPONSÁVEL POR ARMAZENAR A QUERY EM EXECUÇÃO.
             int resposta = 0;   //RESPONSÁVEL POR ARMAZENAR O RESULTADO
 
@@ -284,7 +284,7 @@ namespace TELRERA.FINANCEIRO
             }
             catch (Exception e)
             {
-                erro = false;
+                sucesso = false;
                 Err.LogError(e, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(FormaPagamento).Namespace);
             }
             finally
@@ -292,7 +292,7 @@ namespace TELRERA.FINANCEIRO
                 closeConnection();
             }
 
-            return erro;
+            return sucesso;
         }
 
         /// <summary>
