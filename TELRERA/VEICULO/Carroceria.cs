@@ -89,7 +89,7 @@ namespace TELRERA.VEICULO
                 deleteAllCarroceria();
                 for (int index = 0; index < carroceria.Count; index++)
                 {
-                    if (!InsertCorroceria(carroceria[index]))
+                    if (!InsertCarroceria(carroceria[index]))
                     {
                         restaurarCarrocerias(anteriores);
                         throw new Exception("");
@@ -109,7 +109,7 @@ namespace TELRERA.VEICULO
             return ret;
         }
 
-        private bool InsertCorroceria(LANREDOR.Carroceria car)
+        private bool InsertCarroceria(LANREDOR.Carroceria car)
         {
             bool ret = true;
             string SQL = "";
@@ -148,7 +148,7 @@ namespace TELRERA.VEICULO
             if (anteriores == null)
                 return;
             foreach (var c in anteriores)
-                InsertCorroceria(c);
+                InsertCarroceria(c);
         }
 
         private bool deleteAllCarroceria()
