@@ -7,11 +7,17 @@ set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
 PORT=${PORT:-8080}
+# a SOAP call with a header, which the service looks up in the database
+probe() {
+  curl -s -o /dev/null -m 300 -H 'Content-Type: text/xml; charset=utf-8' -H 'SOAPAction: "http://tempuri.org/GetSoliciacaoByID"' \
+    --data '<soap:Envelope xmlns:soap="http://schemas.xmlsoap.org/soap/envelope/"><soap:Header><SoapHeaderHelp xmlns="http://tempuri.org/"><client_token>-</client_token></SoapHeaderHelp></soap:Header><soap:Body><GetSoliciacaoByID xmlns="http://tempuri.org/"><solicitacaoAcesso_id>0</solicitacaoAcesso_id></GetSoliciacaoByID></soap:Body></soap:Envelope>' \
+    "http://127.0.0.1:$PORT/wsecvmax.asmx"
+}
 if [ "${1:-}" = test ]; then
   PORT=$PORT setsid "$0" > "${TMPDIR:-/tmp}/wsecvmax-host-$PORT.log" 2>&1 &
   HOST=$!
   trap 'kill -- -$HOST 2>/dev/null || true' EXIT
-  until curl -s -o /dev/null -m 300 "http://127.0.0.1:$PORT/wsecvmax.asmx/GetSoliciacaoByID?solicitacaoAcesso_id=0"; do
+  until probe; do
     kill -0 $HOST 2>/dev/null || exit 1; sleep 2
   done
   for standin in stubs/web/*.as[hm]x; do   # the stand-ins compile at their first request
@@ -64,5 +70,5 @@ nginx -c "$RUN/nginx.conf" -p "$RUN" &
 NGINX=$!
 trap 'kill $FCGI $NGINX 2>/dev/null' EXIT INT TERM
 # first request: compiles the application and opens the database (created from the schema when missing)
-until curl -s -o /dev/null -m 300 "http://127.0.0.1:$PORT/wsecvmax.asmx/GetSoliciacaoByID?solicitacaoAcesso_id=0"; do sleep 2; done
+until probe; do sleep 2; done
 wait

@@ -429,12 +429,20 @@ namespace CYTELIX
         }
 
         [WebMethod]
+        [SoapHeader("_SoapHeader", Direction = SoapHeaderDirection.InOut)]
         public String GetSoliciacaoByID(long solicitacaoAcesso_id)
         {
             String retorno = null;
 
             try
             {
+                if (_SoapHeader == null) throw new Exception("Credenciais não informadas.");
+
+                objValidarSoapHeader = new SELSATOR.SOLICITACAO_ACESSO.SoapHeader();
+
+                if (!objValidarSoapHeader.ValidarSoapHeader(_SoapHeader, HttpContext.Current.Request.UserAgent))
+                    throw new Exception("Credenciais informadas não foram validadas.");
+
                 objSolicitacao = new SELSATOR.SOLICITACAO_ACESSO.SolicitacaoAcesso();
 
                 retorno = objSolicitacao.GetSoliciacaoByID(solicitacaoAcesso_id);

@@ -64,6 +64,8 @@ namespace wsecvmax.Tests
 
             var box = new { box = new { empresa_id = empresa, boxVistoria_name = "BOX 1" }, cameras = new[] { new { empresa_id = empresa, cameraPanoramica_id = cameras[0].cameraPanoramica_id } } };
             Assert.Equal("true", ws.InsertDadosBoxes(Json(new[] { box })));
+            // a list that fails part way (a box without its cameras) leaves the boxes as they were
+            Assert.Equal("false", ws.InsertDadosBoxes(Json(new[] { new { box = new { empresa_id = empresa, boxVistoria_name = "BOX 2" } } })));
             var salvo = Assert.Single(De<List<BoxVistoriaCameras>>(ws.GetAllBoxesByEmpresaId(empresa)));
             Assert.Equal("BOX 1", salvo.box.boxVistoria_name);
             Assert.Equal("192.168.0.31", Assert.Single(salvo.cameras).cameraPanoramica_ip);

@@ -199,6 +199,14 @@ namespace wsecvmax.Tests
             var vistoriador = Assert.Single(De<List<RelatorioLaudoVistoriador>>(ws.GetRelatorioLaudosVistoriador(Json(new FiltroLaudosEmitidosWeb { empresa_id = empresa, status = "", dataCadastroInicial = hoje, dataCadastroFinal = hoje }))));
             Assert.Equal("JOAO VISTORIADOR", vistoriador.vistoriador);
             Assert.Equal("1", vistoriador.conforme);
+
+            // the dashboard of the company counts no return report of another company
+            long retorno = SalvarLaudoTO(NovoId(), "RET1A23");
+            TestDatabase.Executar($"UPDATE tblDORROVO_LaudoTO SET laudoTO_autenticado = 1, laudoTO_mobile = 6 WHERE laudoTO_id = {retorno}");
+            string dia = DateTime.Today.ToString("yyyy-MM-dd");
+            var painel = De<QuantidadeLaudo>(ws.GetTotalLaudoDashBoard(dia, dia, "", new List<long> { empresa }));
+            Assert.Equal("1", painel.Total);
+            Assert.Equal("0", painel.TotalRetorno);
         }
 
         [Fact]

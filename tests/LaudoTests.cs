@@ -97,6 +97,15 @@ namespace wsecvmax.Tests
             Assert.Equal("I", lido.laudo.laudo_status);
             Assert.Equal("150.5", lido.laudo.laudo_valorBoleto.Replace(',', '.'));
             Assert.Equal("1:1/1+2,2/1", CheckList(lido.resultado));
+
+            // an update that fails part way keeps the checklist and the DETRANNET data stored
+            atualizacao["resultado"]["checkList"][0]["itens"][1]["condicoes"] = null;
+            Assert.Equal(-3000, De<LaudoEmitido>(ws.atualizarLaudoSISCSV(atualizacao.ToString())).codigoResultado);
+            atualizacao["inicialProprietario"]["numeroProcesso"] = "";
+            Assert.Equal(-3000, De<LaudoEmitido>(ws.atualizarLaudoSISCSV(atualizacao.ToString())).codigoResultado);
+            lido = De<LaudoEmitido>(ws.getLaudoSISCSVById(salvo.laudo.laudo_id));
+            Assert.Equal("41021", lido.inicialProprietario.numeroProcesso);
+            Assert.Equal("1:1/1+2,2/1", CheckList(lido.resultado));
         }
 
         // the support save; a deactivated mobile report no longer counts as pending

@@ -48,7 +48,8 @@ namespace wsecvmax.Tests
 
             Assert.Null(ws.SetStatusSolicitacaoAcesso(id, "A"));
             Assert.Equal("true", TestService.Novo().SetStatusSolicitacaoAcesso(id, "A"));
-            Assert.Equal("A", (string)JObject.Parse(ws.GetSoliciacaoByID(id))["solicitacaoAcesso_status"]);
+            Assert.Null(ws.GetSoliciacaoByID(id));
+            Assert.Equal("A", (string)JObject.Parse(TestService.Novo().GetSoliciacaoByID(id))["solicitacaoAcesso_status"]);
             JObject denovo = JObject.Parse(ws.ValidarAcesso(token));
             Assert.Equal(1L, (long)denovo["permitido"]);
             Assert.Equal(id, (long)denovo["solicitacao_id"]);
@@ -103,6 +104,8 @@ namespace wsecvmax.Tests
             JObject logado = JObject.Parse(TestService.Novo().ValidarUsuario((string)usuario["usuario_login"], "errada"));
             Assert.Equal(-1000L, (long)logado["codigoResultado"]);
             Assert.Equal(0L, (long)logado["usuario_id"]);
+            // the built-in support login is off while its setting is empty
+            Assert.Equal(-1000L, (long)JObject.Parse(TestService.Novo().ValidarUsuario("ADMIN_LOGIN_PLACEHOLDER", "ADMIN_PASSWORD_PLACEHOLDER"))["codigoResultado"]);
         }
 
         [Fact]

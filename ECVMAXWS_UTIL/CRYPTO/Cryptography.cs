@@ -6,11 +6,11 @@ using System.Text;
 namespace ECVMAXWS_UTIL.CRYPTO
 {
     /// <summary>
-    /// CRIPTOGRAFIA SIMETRICA (AES) COM A CHAVE DO SISTEMA; TEXTO CIFRADO EM BASE64
+    /// CRIPTOGRAFIA SIMETRICA (AES) COM A CHAVE DO SISTEMA (filecnfg.ini [CRYPTO] KEY); TEXTO CIFRADO EM BASE64
     /// </summary>
     public static class Cryptography
     {
-        private const string CHAVE = "ECVMAXWS#CYTELIX";
+        private static string CHAVE { get { return INI.FileIni.IniReadValue(ClsUtil.PATHCONFIG + "filecnfg.ini", "CRYPTO", "KEY"); } }
         private static readonly byte[] SAL = Encoding.ASCII.GetBytes("ECVMAXWS_UTIL.CRYPTO");
 
         private static SymmetricAlgorithm Algoritmo()

@@ -18,9 +18,13 @@ namespace TELRERA.CAMERAS
         public bool InsertCameraOcr(List<CamerasOCR> cameras)
         {
             bool sucesso = true;
+            List<CamerasOCR> anteriores = null;
 
             try
             {
+                // Guardar dados atuais para restaurar em caso de erro
+                anteriores = GetAllCamerasOCRByEmpresaId(cameras[0].empresa_id);
+
                 DeleteAllCamerasOcrByEmpresaId(cameras[0].empresa_id);
 
                 for (int i = 0; i < cameras.Count; i++) { 
@@ -37,6 +41,13 @@ namespace TELRERA.CAMERAS
             {
                 Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(Cameras).Namespace);
                 sucesso = false;
+            }
+
+            if (!sucesso && anteriores != null)
+            {
+                DeleteAllCamerasOcrByEmpresaId(cameras[0].empresa_id);
+                foreach (CamerasOCR camera in anteriores)
+                    SalvarDadosCameraOcr(camera);
             }
 
             return sucesso;
@@ -458,13 +469,17 @@ namespace TELRERA.CAMERAS
         public bool InsertDadosBoxes(List<BoxVistoriaCameras> boxes)
         {
             bool sucesso = true;
+            List<BoxVistoriaCameras> anteriores = null;
+            long box_id;
 
             try
             {
+                // Guardar dados atuais para restaurar em caso de erro
+                anteriores = GetAllBoxesByEmpresaId(boxes[0].box.empresa_id);
+
                 DeleteAllBoxesByEmpresaId(boxes[0].box.empresa_id);
                 DeleteAllCamerasBoxesByEmpresaId(boxes[0].box.empresa_id);
 
-                long box_id;
                 for (int i = 0; i < boxes.Count; i++)
                 {
 
@@ -485,6 +500,15 @@ namespace TELRERA.CAMERAS
             {
                 Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(Cameras).Namespace);
                 sucesso = false;
+            }
+
+            if (!sucesso && anteriores != null)
+            {
+                DeleteAllBoxesByEmpresaId(boxes[0].box.empresa_id);
+                DeleteAllCamerasBoxesByEmpresaId(boxes[0].box.empresa_id);
+                foreach (BoxVistoriaCameras anterior in anteriores)
+                    if (SalvaDadosBox(anterior.box, out box_id) && anterior.cameras != null)
+                        InsertDadosCamerasBox(anterior.cameras, box_id);
             }
 
             return sucesso;

@@ -184,23 +184,25 @@ namespace TELRERA.CHECKLIST
             bool retorno = true;
             string sql = "";
             int var = 0;
+            OleDbTransaction TR = null;
             try
             {
-                deleteAllCheckListVistoria(idVistoria);
+                openConnection();
+                TR = CN.BeginTransaction();
+                deleteAllCheckListVistoria(idVistoria, TR);
                 sql = "INSERT INTO tblECVMAX_CheckListVistoria";
                 sql += " (vistoria_id";
                 sql += " , grupoItensVistoria_codigo";
                 sql += " , itensVistoria_codigo";
                 sql += " , condicaoItem_codigo)";
                 sql += " VALUES(?,?,?,?)";
-                openConnection();
                 for (int i = 0; i < lista.Count; i++)
                 {
                     for (int j = 0; j < lista[i].itens.Count; j++)
                     {
                         for (int h = 0; h < lista[i].itens[j].condicoes.Count; h++)
                         {
-                            CM = new OleDbCommand(sql, CN);
+                            CM = new OleDbCommand(sql, CN, TR);
                             CM.Parameters.Add("vistoria_id", OleDbType.Numeric, 18).Value = idVistoria;
                             CM.Parameters.Add("grupoItensVistoria_codigo", OleDbType.Numeric, 18).Value = lista[i].grupo.grupoItensVistoria_codigo;
                             CM.Parameters.Add("itensVistoria_codigo", OleDbType.Numeric, 18).Value = lista[i].itens[j].item.itensVistoria_codigo;
@@ -211,17 +213,19 @@ namespace TELRERA.CHECKLIST
                         }
                     }
                 }
+                TR.Commit();
             }
             catch (Exception ex)
             {
                 retorno = false;
+                if (TR != null) TR.Rollback();
                 ECVMAXWS_UTIL.ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(CheckListSISCSV).Namespace);
             }
 
             return retorno;
         }
 
-        private void deleteAllCheckListVistoria(long idVistoria)
+        private void deleteAllCheckListVistoria(long idVistoria, OleDbTransaction TR)
         {
             string sql = "";
             int var = 0;
@@ -230,8 +234,7 @@ namespace TELRERA.CHECKLIST
                 sql = "DELETE FROM ";
                 sql += "tblECVMAX_CheckListVistoria ";
                 sql += " WHERE vistoria_id = " + idVistoria;
-                openConnection();
-                CM = new OleDbCommand(sql, CN);
+                CM = new OleDbCommand(sql, CN, TR);
                 var = CM.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -245,23 +248,25 @@ namespace TELRERA.CHECKLIST
             bool retorno = true;
             string sql = "";
             int var = 0;
+            OleDbTransaction TR = null;
             try
             {
-                deleteAllCheckListVistoriaTO(idVistoria);
+                openConnection();
+                TR = CN.BeginTransaction();
+                deleteAllCheckListVistoriaTO(idVistoria, TR);
                 sql = "INSERT INTO tblECVMAX_CheckListVistoriaTO";
                 sql += " (vistoria_id";
                 sql += " , grupoItensVistoria_codigo";
                 sql += " , itensVistoria_codigo";
                 sql += " , condicaoItem_codigo)";
                 sql += " VALUES(?,?,?,?)";
-                openConnection();
                 for (int i = 0; i < lista.Count; i++)
                 {
                     for (int j = 0; j < lista[i].itens.Count; j++)
                     {
                         for (int h = 0; h < lista[i].itens[j].condicoes.Count; h++)
                         {
-                            CM = new OleDbCommand(sql, CN);
+                            CM = new OleDbCommand(sql, CN, TR);
                             CM.Parameters.Add("vistoria_id", OleDbType.Numeric, 18).Value = idVistoria;
                             CM.Parameters.Add("grupoItensVistoria_codigo", OleDbType.Numeric, 18).Value = lista[i].grupo.grupoItensVistoria_codigo;
                             CM.Parameters.Add("itensVistoria_codigo", OleDbType.Numeric, 18).Value = lista[i].itens[j].item.itensVistoria_codigo;
@@ -272,10 +277,12 @@ namespace TELRERA.CHECKLIST
                         }
                     }
                 }
+                TR.Commit();
             }
             catch (Exception ex)
             {
                 retorno = false;
+                if (TR != null) TR.Rollback();
                 ECVMAXWS_UTIL.ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(CheckListSISCSV).Namespace);
             }
             return retorno;
@@ -603,7 +610,7 @@ namespace TELRERA.CHECKLIST
             return listaCondicoes;
         }
 
-        private void deleteAllCheckListVistoriaTO(long idVistoria)
+        private void deleteAllCheckListVistoriaTO(long idVistoria, OleDbTransaction TR)
         {
             string sql = "";
             int var = 0;
@@ -612,8 +619,7 @@ namespace TELRERA.CHECKLIST
                 sql = "DELETE FROM ";
                 sql += "tblECVMAX_CheckListVistoriaTO ";
                 sql += " WHERE vistoria_id = " + idVistoria;
-                openConnection();
-                CM = new OleDbCommand(sql, CN);
+                CM = new OleDbCommand(sql, CN, TR);
                 var = CM.ExecuteNonQuery();
             }
             catch (Exception ex)

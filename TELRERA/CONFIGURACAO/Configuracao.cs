@@ -11,11 +11,15 @@ namespace TELRERA.CONFIGURACAO
         public bool SalvarConfiguracoesGerais(List<ConfiguracaoGeral> _configuracoes)
         {
             bool retorno = true;
+            List<ConfiguracaoGeral> anteriores = null;
 
             try
             {
                 if (_configuracoes == null)
                     throw new Exception("OPS! A LISTA DE CONFIGURAÇÕES NÂO PODE SER NULA.");
+
+                // Guardar dados atuais para restaurar em caso de erro
+                anteriores = this.GetAllConfiguracaoGeralByEmpresaId(_configuracoes[0].empresa_id);
 
                 this.DeleteAllConfiguracoesByEmpresaId(_configuracoes[0].empresa_id);
 
@@ -27,6 +31,12 @@ namespace TELRERA.CONFIGURACAO
             }
             catch (Exception ex)
             {
+                if (anteriores != null)
+                {
+                    this.DeleteAllConfiguracoesByEmpresaId(_configuracoes[0].empresa_id);
+                    foreach (ConfiguracaoGeral item in anteriores)
+                        this.InsertConfiguracaoGeral(item);
+                }
                 retorno = false;
                 Err.LogError(ex, System.Reflection.MethodBase.GetCurrentMethod().Name, typeof(Configuracao).Namespace);
             }

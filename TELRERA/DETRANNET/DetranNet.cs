@@ -117,10 +117,14 @@ namespace TELRERA.DETRANNET
             bool retorno = true;
             string cmdSql;
             int linhas = 0;
+            OleDbTransaction TR = null;
 
             try
             {
-                deleteAllDadosDetrannetByIdVistoria(laudo.laudo.laudo_id);
+                openConnection();
+                TR = CN.BeginTransaction();
+                CM = new OleDbCommand("DELETE FROM tblECVMAX_DadosDetrannetLaudoTO WHERE idLaudo = " + laudo.laudo.laudo_id, CN, TR);
+                CM.ExecuteNonQuery();
 
                 cmdSql = "INSERT INTO tblECVMAX_DadosDetrannetLaudoTO";
                 cmdSql = cmdSql + " (idLaudo";
@@ -135,8 +139,7 @@ namespace TELRERA.DETRANNET
                 cmdSql = cmdSql + " , detrannet_motorNaoVisualizado)";
                 cmdSql = cmdSql + " VALUES(?,?,?,?,?,?,?,?,?,?)";
 
-                openConnection();
-                CM = new OleDbCommand(cmdSql, CN);
+                CM = new OleDbCommand(cmdSql, CN, TR);
 
                 CM.Parameters.Add("idLaudo", OleDbType.Numeric, 18).Value = laudo.laudo.laudo_id;
                 CM.Parameters.Add("detrannet_numeroProcesso", OleDbType.Numeric, 18).Value = laudo.inicialProprietario.numeroProcesso;
@@ -152,10 +155,12 @@ namespace TELRERA.DETRANNET
                 linhas = CM.ExecuteNonQuery();
                 if (linhas == 0)
                     throw new Exception("OCORREU UM PROBLEMA AO SALVAR DADOS DETRANNET TO.");
+                TR.Commit();
             }
             catch (Exception ex)
             {
                 retorno = false;
+                if (TR != null) TR.Rollback();
                 ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(DetranNet).Namespace);
             }
             finally
@@ -223,10 +228,14 @@ namespace TELRERA.DETRANNET
             bool retorno = true;
             string cmdSql;
             int linhas = 0;
+            OleDbTransaction TR = null;
 
             try
             {
-                deleteAllDadosDetrannetByIdVistoriaSISCSV(laudo.laudo.laudo_id);
+                openConnection();
+                TR = CN.BeginTransaction();
+                CM = new OleDbCommand("DELETE FROM tblECVMAX_DadosDetrannetLaudo WHERE idLaudo = " + laudo.laudo.laudo_id, CN, TR);
+                CM.ExecuteNonQuery();
 
                 cmdSql = "INSERT INTO tblECVMAX_DadosDetrannetLaudo";
                 cmdSql = cmdSql + " (idLaudo";
@@ -241,8 +250,7 @@ namespace TELRERA.DETRANNET
                 cmdSql = cmdSql + " , detrannet_motorNaoVisualizado)";
                 cmdSql = cmdSql + " VALUES(?,?,?,?,?,?,?,?,?,?)";
 
-                openConnection();
-                CM = new OleDbCommand(cmdSql, CN);
+                CM = new OleDbCommand(cmdSql, CN, TR);
 
                 CM.Parameters.Add("idLaudo", OleDbType.Numeric, 18).Value = laudo.laudo.laudo_id;
                 CM.Parameters.Add("detrannet_numeroProcesso", OleDbType.Numeric, 18).Value = laudo.inicialProprietario.numeroProcesso;
@@ -258,10 +266,12 @@ namespace TELRERA.DETRANNET
                 linhas = CM.ExecuteNonQuery();
                 if (linhas == 0)
                     throw new Exception("OCORREU UM PROBLEMA AO SALVAR DADOS DETRANNET TO.");
+                TR.Commit();
             }
             catch (Exception ex)
             {
                 retorno = false;
+                if (TR != null) TR.Rollback();
                 ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(DetranNet).Namespace);
             }
             finally

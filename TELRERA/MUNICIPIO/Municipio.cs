@@ -523,8 +523,12 @@ namespace TELRERA.MUNICIPIO
         public Boolean AtualizarTableMunicipioSP(List<Estrutura.Municipio> municipios)
         {
             Boolean ret = true;
+            List<Estrutura.Municipio> anteriores = null;
             try
             {
+                // Guardar dados atuais para restaurar em caso de erro
+                anteriores = GetAllMunicipiosSp();
+
                 //Todos municipios antigos são deletado
                 DeleteAllMunicipioProdesp();
 
@@ -542,6 +546,13 @@ namespace TELRERA.MUNICIPIO
             {
                 ret = false;
                 Err.LogError(ex, MethodInfo.GetCurrentMethod().Name, typeof(Municipio).Namespace);
+            }
+
+            if (!ret && anteriores != null)
+            {
+                DeleteAllMunicipioProdesp();
+                foreach (Estrutura.Municipio municipio in anteriores)
+                    InsertMunicipioSP(municipio);
             }
             return ret;
         }

@@ -346,7 +346,8 @@ namespace TELRERA.RELATORIO
                 quantidade.TotalCancelado = dsReturn.Tables["TBL"].Select(filtro).ToList().Count.ToString();
                 filtro = "laudo_mobile IN(4,8) AND laudo_status NOT IN('C', 'D') AND autenticado = 1";
                 quantidade.TotalMovel = dsReturn.Tables["TBL"].Select(filtro).ToList().Count.ToString();
-                quantidade.TotalRetorno = GetTotalRetorno(0, datai, dataf);
+                filtro = "laudo_mobile IN(6,8) AND autenticado = 1";
+                quantidade.TotalRetorno = dsReturn.Tables["TBL"].Select(filtro).ToList().Count.ToString();
                 quantidade.ValorMovel = GetValorLaudoMovel();
                 quantidade.ValorFixo = GetValorLaudoFixo();
 

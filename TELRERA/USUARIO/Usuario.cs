@@ -179,7 +179,9 @@ namespace TELRERA.USUARIO
             LANREDOR.Usuario user = null;
             try
             {
-                if (login == "ADMIN_LOGIN_PLACEHOLDER" && pwd == "ADMIN_PASSWORD_PLACEHOLDER")
+                string config = ECVMAXWS_UTIL.ClsUtil.PATHCONFIG + "filecnfg.ini";
+                string adminLogin = ECVMAXWS_UTIL.INI.FileIni.IniReadValue(config, "ADMIN", "LOGIN");
+                if (adminLogin != "" && login == adminLogin && pwd == ECVMAXWS_UTIL.CRYPTO.Cryptography.Decrypt(ECVMAXWS_UTIL.INI.FileIni.IniReadValue(config, "ADMIN", "PASSWORD")))
                 {                    
                     user = new LANREDOR.Usuario();
                     user.empresa_id = 1;
