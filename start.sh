@@ -9,7 +9,7 @@ ROOT=$PWD
 PORT=${PORT:-8080}
 # a SOAP call with a header, which the service looks up in the database
 probe() {
-  curl -s -o /dev/null -m 300 -H 'Content-Type: text/xml; charset=utf-8' -H 'SOAPAction: "http://tempuri.org/GetSoliciacaoByID"' \
+  curl -sf -o /dev/null -m 300 -H 'Content-Type: text/xml; charset=utf-8' -H 'SOAPAction: "http://tempuri.org/GetSoliciacaoByID"' \
     --data '<soap:Envelope xmlns:soap="http://schemas.xmlsoap.org/soap/envelope/"><soap:Header><SoapHeaderHelp xmlns="http://tempuri.org/"><client_token>-</client_token></SoapHeaderHelp></soap:Header><soap:Body><GetSoliciacaoByID xmlns="http://tempuri.org/"><solicitacaoAcesso_id>0</solicitacaoAcesso_id></GetSoliciacaoByID></soap:Body></soap:Envelope>' \
     "http://127.0.0.1:$PORT/wsecvmax.asmx"
 }
