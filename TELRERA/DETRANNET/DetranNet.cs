@@ -123,8 +123,7 @@ namespace TELRERA.DETRANNET
             {
                 openConnection();
                 TR = CN.BeginTransaction();
-                CM = new OleDbCommand("DELETE FROM tblECVMAX_DadosDetrannetLaudoTO WHERE idLaudo = " + laudo.laudo.laudo_id, CN, TR);
-                CM.ExecuteNonQuery();
+                deleteAllDadosDetrannetByIdVistoria(laudo.laudo.laudo_id, TR);
 
                 cmdSql = "INSERT INTO tblECVMAX_DadosDetrannetLaudoTO";
                 cmdSql = cmdSql + " (idLaudo";
@@ -175,10 +174,13 @@ namespace TELRERA.DETRANNET
             bool retorno = true;
             string cmdSql;
             int linhas = 0;
+            OleDbTransaction TR = null;
 
             try
             {
-                deleteAllDadosDetrannetByIdVistoria(laudo.laudo.laudo_id);
+                openConnection();
+                TR = CN.BeginTransaction();
+                deleteAllDadosDetrannetByIdVistoria(laudo.laudo.laudo_id, TR);
 
                 cmdSql = "INSERT INTO tblECVMAX_DadosDetrannetLaudoTO";
                 cmdSql = cmdSql + " (idLaudo";
@@ -193,8 +195,7 @@ namespace TELRERA.DETRANNET
                 cmdSql = cmdSql + " , detrannet_motorNaoVisualizado)";
                 cmdSql = cmdSql + " VALUES(?,?,?,?,?,?,?,?,?,?)";
 
-                openConnection();
-                CM = new OleDbCommand(cmdSql, CN);
+                CM = new OleDbCommand(cmdSql, CN, TR);
 
                 CM.Parameters.Add("idLaudo", OleDbType.Numeric, 18).Value = laudo.laudo.laudo_id;
                 CM.Parameters.Add("detrannet_numeroProcesso", OleDbType.Numeric, 18).Value = laudo.inicialProprietario.numeroProcesso;
@@ -210,10 +211,12 @@ namespace TELRERA.DETRANNET
                 linhas = CM.ExecuteNonQuery();
                 if (linhas == 0)
                     throw new Exception("OCORREU UM PROBLEMA AO SALVAR DADOS DETRANNET TO.");
+                TR.Commit();
             }
             catch (Exception ex)
             {
                 retorno = false;
+                if (TR != null) TR.Rollback();
                 ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(DetranNet).Namespace);
             }
             finally
@@ -234,8 +237,7 @@ namespace TELRERA.DETRANNET
             {
                 openConnection();
                 TR = CN.BeginTransaction();
-                CM = new OleDbCommand("DELETE FROM tblECVMAX_DadosDetrannetLaudo WHERE idLaudo = " + laudo.laudo.laudo_id, CN, TR);
-                CM.ExecuteNonQuery();
+                deleteAllDadosDetrannetByIdVistoriaSISCSV(laudo.laudo.laudo_id, TR);
 
                 cmdSql = "INSERT INTO tblECVMAX_DadosDetrannetLaudo";
                 cmdSql = cmdSql + " (idLaudo";
@@ -286,10 +288,13 @@ namespace TELRERA.DETRANNET
             bool retorno = true;
             string cmdSql;
             int linhas = 0;
+            OleDbTransaction TR = null;
 
             try
             {
-                deleteAllDadosDetrannetByIdVistoriaSISCSV(laudo.laudo.laudo_id);
+                openConnection();
+                TR = CN.BeginTransaction();
+                deleteAllDadosDetrannetByIdVistoriaSISCSV(laudo.laudo.laudo_id, TR);
 
                 cmdSql = "INSERT INTO tblECVMAX_DadosDetrannetLaudo";
                 cmdSql = cmdSql + " (idLaudo";
@@ -304,8 +309,7 @@ namespace TELRERA.DETRANNET
                 cmdSql = cmdSql + " , detrannet_motorNaoVisualizado)";
                 cmdSql = cmdSql + " VALUES(?,?,?,?,?,?,?,?,?,?)";
 
-                openConnection();
-                CM = new OleDbCommand(cmdSql, CN);
+                CM = new OleDbCommand(cmdSql, CN, TR);
 
                 CM.Parameters.Add("idLaudo", OleDbType.Numeric, 18).Value = laudo.laudo.laudo_id;
                 CM.Parameters.Add("detrannet_numeroProcesso", OleDbType.Numeric, 18).Value = laudo.inicialProprietario.numeroProcesso;
@@ -321,10 +325,12 @@ namespace TELRERA.DETRANNET
                 linhas = CM.ExecuteNonQuery();
                 if (linhas == 0)
                     throw new Exception("OCORREU UM PROBLEMA AO SALVAR DADOS DETRANNET TO.");
+                TR.Commit();
             }
             catch (Exception ex)
             {
                 retorno = false;
+                if (TR != null) TR.Rollback();
                 ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(DetranNet).Namespace);
             }
             finally
@@ -412,41 +418,31 @@ namespace TELRERA.DETRANNET
             return ret;
         }
 
-        private void deleteAllDadosDetrannetByIdVistoria(long codigo)
+        private void deleteAllDadosDetrannetByIdVistoria(long codigo, OleDbTransaction TR)
         {
             try
             {
                 String cmdSql = "DELETE FROM tblECVMAX_DadosDetrannetLaudoTO WHERE idLaudo = " + codigo.ToString();
-                openConnection();
-                 CM = new OleDbCommand(cmdSql, CN);
+                 CM = new OleDbCommand(cmdSql, CN, TR);
                  CM.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
                 ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(DetranNet).Namespace);
             }
-            finally
-            {
-                closeConnection();
-            }
         }
 
-        private void deleteAllDadosDetrannetByIdVistoriaSISCSV(long codigo)
+        private void deleteAllDadosDetrannetByIdVistoriaSISCSV(long codigo, OleDbTransaction TR)
         {
             try
             {
                 String cmdSql = "DELETE FROM tblECVMAX_DadosDetrannetLaudo WHERE idLaudo = " + codigo.ToString();
-                openConnection();
-                CM = new OleDbCommand(cmdSql, CN);
+                CM = new OleDbCommand(cmdSql, CN, TR);
                 CM.ExecuteNonQuery();
             }
             catch (Exception ex)
             {
                 ERROR.Err.LogError(ex, MethodBase.GetCurrentMethod().Name, typeof(DetranNet).Namespace);
-            }
-            finally
-            {
-                closeConnection();
             }
         }
     }
