@@ -10,7 +10,7 @@ namespace ECVMAXWS_UTIL.CRYPTO
     /// </summary>
     public static class Cryptography
     {
-        private static string CHAVE { get { return INI.FileIni.IniReadValue(ClsUtil.PATHCONFIG + "filecnfg.ini", "CRYPTO", "KEY"); } }
+        private static readonly string CHAVE = INI.FileIni.IniReadValue(ClsUtil.PATHCONFIG + "filecnfg.ini", "CRYPTO", "KEY");
         private static readonly byte[] SAL = Encoding.ASCII.GetBytes("ECVMAXWS_UTIL.CRYPTO");
 
         private static SymmetricAlgorithm Algoritmo()
